@@ -1,0 +1,264 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xilium.CefGlue;
+using Xilium.CefGlue.WindowsForms;
+using MaterialSkin.SQLite;
+using System.Text.RegularExpressions;
+using MaterialSkin.Controls;
+using System.Runtime.InteropServices;
+using System.ServiceModel;
+using ZMCommon;
+using q3uifC6dT931xg0UY6;
+using hU4x3GePSuIEn9q1kR;
+
+namespace MaterialSkin
+{
+    public partial class WeChat : MaterialForm
+    {
+        public struct COPYDATASTRUCT
+        {
+            public IntPtr dwData;
+            public int cbData;
+            [MarshalAs(UnmanagedType.LPStr)]
+            public string lpData;
+        }
+
+        #region 
+        private void receive_message(string text)
+        {
+            BeginInvoke(new Action(() =>
+            {
+                HtmlSourceCode = text;
+                if (HtmlSourceCode.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17334))) //微信不在线
+                {
+                    b_loginflag = false;
+                }
+                else
+                {
+                    b_loginflag = true;
+                }
+            }));
+        }
+
+        private void receive_double(string text)
+        {
+            BeginInvoke(new Action(() =>
+            {
+                HtmlSourceCode = text;
+
+                if (HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17346)) > 0)
+                {
+                    int index_start = HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17346));
+                    int index_end = HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17364));
+                    materialLabel2.Text = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17390) + HtmlSourceCode.Substring(index_start + 7, index_end - index_start - 7);
+                    panel12.BringToFront();
+                }
+            }));
+        }
+
+        #endregion
+
+
+        #region QQPannel
+        private void receive_checkcode_message(string text)
+        {
+            BeginInvoke(new Action(() =>
+            {
+                HtmlSourceCode = text;
+                if (HtmlSourceCode.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16504)))
+                {
+                    panel15.BringToFront();
+                }
+                else
+                {
+                    panel15.SendToBack();
+                    string url = cefWebBrowser6.Address;
+                    cefWebBrowser6.Browser.GetMainFrame().LoadUrl(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16520) + url);
+                    checkcode_flag = false;
+                }
+            }
+                ));
+        }
+
+
+
+        // 处理消息
+        private void receiveLongInt(string text)
+        {
+            BeginInvoke(new Action(() =>
+            {
+                HtmlSourceText = text;
+                keyword_str = text;
+                try
+                {
+                    if (keyword_str.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16504)))
+                    {
+                        string url = cefWebBrowser6.Address;
+                        cefWebBrowser6.Browser.GetMainFrame().LoadUrl(url);
+                        checkcode_flag = true;
+                        panel15.BringToFront();
+                        return;
+                    }
+                    else
+                    {
+                        panel15.SendToBack();
+                    }
+
+
+                    int start = 0;
+
+
+
+
+                    start = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16548));  //获得图标
+
+
+                    if (keyword_str != "" && b_loginflag && start > 0)
+                    {
+                        keyword_str = keyword_str.Substring(start);
+                        pic_display(keyword_str);
+
+                    }
+                    if (keyword_str != "" && b_gzhflag > 0) //查询微信公众号
+                    {
+                        keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16666), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650));
+
+                        if (b_gzhflag == 1)
+                        {
+                            int count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16672)).Count;
+                            if (count > 0)
+                            {
+                                keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16698), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16728));
+                                Url_Add1(keyword_str);
+                            }
+                            else
+                            {
+                                MessageBox.Show(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16806),q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2350));
+                            }
+                            b_gzhflag = 0;
+                            return;
+                        }
+                        else
+                        {
+                            if (Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count < 1 && b_gzhflag == 2)//没有公众号
+                            {
+                                MessageBox.Show(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16854), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2350));
+                                b_gzhflag = 0;
+                                return;
+                            }
+                            if (Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count >= 1 && b_gzhflag == 2)
+                            {
+                                int weicount = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
+                                for (int i = 0; i < weicount; i++)
+                                {
+                                    int start0 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
+                                    int end = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
+                                    string w_str1 = keyword_str.Substring(start0, end - start0 + 8);
+                                    int start2 = w_str1.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
+                                    int start1 = w_str1.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
+                                    string w_str = w_str1.Substring(start2 + 14, start1 - start2 - 14);
+                                    if (w_str == wechataccount)
+                                    {
+                                        string co = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
+                                        Regex re = new Regex(co, RegexOptions.IgnoreCase);
+                                        MatchCollection mc = re.Matches(w_str1);
+                                        string zz = mc[0].ToString();
+
+                                        if (zz.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2532)) || zz.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2598)))
+                                        {
+                                            cefWebBrowser6.Browser.GetMainFrame().LoadUrl(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16520)+zz);
+                                            b_gzhflag = 1;
+                                            return;
+                                        }
+
+                                    }
+                                    keyword_str = keyword_str.Substring(end + 8);
+
+                                }
+
+                                MessageBox.Show(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16854), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2350));
+                                b_gzhflag = 0;
+                                return;
+                            }
+                        }
+                    }
+
+                    if (keyword_str != "" && b_articleflag)//查询微信文章
+                    {
+                        int start1 = 0; int end1 = 0;
+                        string article_str = string.Empty;
+                        keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568),q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(1560)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16956), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16988), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17002), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17014), "");
+                        int count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17046)).Count;
+                        if (count > 0)
+                        {
+                            for (int j = 0; j < count; j++)
+                            {
+                                start1 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17110));  //获得网址开始地方
+                                end1 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17122));   //获得网址结束地方
+                                article_str = keyword_str.Substring(start1, end1 - start1 + 5);
+                                Url_Add3(article_str);
+                                keyword_str = keyword_str.Substring(end1 + 5);
+                            }
+
+                            if (pagenum++ <= 9)//搜索文章列表页面
+                            {
+
+                                string url_3 = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17136) + materialSingleLineTextField4.Text + q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17238) + pagenum;
+                                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(url_3);
+                            }
+                            else
+                            {
+                                pagenum = 1;
+                                b_articleflag = false;
+                            }
+                        }
+                        else
+                        {
+                            MessageBox.Show(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17076), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2350));
+                            pagenum = 1;
+                            b_articleflag = false;
+                        }
+                    }
+                }
+                catch
+                { }
+            }));
+        }
+        #endregion
+
+        #region
+
+        private void am()
+        {
+            if (cefWebBrowser4.Address.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2760)) || cefWebBrowser4.Address.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2704)))
+            {
+
+
+                DataGridViewRow dgr = new DataGridViewRow();
+                foreach (DataGridViewColumn dgc in dataGridView1.Columns)
+                {
+                    dgr.Cells.Add(dgc.CellTemplate.Clone() as DataGridViewCell);
+                }
+
+                //获取网页内容
+
+                string html = GetHtml.WxHtml(cefWebBrowser4.Address);
+                //获取标题
+                int index_bt1 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15114));
+                int index_bt2 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15144));
+                string bt = html.Substring(index_bt1 + 15, index_bt2 - index_bt1 - 53).Trim();
+
+                dgr.Cells[0].Value = DateTime.Now.ToString(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15172));
+                dgr.Cells[1].Value = bt;
+                dgr.Cells[2].Value = cefWebBrowser4.Address;
+                dgr.Cells[3].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4268);
+                dgr.Cells[4].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4280);
+                dataGridView1.Rows.Insert(0, dgr);
+                dataGridView1.ClearSelection();
+                dataGridView1.Rows[0].Selected = true;
+            }
+        }
+        #endregion
+    }
+}
