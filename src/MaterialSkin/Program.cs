@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Forms;
 
+[assembly: System.Reflection.AssemblyVersion("1.3.7.5")]
+
 namespace MaterialSkin
 {
     /// <summary>
@@ -33,6 +35,33 @@ namespace MaterialSkin
         {
             // Created once here, so every GetRenderProcessHandler call returns the same instance.
             _renderProcessHandler = new RenderProcessHandler();
+        }
+    }
+
+    internal static class Program
+    {
+        /// <summary>
+        /// Starts the Chromium runtime with DemoApp, signs in through LoginFrm and, when that ends
+        /// with OK, runs WeChat; the runtime is shut down at exit.
+        /// </summary>
+        [STAThread]
+        private static void Main(string[] args)
+        {
+            Xilium.CefGlue.CefRuntime.Load();
+            Xilium.CefGlue.CefMainArgs mainArgs = new Xilium.CefGlue.CefMainArgs(args);
+            DemoApp app = new DemoApp();
+            if (Xilium.CefGlue.CefRuntime.ExecuteProcess(mainArgs, app, IntPtr.Zero) != -1)
+            {
+                return;
+            }
+            Xilium.CefGlue.CefRuntime.Initialize(mainArgs, new Xilium.CefGlue.CefSettings(), app, IntPtr.Zero);
+            WeChat.offline_soft_version = "V" + typeof(Program).Assembly.GetName().Version;
+            Application.EnableVisualStyles();
+            if (new LoginFrm().ShowDialog() == DialogResult.OK)
+            {
+                Application.Run(new WeChat());
+            }
+            Xilium.CefGlue.CefRuntime.Shutdown();
         }
     }
 }

@@ -395,5 +395,10 @@ namespace MaterialSkin
             FileInfo[] files = directory.GetFiles("*.*");
             SortAsFileCreationTime(ref files);
         }
+
+        private void SortAsFileCreationTime(ref FileInfo[] arrFi)
+        {
+            Array.Sort(arrFi, delegate (FileInfo x, FileInfo y) { return x.CreationTime.CompareTo(y.CreationTime); });
+        }
     }
 }

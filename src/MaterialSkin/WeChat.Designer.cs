@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using MaterialSkin.Controls;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
-using ZMCommon;
 using q3uifC6dT931xg0UY6;
 using hU4x3GePSuIEn9q1kR;
 
@@ -24,7 +23,21 @@ namespace MaterialSkin
             public string lpData;
         }
 
+        private string HtmlSourceText;
+
+        private string keyword_str;
+
         #region 
+        private void OnLoginSource(string text)
+        {
+            receive_message(text);
+        }
+
+        private void OnEditorSource(string text)
+        {
+            receive_double(text);
+        }
+
         private void receive_message(string text)
         {
             BeginInvoke(new Action(() =>
@@ -61,6 +74,15 @@ namespace MaterialSkin
 
 
         #region QQPannel
+        private void cefWebBrowser6_LoadEnd(object sender, Xilium.CefGlue.WindowsForms.LoadEndEventArgs e)
+        {
+            if (e.Frame.IsMain)
+            {
+                CwbStringVisitor vs = new CwbStringVisitor(checkcode_flag ? new Action<string>(receive_checkcode_message) : new Action<string>(receiveLongInt));
+                e.Frame.GetSource(vs);
+            }
+        }
+
         private void receive_checkcode_message(string text)
         {
             BeginInvoke(new Action(() =>

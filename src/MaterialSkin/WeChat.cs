@@ -491,7 +491,7 @@ namespace MaterialSkin
 			catch
 			{
 			}
-			this.listView1.View = View.Details;
+			this.listView1.View = System.Windows.Forms.View.Details;
 			this.listView1.FullRowSelect = true;
 			this.listView1.GridLines = true;
 			this.listView1.Columns.Add(Literals.Get(3782), 50, HorizontalAlignment.Right);

@@ -8,6 +8,43 @@ using System.ServiceModel.Channels;
 
 namespace MaterialSkin.Service
 {
+	[GeneratedCode("System.ServiceModel", "4.0.0.0")]
+	[ServiceContract(Namespace = "urn:WSDL", ConfigurationName = "WSDLPortType")]
+	public interface WSDLPortType
+	{
+		[OperationContract(Action = "urn:WSDL#Add", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		AddResponse Add(AddRequest request);
+
+		[OperationContract(Action = "urn:WSDL#HelloWorld", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		HelloWorldResponse HelloWorld(HelloWorldRequest request);
+
+		[OperationContract(Action = "urn:WSDL#Version", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		VersionResponse Version(VersionRequest request);
+
+		[OperationContract(Action = "urn:WSDL#Downlaod", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		DownlaodResponse Downlaod(DownlaodRequest request);
+
+		[OperationContract(Action = "urn:WSDL#Gather", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		GatherResponse Gather(GatherRequest request);
+
+		[OperationContract(Action = "urn:WSDL#Start", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		StartResponse Start(StartRequest request);
+
+		[OperationContract(Action = "urn:WSDL#Tpl", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		TplResponse Tpl(TplRequest request);
+
+		[OperationContract(Action = "urn:WSDL#Keywords", ReplyAction = "*")]
+		[XmlSerializerFormat(Style = OperationFormatStyle.Rpc, SupportFaults = true, Use = OperationFormatUse.Encoded)]
+		KeywordsResponse Keywords(KeywordsRequest request);
+	}
+
 	[MessageContract(WrapperName = "Add", WrapperNamespace = "", IsWrapped = true)]
 	[GeneratedCode("System.ServiceModel", "4.0.0.0")]
 	[EditorBrowsable(EditorBrowsableState.Advanced)]

@@ -202,6 +202,7 @@ namespace renrato.Components.MM
                         object obj4 = tranCommand1.ExecuteScalar();
                         if (obj4 != null)
                         {
+                            SqlHelper.SqlRollback(tranCommand1);
                             return "10";
                         }
                         object[] objArray2 = new object[11];

@@ -50,6 +50,7 @@ namespace renrato.Components.MM
                     tranCommand1.CommandText = "select   count(*)   from   sysobjects   where   id   =   object_id('" + element.GetAttribute("tablename") + "')";
                     if (Convert.ToInt16(tranCommand1.ExecuteScalar()) == 0)
                     {
+                        SqlHelper.SqlRollback(tranCommand1);
                         return "10";
                     }
                     list = document.SelectNodes("//z:row/z:row", nsmgr);
@@ -66,6 +67,7 @@ namespace renrato.Components.MM
                         command1.CommandText = string.Concat(textArray1);
                         if (Convert.ToInt16(tranCommand1.ExecuteScalar()) == 0)
                         {
+                            SqlHelper.SqlRollback(tranCommand1);
                             return "20" + child.GetAttribute("selno");
                         }
                     }
