@@ -205,6 +205,7 @@ public static class Tsql
                 return kind == "bit" ? (l != 0 ? 1L : 0L) : l;
             case "float":
                 if (v is long or double) return System.Convert.ToDouble(v, inv);
+                if (s == "") return 0.0;
                 if (double.TryParse(s, NumberStyles.Float, inv, out var f)) return f;
                 throw new SqlError(8114, $"Error converting data type {src} to float.");
             case "datetime":

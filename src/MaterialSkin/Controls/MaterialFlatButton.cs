@@ -7,7 +7,7 @@ namespace MaterialSkin.Controls
     // background, which lightens under the mouse and more while pressed.
     public class MaterialFlatButton : Button
     {
-        private bool hover, pressed;
+        protected bool hover, pressed;
 
         public MaterialFlatButton()
         {

@@ -6,44 +6,8 @@ namespace MaterialSkin.Controls
 {
     // A button filled with the scheme's primary colour, lighter under the mouse and darker
     // while pressed, with its text in the scheme's text colour.
-    public class MaterialRaisedButton : Button
+    public class MaterialRaisedButton : MaterialFlatButton
     {
-        private bool hover, pressed;
-
-        public MaterialRaisedButton()
-        {
-            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
-            Font = MaterialSkinManager.Instance.FontMedium;
-        }
-
-        protected override void OnMouseEnter(System.EventArgs e)
-        {
-            base.OnMouseEnter(e);
-            hover = true;
-            Invalidate();
-        }
-
-        protected override void OnMouseLeave(System.EventArgs e)
-        {
-            base.OnMouseLeave(e);
-            hover = pressed = false;
-            Invalidate();
-        }
-
-        protected override void OnMouseDown(MouseEventArgs e)
-        {
-            base.OnMouseDown(e);
-            pressed = true;
-            Invalidate();
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e)
-        {
-            base.OnMouseUp(e);
-            pressed = false;
-            Invalidate();
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             var scheme = MaterialSkinManager.Instance.ColorScheme;
