@@ -71,20 +71,13 @@ namespace renrato.Components.common
         public static XmlDocument AddChildNodes(DataSet ds, DataSet dsChild)
         {
             XmlDocument doc = ConvertXmlDocument2(ds);
-            XmlElement master = (XmlElement)doc.SelectSingleNode("//rs:data/z:row", getNamespaceManager_rsz(doc.NameTable));
-            if (master != null && dsChild != null && dsChild.Tables.Count > 0)
+            XmlNamespaceManager nsmgr = getNamespaceManager_rsz(doc.NameTable);
+            XmlElement master = (XmlElement)doc.SelectSingleNode("//rs:data/z:row", nsmgr);
+            if (master != null)
             {
-                foreach (DataRow row in dsChild.Tables[0].Rows)
+                foreach (XmlNode child in ConvertXmlDocument2(dsChild).SelectNodes("//rs:data/z:row", nsmgr))
                 {
-                    XmlElement child = doc.CreateElement("z", "row", ZNamespace);
-                    foreach (DataColumn col in dsChild.Tables[0].Columns)
-                    {
-                        if (!row.IsNull(col))
-                        {
-                            child.SetAttribute(col.ColumnName, ToText(row[col]));
-                        }
-                    }
-                    master.AppendChild(child);
+                    master.AppendChild(doc.ImportNode(child, true));
                 }
             }
             return doc;

@@ -20,11 +20,7 @@ namespace renrato.Components.common
         /// <summary>The step after curstep for the function's documents; "" when the flow ends.</summary>
         public string GetNextFlow(SqlCommand command, string funcno, string curstep)
         {
-            command.CommandType = System.Data.CommandType.Text;
-            command.CommandText = "select isworkflow from asymod3 where funcno=@funcno";
-            command.Parameters.AddWithValue("@funcno", funcno ?? "");
-            object isworkflow = command.ExecuteScalar();
-            command.Parameters.Clear();
+            object isworkflow = DataTools.WorkflowMark(command, funcno);
             int i = Steps.IndexOf(curstep);
             if (isworkflow == null || i < 0 || i + 1 >= Steps.Length)
                 return "";
