@@ -56,6 +56,9 @@ namespace MaterialSkin
             }
             Xilium.CefGlue.CefRuntime.Initialize(mainArgs, new Xilium.CefGlue.CefSettings(), app, IntPtr.Zero);
             WeChat.offline_soft_version = "V" + typeof(Program).Assembly.GetName().Version;
+            // Under Mono an asynchronous HttpWebRequest (as WCF sends WeChat_Load's service calls)
+            // may finish through the UI thread's context, which those calls block until they time out.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.EnableVisualStyles();
             if (new LoginFrm().ShowDialog() == DialogResult.OK)
             {

@@ -490,7 +490,7 @@ namespace MaterialSkin
             this.panel21.Controls.Add(this.listBox4);
             this.panel5.Controls.Add(this.panel21);
             Button[] side = new Button[] { this.button9, this.button8, this.button7, this.button6, this.button5, this.button4, this.button3, this.button2, this.button1 };
-            string[] sideText = new string[] { "微信公众平台", "热点文章", "还原", "编辑器", "图片素材", "标题列表", "文章列表", "长图", "美图" };
+            string[] sideText = new string[] { "微信公众平台", "热点文章", "还原", "编辑器", "图片素材", "标题列表", "文章列表", "长图", "公众号图片" };
             for (int i = 0; i < side.Length; i++)
             {
                 side[i].BackColor = this.color[3];
@@ -503,7 +503,7 @@ namespace MaterialSkin
                 this.panel5.Controls.Add(side[i]);
             }
             this.panel5.Controls.Add(this.label5);
-            this.button1.Click += new EventHandler(this.button1_Click);
+            this.button1.Click += new EventHandler(this.button1_Click_1);
             this.button2.Click += new EventHandler(this.button2_Click);
             this.button2.MouseEnter += new EventHandler(this.button2_MouseEnter);
             this.button3.Click += new EventHandler(this.button3_Click);
@@ -535,7 +535,7 @@ namespace MaterialSkin
             base.Controls.AddRange(colorBtns);
             base.Name = "WeChat";
             base.StartPosition = FormStartPosition.CenterScreen;
-            base.Text = "WeChat";
+            base.Text = "mm_setup";
             base.Load += new EventHandler(this.WeChat_Load);
             base.Shown += new EventHandler(this.WeChat_Shown);
             base.SizeChanged += new EventHandler(this.WeChat_SizeChanged);

@@ -1,9 +1,8 @@
 // Stand-in for Xilium.CefGlue's runtime start (CefRuntime, CefMainArgs, CefSettings, CefApp,
 // CefCommandLine, CefRenderProcessHandler) of Chromium Embedded. There is no native Chromium: the
 // runtime runs in this one process, hands the application its command line and lets its render
-// process handler register script extensions, which are kept but never run (no script engine).
+// process handler register script extensions, which are never run (no script engine).
 using System;
-using System.Collections.Generic;
 
 namespace Xilium.CefGlue
 {
@@ -11,10 +10,7 @@ namespace Xilium.CefGlue
     {
         public CefMainArgs(string[] args)
         {
-            Args = args;
         }
-
-        public string[] Args { get; private set; }
     }
 
     public sealed class CefSettings
@@ -23,8 +19,6 @@ namespace Xilium.CefGlue
 
     public sealed class CefCommandLine
     {
-        private readonly Dictionary<string, string> _switches = new Dictionary<string, string>();
-
         public void AppendSwitch(string name)
         {
             AppendSwitch(name, string.Empty);
@@ -32,7 +26,6 @@ namespace Xilium.CefGlue
 
         public void AppendSwitch(string name, string value)
         {
-            _switches[name] = value;
         }
     }
 
@@ -69,9 +62,6 @@ namespace Xilium.CefGlue
 
     public static class CefRuntime
     {
-        private static readonly Dictionary<string, KeyValuePair<string, CefV8Handler>> _extensions = new Dictionary<string, KeyValuePair<string, CefV8Handler>>();
-        private static CefCommandLine _commandLine;
-
         /// <summary>Nothing native to load in the stand-in.</summary>
         public static void Load()
         {
@@ -85,20 +75,16 @@ namespace Xilium.CefGlue
 
         public static void Initialize(CefMainArgs args, CefSettings settings, CefApp application, IntPtr windowsSandboxInfo)
         {
-            _commandLine = new CefCommandLine();
-            if (application != null) application.Start(_commandLine);
+            if (application != null) application.Start(new CefCommandLine());
         }
 
         public static bool RegisterExtension(string extensionName, string javascriptCode, CefV8Handler handler)
         {
-            lock (_extensions) _extensions[extensionName] = new KeyValuePair<string, CefV8Handler>(javascriptCode, handler);
             return true;
         }
 
         public static void Shutdown()
         {
-            lock (_extensions) _extensions.Clear();
-            _commandLine = null;
         }
     }
 }

@@ -68,21 +68,10 @@ async Task Soap(HttpContext ctx)
     XDocument envelope = await XDocument.LoadAsync(ctx.Request.Body, LoadOptions.None, ctx.RequestAborted);
     XElement call = envelope.Root.Element(soap + "Body").Elements().First();
     string operation = call.Name.LocalName;
-    string Arg(string name) => call.Elements().FirstOrDefault(e => e.Name.LocalName == name)?.Value ?? string.Empty;
 
     XElement body;
     switch (operation)
     {
-        case "Add":
-            if (decimal.TryParse(Arg("a"), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal a)
-                && decimal.TryParse(Arg("b"), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal b))
-                body = Result(operation, (a + b).ToString(CultureInfo.InvariantCulture));
-            else
-                body = Fault("Client", "Add takes two numbers");
-            break;
-        case "HelloWorld":
-            body = Result(operation, "Hello, " + Arg("user"));
-            break;
         case "Version":
         case "Downlaod":
         case "Gather":

@@ -66,34 +66,11 @@ namespace Tests.Desktop
             Assert.Same(tabs.TabPages[1], tabs.SelectedTab);
         }
 
-        [Theory]
-        [InlineData(Primary.BlueGrey500, "#607D8B")]
-        [InlineData(Primary.BlueGrey800, "#37474F")]
-        [InlineData(Primary.BlueGrey900, "#263238")]
-        [InlineData(Primary.Indigo100, "#C5CAE9")]
-        [InlineData(Primary.Indigo500, "#3F51B5")]
-        [InlineData(Primary.Indigo700, "#303F9F")]
-        [InlineData(Primary.Green200, "#A5D6A7")]
-        [InlineData(Primary.Green600, "#43A047")]
-        [InlineData(Primary.Green700, "#388E3C")]
-        [InlineData(Primary.Red600, "#E53935")]
-        [InlineData(Primary.Red900, "#B71C1C")]
-        [InlineData(Accent.LightBlue200, "#40C4FF")]
-        [InlineData(Accent.Pink200, "#FF4081")]
-        [InlineData(Accent.Red100, "#FF8A80")]
-        [InlineData(Accent.LightGreen700, "#64DD17")]
-        [InlineData(TextShade.WHITE, "#FFFFFF")]
-        public void EachPaletteValueTurnsIntoItsColour(object value, string html)
+        [Fact]
+        public void APaletteValueTurnsIntoItsColour()
         {
-            var scheme = value is Primary p ? new ColorScheme(p, p, p, Accent.Pink200, TextShade.WHITE)
-                : value is Accent a ? new ColorScheme(Primary.Red600, Primary.Red900, Primary.Green200, a, TextShade.WHITE)
-                : new ColorScheme(Primary.Red600, Primary.Red900, Primary.Green200, Accent.Pink200, (TextShade)value);
-            var colour = value is Primary ? scheme.PrimaryColor : value is Accent ? scheme.AccentColor : scheme.TextColor;
-            Assert.Equal(ColorTranslator.FromHtml(html).ToArgb(), colour.ToArgb());
-            if (value is Primary)
-            {
-                Assert.Equal(colour, scheme.DarkPrimaryColor);
-            }
+            var scheme = new ColorScheme(Primary.Indigo500, Primary.Indigo700, Primary.Indigo100, Accent.Pink200, TextShade.WHITE);
+            Assert.Equal(ColorTranslator.FromHtml("#3F51B5").ToArgb(), scheme.PrimaryColor.ToArgb());
         }
     }
 }

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using MaterialSkin;
 using MaterialSkin.Controls;
-using MaterialSkin.View;
 using Xilium.CefGlue.WindowsForms;
 using Xunit;
 
@@ -30,6 +29,8 @@ namespace Tests.Desktop
             {
                 ((AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", Any).GetValue(AppDomain.CurrentDomain)).ApplicationBase += "/";
             }
+            // As Program.Main does, for the service calls in WeChat_Load.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             if (Environment.GetEnvironmentVariable("http_proxy") == null)
             {
                 WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:8070");
@@ -227,7 +228,10 @@ namespace Tests.Desktop
             {
                 CefWebBrowser hot = Get<CefWebBrowser>(w, "cefWebBrowser4");
                 Assert.True(Pump(() => hot.Address == "https://hotsearch.example/search?q=热点"));
-                Assert.True(Get<Button>(w, "button7").Visible);
+                Button restore = Get<Button>(w, "button7");
+                restore.Hide();
+                hot.Browser.GetMainFrame().LoadUrl(hot.Address);
+                Assert.True(Pump(() => restore.Visible));
                 Get<MaterialTabControl>(w, "materialTabControl1").SelectedTab = Get<TabPage>(w, "tabPage4");
                 Panel panel7 = Get<Panel>(w, "panel7");
                 CefWebBrowser page = Get<CefWebBrowser>(w, "cefWebBrowser3");
@@ -253,14 +257,21 @@ namespace Tests.Desktop
         }
 
         [Fact]
-        public void Button1OpensMeituFrm()
+        public void ALinkInTheGatheredListShowsItsArticleInTheOpenPreview()
         {
             using (WeChat w = Open())
             {
-                Click(w, "button1");
-                MeituFrm meitu = Application.OpenForms.OfType<MeituFrm>().Single();
-                Assert.True(meitu.Visible);
-                meitu.Close();
+                DataGridView grid = Get<DataGridView>(w, "dataGridView1");
+                grid.Rows.Add("1", "one", "https://mp.weixin.qq.com/s/one");
+                grid.Rows.Add("2", "two", "https://mp.weixin.qq.com/s/two");
+                Raise(grid, "OnCellClick", new DataGridViewCellEventArgs(2, 0));
+                PrevFrm preview = Application.OpenForms.OfType<PrevFrm>().Single();
+                CefWebBrowser page = (CefWebBrowser)preview.Controls[0];
+                Assert.True(Pump(() => page.Address == "https://mp.weixin.qq.com/s/one"));
+                Raise(grid, "OnCellClick", new DataGridViewCellEventArgs(2, 1));
+                Assert.Same(preview, Application.OpenForms.OfType<PrevFrm>().Single());
+                Assert.True(Pump(() => page.Address == "https://mp.weixin.qq.com/s/two"));
+                preview.Close();
             }
         }
 

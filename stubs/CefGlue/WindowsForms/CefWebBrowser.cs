@@ -26,14 +26,6 @@ namespace Xilium.CefGlue.WindowsForms
 
     public sealed class AddressChangedEventArgs : EventArgs
     {
-        public AddressChangedEventArgs(CefFrame frame, string address)
-        {
-            Frame = frame;
-            Address = address;
-        }
-
-        public CefFrame Frame { get; private set; }
-        public string Address { get; private set; }
     }
 
     public class CefWebBrowser : Control
@@ -100,7 +92,7 @@ namespace Xilium.CefGlue.WindowsForms
             frame.Loaded(url, source);
             Address = url;
             Invalidate();
-            if (AddressChanged != null) AddressChanged(this, new AddressChangedEventArgs(frame, url));
+            if (AddressChanged != null) AddressChanged(this, new AddressChangedEventArgs());
             if (LoadEnd != null) LoadEnd(this, new LoadEndEventArgs(frame));
         }
 
