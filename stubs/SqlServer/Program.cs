@@ -247,90 +247,32 @@ public partial class Session(TcpClient client, string dir)
         int t = m[p++];
         switch (t)
         {
-            case 0x1F: return null;
-            case 0x30: case 0x32: return (long)m[p++];
-            case 0x34: p += 2; return (long)BitConverter.ToInt16(m, p - 2);
-            case 0x38: p += 4; return (long)BitConverter.ToInt32(m, p - 4);
-            case 0x7F: p += 8; return BitConverter.ToInt64(m, p - 8);
-            case 0x3B: p += 4; return (double)BitConverter.ToSingle(m, p - 4);
-            case 0x3E: p += 8; return BitConverter.ToDouble(m, p - 8);
-            case 0x3D: p += 8; return Fixed(m, p - 8, 8, t);
-            case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24:
+            case 0x26:
                 {
                     p++;
                     int n = m[p++];
                     p += n;
-                    return n == 0 ? null : Fixed(m, p - n, n, t);
+                    return n == 0 ? null : Fixed(m, p - n, n);
                 }
-            case 0x6A: case 0x6C:
+            case 0xA7: case 0xE7:
                 {
-                    int scale = m[p + 2];
-                    p += 3;
-                    int n = m[p++];
-                    p += n;
-                    if (n == 0) return null;
-                    var mag = new System.Numerics.BigInteger(m.AsSpan(p - n + 1, n - 1), true);
-                    return (m[p - n] == 1 ? 1 : -1) * (double)mag / Math.Pow(10, scale);
-                }
-            case 0x28: case 0x29: case 0x2A: case 0x2B:
-                {
-                    if (t != 0x28) p++;
-                    int n = m[p++];
-                    p += n;
-                    return n == 0 ? null : throw new SqlError(8016, "The incoming tabular data stream (TDS) remote procedure call (RPC) protocol stream is incorrect: date/time parameters are not supported here.");
-                }
-            case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
-                {
-                    int max = BitConverter.ToUInt16(m, p);
+                    p += 7; // max length, collation
+                    int n = BitConverter.ToUInt16(m, p);
                     p += 2;
-                    bool text = t is not (0xA5 or 0xAD);
-                    if (text) p += 5;
-                    byte[] data;
-                    if (max == 0xFFFF)
-                    {
-                        long total = BitConverter.ToInt64(m, p);
-                        p += 8;
-                        if (total == -1) return null;
-                        var ms = new MemoryStream();
-                        for (int c; (c = BitConverter.ToInt32(m, p)) != 0; p += 4 + c) ms.Write(m, p + 4, c);
-                        p += 4;
-                        data = ms.ToArray();
-                    }
-                    else
-                    {
-                        int n = BitConverter.ToUInt16(m, p);
-                        p += 2;
-                        if (n == 0xFFFF) return null;
-                        data = m[p..(p + n)];
-                        p += n;
-                    }
-                    return !text ? data : t is 0xE7 or 0xEF ? Encoding.Unicode.GetString(data) : Encoding.Latin1.GetString(data);
-                }
-            case 0x23: case 0x63: case 0x22:
-                {
-                    p += 4 + (t == 0x22 ? 0 : 5);
-                    int n = BitConverter.ToInt32(m, p);
-                    p += 4;
-                    if (n == -1) return null;
+                    if (n == 0xFFFF) return null;
+                    var data = m[p..(p + n)];
                     p += n;
-                    return t == 0x22 ? m[(p - n)..p] : t == 0x63 ? Encoding.Unicode.GetString(m, p - n, n) : Encoding.Latin1.GetString(m, p - n, n);
+                    return t == 0xE7 ? Encoding.Unicode.GetString(data) : Encoding.Latin1.GetString(data);
                 }
             default: throw new SqlError(8016, $"The incoming tabular data stream (TDS) remote procedure call (RPC) protocol stream is incorrect: type 0x{t:X2} is not supported here.");
         }
     }
 
-    static object Fixed(byte[] m, int p, int n, int t) => (t, n) switch
+    static object Fixed(byte[] m, int p, int n) => n switch
     {
-        (0x6D, 4) => (double)BitConverter.ToSingle(m, p),
-        (0x6D, _) => BitConverter.ToDouble(m, p),
-        (0x6E or 0x3C, 8) => ((long)BitConverter.ToInt32(m, p) << 32 | BitConverter.ToUInt32(m, p + 4)) / 10000.0,
-        (0x6E, _) => BitConverter.ToInt32(m, p) / 10000.0,
-        (0x6F or 0x3D, 8) => Tsql.Format(new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(m, p)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(m, p + 4) / 0.3))),
-        (0x6F, _) => Tsql.Format(new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(m, p)).AddMinutes(BitConverter.ToUInt16(m, p + 2))),
-        (0x24, _) => new Guid(m.AsSpan(p, 16)).ToString().ToUpperInvariant(),
-        (_, 1) => (long)m[p],
-        (_, 2) => (long)BitConverter.ToInt16(m, p),
-        (_, 4) => (long)BitConverter.ToInt32(m, p),
+        1 => (long)m[p],
+        2 => (long)BitConverter.ToInt16(m, p),
+        4 => (long)BitConverter.ToInt32(m, p),
         _ => BitConverter.ToInt64(m, p),
     };
 

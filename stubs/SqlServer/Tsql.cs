@@ -33,8 +33,7 @@ public record Block(List<Node> Body) : Node;
 public class Parser(List<Tok> t)
 {
     static readonly HashSet<string> Starts = new(StringComparer.OrdinalIgnoreCase)
-    { "select", "insert", "update", "delete", "create", "drop", "alter", "if", "begin", "end", "else", "commit",
-      "rollback", "exec", "execute", "declare", "use", "print", "truncate", "set", "while", "return" };
+    { "select", "insert", "update", "delete", "create", "drop", "alter", "if", "begin", "end", "else" };
     int p;
 
     public List<Node> All()
@@ -63,7 +62,7 @@ public class Parser(List<Tok> t)
             p = save;
             return new If(cond, then, null);
         }
-        if (t[p].Is("begin") && !(p + 1 < t.Count && (t[p + 1].Is("tran") || t[p + 1].Is("transaction"))))
+        if (t[p].Is("begin"))
         {
             p++;
             var body = new List<Node>();
@@ -103,10 +102,8 @@ public class Parser(List<Tok> t)
             case "select":
                 if (prev.Is("union") || prev.Is("all") || prev.Is("as") || prev.Is("except") || prev.Is("intersect")) return false;
                 return !(r[0].Is("insert") && !r.Any(x => x.Is("values") || x.Is("select")));
-            case "drop": return !(p + 1 < t.Count && (t[p + 1].Is("column") || t[p + 1].Is("constraint")));
-            case "if": return !(prev.Is("table") || prev.Is("view") || prev.Is("index"));
+            case "drop": return !(p + 1 < t.Count && t[p + 1].Is("column"));
             case "update": case "delete": return !prev.Is("on");
-            case "set": return false;
             default: return true;
         }
     }
@@ -211,8 +208,7 @@ public static class Tsql
             case "datetime":
                 if (s == null) return Format(new DateTime(1900, 1, 1).AddDays(System.Convert.ToDouble(v, inv)));
                 if (s == "") return "1900-01-01 00:00:00.000";
-                if (DateTime.TryParse(s, inv, DateTimeStyles.AllowWhiteSpaces, out var dt)
-                    || DateTime.TryParseExact(s, ["yyyyMMdd", "yyyyMMdd HH:mm:ss", "yyyyMMdd HH:mm"], inv, DateTimeStyles.None, out dt))
+                if (DateTime.TryParse(s, inv, DateTimeStyles.AllowWhiteSpaces, out var dt))
                 {
                     if (dt.Year < 1753) throw new SqlError(242, $"The conversion of a {src} data type to a datetime data type resulted in an out-of-range value.");
                     return Format(dt);
@@ -227,38 +223,14 @@ public static class Tsql
         }
     }
 
-    /// <summary>T-SQL CONVERT(type, value [, style]).</summary>
-    static object ConvertFn(string type, object v, long style)
-    {
-        string kind = Kind(type) ?? "str";
-        if (kind != "str") return Convert(v, kind);
-        if (v is null or DBNull) return null;
-        string s;
-        if (style > 0 && v is string ds && DateTime.TryParse(ds, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d))
-            s = d.ToString(style switch { 112 => "yyyyMMdd", 111 => "yyyy/MM/dd", 108 => "HH:mm:ss", 23 => "yyyy-MM-dd", 120 => "yyyy-MM-dd HH:mm:ss", _ => "yyyy-MM-dd HH:mm:ss.fff" }, CultureInfo.InvariantCulture);
-        else s = (string)Convert(v, "str");
-        var m = Regex.Match(type, @"\((\d+)\)");
-        return m.Success && s.Length > int.Parse(m.Groups[1].Value) ? s[..int.Parse(m.Groups[1].Value)] : s;
-    }
-
-    /// <summary>T-SQL STR(float [, length [, decimals]]): right-justified, '*' when it does not fit.</summary>
-    static string Str(object v, long len, long dec)
-    {
-        if (v is null or DBNull) return null;
-        string s = ((double)Convert(v, "float")).ToString("F" + Math.Min(dec, 16), CultureInfo.InvariantCulture);
-        return s.Length > len ? new string('*', (int)len) : s.PadLeft((int)len);
-    }
+    /// <summary>T-SQL CONVERT(type, value).</summary>
+    static object ConvertFn(string type, object v) => Convert(v, Kind(type) ?? "str");
 
     public static void Functions(SqliteConnection c)
     {
         c.CreateFunction("getdate", () => Format(DateTime.Now));
         c.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
-        c.CreateFunction("convert", (string t, object v) => ConvertFn(t, v, 0), true);
-        c.CreateFunction("convert", (string t, object v, long st) => ConvertFn(t, v, st), true);
-        c.CreateFunction("len", (object v) => v is null or DBNull ? null : (object)(long)v.ToString().TrimEnd().Length, true);
-        c.CreateFunction("str", (object v) => Str(v, 10, 0), true);
-        c.CreateFunction("str", (object v, long l) => Str(v, l, 0), true);
-        c.CreateFunction("str", (object v, long l, long d) => Str(v, l, d), true);
+        c.CreateFunction("convert", (string t, object v) => ConvertFn(t, v), true);
     }
 
     /// <summary>SQL Server's error number and text for an error from SQLite or from the rewriting.</summary>
@@ -267,16 +239,11 @@ public static class Tsql
         if (e is SqlError se) return (se.Number, se.Message);
         string m = e is SqliteException ? Regex.Replace(e.Message, @"^SQLite Error \d+: '(.*)'\.$", "$1", RegexOptions.Singleline) : e.Message;
         Match x;
-        if ((x = Regex.Match(m, "^\u0001(\\d+)\u0001(.*)$", RegexOptions.Singleline)).Success) return (int.Parse(x.Groups[1].Value), x.Groups[2].Value);
         if ((x = Regex.Match(m, @"no such table: (?:\w+\.)?(.+)")).Success) return (208, $"Invalid object name '{x.Groups[1].Value}'.");
         if ((x = Regex.Match(m, @"(?:no such column: |has no column named )""?([^""]+)""?")).Success) return (207, $"Invalid column name '{x.Groups[1].Value.Split('.')[^1]}'.");
         if ((x = Regex.Match(m, @"UNIQUE constraint failed: (\w+)\.")).Success) return (2627, $"Violation of PRIMARY KEY constraint 'PK_{x.Groups[1].Value}'. Cannot insert duplicate key in object 'dbo.{x.Groups[1].Value}'.");
-        if ((x = Regex.Match(m, @"NOT NULL constraint failed: (\w+)\.(\w+)")).Success) return (515, $"Cannot insert the value NULL into column '{x.Groups[2].Value}', table 'dbo.{x.Groups[1].Value}'; column does not allow nulls. INSERT fails.");
         if ((x = Regex.Match(m, @"(?:table|view|index) ""?([^"" ]+)""? already exists")).Success) return (2714, $"There is already an object named '{x.Groups[1].Value}' in the database.");
-        if ((x = Regex.Match(m, @"no such function: (\w+)")).Success) return (195, $"'{x.Groups[1].Value}' is not a recognized built-in function name.");
         if ((x = Regex.Match(m, @"near ""(.*)"": syntax error")).Success) return (102, $"Incorrect syntax near '{x.Groups[1].Value}'.");
-        if ((x = Regex.Match(m, @"unknown database ""?(\w+)")).Success) return (911, $"Database '{x.Groups[1].Value}' does not exist. Make sure that the name is entered correctly.");
-        if ((x = Regex.Match(m, @"Must add values for the following parameters: (\S+?)[,.]?$")).Success) return (137, $"Must declare the scalar variable \"{x.Groups[1].Value}\".");
         if (m.Contains("database is locked")) return (1222, "Lock request time out period exceeded.");
         return (50000, m);
     }
@@ -351,19 +318,7 @@ public partial class Session
         string w = t[0].Text.ToLowerInvariant(), w2 = t.Count > 1 ? t[1].Text.ToLowerInvariant() : "";
         switch (w)
         {
-            case "set": case "print": Done(token, 0x01, 0); return;
             case "end": case "else": throw new SqlError(156, $"Incorrect syntax near the keyword '{w.ToUpperInvariant()}'.");
-            case "begin": BeginTran(); Done(token, 0x01, 0); return;
-            case "commit": case "rollback": EndTran(w == "commit", true); Done(token, 0x01, 0); return;
-            case "use":
-                if (inTran) throw new SqlError(226, "USE statement not allowed within multi-statement transaction.");
-                string old = cur;
-                Open(t[1].Text);
-                Env(1, cur, old);
-                Done(token, 0x01, 0);
-                return;
-            case "exec": case "execute":
-                throw new SqlError(2812, $"Could not find stored procedure '{(t.Count > 1 ? t[1].Text : "")}'.");
             case "create" when w2 == "database":
                 string name = t[2].Text.ToLowerInvariant();
                 if (!Regex.IsMatch(name, @"^\w+$")) throw new SqlError(102, $"Incorrect syntax near '{name}'.");
@@ -465,12 +420,6 @@ public partial class Session
                         r.Add(new Tok(K.Sym, $"(SELECT count(*) FROM sqlite_master WHERE rowid = ({Tsql.Join(General(args[0]))}) AND type = '{type}')"));
                         i = close;
                         continue;
-                    case "db_id" when args.Count == 1 && args[0].Count == 1 && args[0][0].Kind == K.Str:
-                        var dbs = Databases().ToList();
-                        int idx = dbs.IndexOf(args[0][0].Text.ToLowerInvariant());
-                        r.Add(new Tok(K.Sym, idx < 0 ? "NULL" : (idx + 1).ToString()));
-                        i = close;
-                        continue;
                 }
             }
             if (k.IsSym("+") && (r.Count > 0 && r[^1].Kind == K.Str || i + 1 < t.Count && t[i + 1].Kind == K.Str))
@@ -518,12 +467,9 @@ public partial class Session
         return parts;
     }
 
-    /// <summary>SELECT ... INTO target FROM ... becomes CREATE TABLE target AS SELECT ...; TOP n becomes LIMIT n.</summary>
+    /// <summary>SELECT ... INTO target FROM ... becomes CREATE TABLE target AS SELECT ...</summary>
     static List<Tok> Select(List<Tok> t)
     {
-        string limit = null;
-        int top = t[1].Is("distinct") ? 2 : 1;
-        if (t.Count > top + 1 && t[top].Is("top") && t[top + 1].Kind == K.Num) { limit = t[top + 1].Text; t.RemoveRange(top, 2); }
         int depth = 0;
         for (int i = 1; i < t.Count; i++)
         {
@@ -537,7 +483,6 @@ public partial class Session
                 break;
             }
         }
-        if (limit != null) t.AddRange([new Tok(K.Word, "LIMIT"), new Tok(K.Num, limit)]);
         return t;
     }
 
@@ -548,8 +493,7 @@ public partial class Session
         if (open >= t.Count || !t[open].IsSym("(")) return t;
         int close = Close(t, open);
         var defs = Split(t, open + 1, close).Where(d => d.Count > 0)
-            .Select(d => d[0].Is("constraint") || d[0].Is("primary") || d[0].Is("unique") || d[0].Is("foreign") || d[0].Is("check")
-                ? d.Where(x => !x.Is("clustered") && !x.Is("nonclustered")).ToList() : ColDef(d));
+            .Select(d => d[0].Is("primary") ? d : ColDef(d));
         var r = t[..(open + 1)];
         foreach (var d in defs) { if (r.Count > open + 1) r.Add(new Tok(K.Sym, ",")); r.AddRange(d); }
         r.Add(new Tok(K.Sym, ")"));
@@ -568,12 +512,8 @@ public partial class Session
             i = c + 1;
         }
         if (Tsql.Kind(d[1].Text) is "str" or "guid" || d[1].Text.Equals("text", StringComparison.OrdinalIgnoreCase)) r.Add(new Tok(K.Word, "COLLATE NOCASE"));
-        bool identity = false;
         for (; i < d.Count; i++)
         {
-            if (d[i].Is("collate")) { i++; continue; }
-            if (d[i].Is("identity")) { identity = true; if (i + 1 < d.Count && d[i + 1].IsSym("(")) i = Close(d, i + 1); continue; }
-            if (d[i].Is("clustered") || d[i].Is("nonclustered") || d[i].Is("rowguidcol")) continue;
             if (d[i].Is("default") && i + 2 < d.Count && d[i + 1].Kind == K.Word && d[i + 2].IsSym("("))
             {
                 int c = Close(d, i + 2);
@@ -582,9 +522,7 @@ public partial class Session
                 continue;
             }
             r.Add(d[i]);
-            if (identity && d[i].Is("key")) r.Add(new Tok(K.Word, "AUTOINCREMENT"));
         }
-        if (identity) r[1] = new Tok(K.Word, "INTEGER");
         return r;
     }
 

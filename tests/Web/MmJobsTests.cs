@@ -83,6 +83,7 @@ namespace Tests.Web
             Assert.Contains("deptname=\"Head office\"", doc);
             Assert.Contains("COLI_1=\"Widget\"", doc);
             string xsl = site.Text("apenewmodxsl.aspx");
+            new System.Xml.XmlDocument().LoadXml(xsl);
             Assert.Contains("<COL WIDTH=\"60\"", xsl);
             Assert.Contains("<xsl:value-of select=\"@COLI_1\" />", xsl);
         }

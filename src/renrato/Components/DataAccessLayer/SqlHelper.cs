@@ -72,11 +72,7 @@ namespace com.midarex.elvavan.DataAccessLayer
         {
             try
             {
-                // A transaction the server already ended has no connection left to roll back on.
-                if (command.Transaction != null && command.Transaction.Connection != null)
-                {
-                    command.Transaction.Rollback();
-                }
+                command.Transaction.Rollback();
             }
             finally
             {
