@@ -223,14 +223,12 @@ public static class Tsql
         }
     }
 
-    /// <summary>T-SQL CONVERT(type, value).</summary>
-    static object ConvertFn(string type, object v) => Convert(v, Kind(type) ?? "str");
-
     public static void Functions(SqliteConnection c)
     {
         c.CreateFunction("getdate", () => Format(DateTime.Now));
         c.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant());
-        c.CreateFunction("convert", (string t, object v) => ConvertFn(t, v), true);
+        // T-SQL CONVERT(type, value)
+        c.CreateFunction("convert", (string t, object v) => Convert(v, Kind(t) ?? "str"), true);
     }
 
     /// <summary>SQL Server's error number and text for an error from SQLite or from the rewriting.</summary>
