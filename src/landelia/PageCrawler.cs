@@ -24,7 +24,7 @@ namespace landelia {
             ThreadId = thid2;
         }
         public void ExtractLinks(int pid) {                   //取得页面中的连接
-            string re1String = @"<a[^>]+?href=""?([^>""" + "(\"\\s*TARGET=)]*)(\"\\s*TARGET=(.*))?\"?[^>]*>(?<text>(?!</a>).*?)</a>";
+            string re1String = @"<a[^>]+?href=""?(?<href>[^>""" + "(\"\\s*TARGET=)]*)(\"\\s*TARGET=(.*))?\"?[^>]*>(?<text>(?!</a>).*?)</a>";
             Regex regex = new Regex(re1String, RegexOptions.Compiled);
             MatchCollection matches = regex.Matches(PageContent);
             for (int i = 0; i < matches.Count; i++) {
@@ -49,7 +49,7 @@ namespace landelia {
         }
         public void CleanContent() {
             PageContent = PageContent.Replace("®", "®");
-            PageContent = Regex.Replace(PageContent, "<SCRIPT[^>]*?>.*?</SCRIPT>", "", RegexOptions.Compiled);
+            PageContent = Regex.Replace(PageContent, "<SCRIPT[^>]*?>.*?</SCRIPT>", "", RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline);
             PageContent = PageContent.Replace("  ", "");
             PageContent = Regex.Replace(PageContent, @"<(.[^>]*)>", "", RegexOptions.Compiled | RegexOptions.Singleline);
             Regex rg = new Regex(@"([\u4e00-\u9fa5]*[\w])");
@@ -76,7 +76,7 @@ namespace landelia {
                     Uri u = new Uri(url); Console.WriteLine(url);
                     WebRequest wq = WebRequest.Create(url);
                     wq.Timeout = AppConfig.p;
-                    WebResponse wr = wq.GetResponse();
+                    using (WebResponse wr = wq.GetResponse())
                     if (u.Equals(wr.ResponseUri)) {
                         string header = wr.Headers.ToString().ToLower();
                         Stream s1 = wr.GetResponseStream();                          // 声名一个 Stream 并 把返回的网页内容写进Stream 返回
@@ -110,7 +110,7 @@ namespace landelia {
                 string path = u.AbsolutePath;                 //获取url 文件名
                 if (path.LastIndexOf(".") == path.Length - 1) return ".notfind";
                 string geturlID = ".";
-                if (path.IndexOf(geturlID) != -1) return "";
+                if (path.IndexOf(geturlID) == -1) return "";
                 int pos = path.LastIndexOf(".");
                 strPostfix = path.Substring(pos + 1, 3);
                 if (strPostfix == "") return ".notdir";
@@ -181,7 +181,7 @@ namespace landelia {
                         myCmd.Parameters.AddWithValue("@webtitle", rt["webtitle"].ToString());
                         myCmd.ExecuteNonQuery();
                         AppConfig.n[ThreadId]++;
-                    } catch { continue; }
+                    } catch { Console.WriteLine("线程ID: " + ThreadId + " Error: " + rt["href"]); continue; }
                 }
                 PageTable.Clear(); LinkTable.Clear(); LinkTable.Dispose(); PageTable.Dispose(); myCmd.Dispose(); Connection.Dispose();
             }
