@@ -407,8 +407,9 @@ public partial class Session
                         r.Add(new Tok(K.Str, string.Concat(args[0].Select(x => x.Text))));
                         i += 1 + args[0].Count;
                         continue;
-                    case "object_id" when args.Count == 1 && args[0].Count == 1 && args[0][0].Kind == K.Str:
-                        var parts = Tsql.Lex(args[0][0].Text);
+                    case "object_id" when args.Count == 1 && args[0].Count == 1 && (args[0][0].Kind == K.Str || args[0][0].Text.StartsWith('@')):
+                        // the name as a string or as a parameter's value
+                        var parts = Tsql.Lex(args[0][0].Kind == K.Str ? args[0][0].Text : System.Convert.ToString(prms.FirstOrDefault(x => x.ParameterName.Equals(args[0][0].Text, StringComparison.OrdinalIgnoreCase))?.Value));
                         var (odb, oname, _) = Name(parts, 0);
                         r.Add(new Tok(K.Sym, $"(SELECT rowid FROM {(odb == null ? "" : $"\"{odb}\".")}sqlite_master WHERE type IN ('table','view') AND name = '{oname?.Replace("'", "''")}' COLLATE NOCASE)"));
                         i = close;

@@ -35,19 +35,26 @@ namespace renrato.Components.MM
             SqlCommand tranCommand1 = SqlHelper.GetTranCommand1(DBStr);
             try
             {
-                xmlString = lDom.InnerXml.Replace("'", "''");
+                xmlString = lDom.InnerXml;
                 XmlDocument document = new XmlDocument();
                 document.LoadXml(xmlString);
                 XmlNamespaceManager nsmgr = ConvertXml.getNamespaceManager_rsz(document.NameTable);
                 element = (XmlElement) document.SelectSingleNode("//rs:data/z:row", nsmgr);
                 s = element.GetAttribute("lasteditby");
+                tranCommand1.Parameters.AddWithValue("@tablename", element.GetAttribute("tablename"));
+                tranCommand1.Parameters.AddWithValue("@seldesc", element.GetAttribute("seldesc"));
+                tranCommand1.Parameters.AddWithValue("@searchset", element.GetAttribute("searchset"));
+                tranCommand1.Parameters.AddWithValue("@remark", element.GetAttribute("remark"));
+                tranCommand1.Parameters.AddWithValue("@lasteditby", s);
+                tranCommand1.Parameters.AddWithValue("@datatype", element.GetAttribute("datatype"));
+                tranCommand1.Parameters.AddWithValue("@selno", "");
                 if (element.GetAttribute("editmode") != "1")
                 {
                     num = Convert.ToInt16(element.GetAttribute("datatype"));
                 }
                 if (element.GetAttribute("editmode") != "3")
                 {
-                    tranCommand1.CommandText = "select   count(*)   from   sysobjects   where   id   =   object_id('" + element.GetAttribute("tablename") + "')";
+                    tranCommand1.CommandText = "select   count(*)   from   sysobjects   where   id   =   object_id(@tablename)";
                     if (Convert.ToInt16(tranCommand1.ExecuteScalar()) == 0)
                     {
                         SqlHelper.SqlRollback(tranCommand1);
@@ -58,13 +65,8 @@ namespace renrato.Components.MM
                     {
                         child = (XmlElement) list[i];
                         SqlCommand command1 = tranCommand1;
-                        string[] textArray1 = new string[5];
-                        textArray1[0] = "select count(*) from    syscolumns  a inner join sysObjects c on a.id   =   c.id  where c.name='";
-                        textArray1[1] = element.GetAttribute("tablename");
-                        textArray1[2] = "' and a.name='";
-                        textArray1[3] = child.GetAttribute("selno");
-                        textArray1[4] = "'";
-                        command1.CommandText = string.Concat(textArray1);
+                        command1.Parameters["@selno"].Value = child.GetAttribute("selno");
+                        command1.CommandText = "select count(*) from    syscolumns  a inner join sysObjects c on a.id   =   c.id  where c.name=@tablename and a.name=@selno";
                         if (Convert.ToInt16(tranCommand1.ExecuteScalar()) == 0)
                         {
                             SqlHelper.SqlRollback(tranCommand1);
@@ -88,75 +90,35 @@ namespace renrato.Components.MM
                             num++;
                         }
                         SqlCommand command2 = tranCommand1;
-                        object[] objArray1 = new object[13];
+                        object[] objArray1 = new object[3];
                         objArray1[0] = "insert ammselset(datatype,tablename,seldesc,searchset,remark,lasteditby) values(N'";
                         objArray1[1] = num;
-                        objArray1[2] = "',N'";
-                        objArray1[3] = element.GetAttribute("tablename");
-                        objArray1[4] = "',N'";
-                        objArray1[5] = element.GetAttribute("seldesc");
-                        objArray1[6] = "',N'";
-                        objArray1[7] = element.GetAttribute("searchset");
-                        objArray1[8] = "',N'";
-                        objArray1[9] = element.GetAttribute("remark");
-                        objArray1[10] = "',N'";
-                        objArray1[11] = s;
-                        objArray1[12] = "')";
+                        objArray1[2] = "',@tablename,@seldesc,@searchset,@remark,@lasteditby)";
                         command2.CommandText = string.Concat(objArray1);
                         tranCommand1.ExecuteNonQuery();
                         SqlCommand command3 = tranCommand1;
-                        objArray1 = new object[9];
+                        objArray1 = new object[5];
                         objArray1[0] = "insert asypara(parano,pvalue,pvaluedesc)values('DATA1TP','";
                         objArray1[1] = num;
-                        objArray1[2] = "',N'";
-                        objArray1[3] = element.GetAttribute("seldesc");
-                        objArray1[4] = "');insert asypara(parano,pvalue,pvaluedesc)values('DATATP','";
-                        objArray1[5] = num;
-                        objArray1[6] = "',N'";
-                        objArray1[7] = element.GetAttribute("seldesc");
-                        objArray1[8] = "')";
+                        objArray1[2] = "',@seldesc);insert asypara(parano,pvalue,pvaluedesc)values('DATATP','";
+                        objArray1[3] = num;
+                        objArray1[4] = "',@seldesc)";
                         command3.CommandText = string.Concat(objArray1);
                         tranCommand1.ExecuteNonQuery();
                         break;
 
                     case "2":
                         SqlCommand command4 = tranCommand1;
-                        string[] textArray2 = new string[13];
-                        textArray2[0] = "update ammselset set tablename=N'";
-                        textArray2[1] = element.GetAttribute("tablename");
-                        textArray2[2] = "',seldesc=N'";
-                        textArray2[3] = element.GetAttribute("seldesc");
-                        textArray2[4] = "',searchset=N'";
-                        textArray2[5] = element.GetAttribute("searchset");
-                        textArray2[6] = "',remark=N'";
-                        textArray2[7] = element.GetAttribute("remark");
-                        textArray2[8] = "',lasteditby=N'";
-                        textArray2[9] = element.GetAttribute("lasteditby");
-                        textArray2[10] = "',lasteditdt=getdate() where datatype='";
-                        textArray2[11] = element.GetAttribute("datatype");
-                        textArray2[12] = "'";
-                        command4.CommandText = string.Concat(textArray2);
+                        command4.CommandText = "update ammselset set tablename=@tablename,seldesc=@seldesc,searchset=@searchset,remark=@remark,lasteditby=@lasteditby,lasteditdt=getdate() where datatype=@datatype";
                         tranCommand1.ExecuteNonQuery();
                         SqlCommand command5 = tranCommand1;
-                        textArray2 = new string[5];
-                        textArray2[0] = "update asypara set pvaluedesc=N'";
-                        textArray2[1] = element.GetAttribute("seldesc");
-                        textArray2[2] = "' where pvalue='";
-                        textArray2[3] = element.GetAttribute("datatype");
-                        textArray2[4] = "' and (parano='DATA1TP' or parano='DATATP')";
-                        command5.CommandText = string.Concat(textArray2);
+                        command5.CommandText = "update asypara set pvaluedesc=@seldesc where pvalue=@datatype and (parano='DATA1TP' or parano='DATATP')";
                         tranCommand1.ExecuteNonQuery();
                         break;
 
                     case "3":
                         SqlCommand command6 = tranCommand1;
-                        string[] textArray3 = new string[5];
-                        textArray3[0] = "delete ammselset where datatype='";
-                        textArray3[1] = element.GetAttribute("datatype");
-                        textArray3[2] = "';delete asypara where pvalue='";
-                        textArray3[3] = element.GetAttribute("datatype");
-                        textArray3[4] = "' and (parano='DATA1TP' or parano='DATATP')";
-                        command6.CommandText = string.Concat(textArray3);
+                        command6.CommandText = "delete ammselset where datatype=@datatype;delete asypara where pvalue=@datatype and (parano='DATA1TP' or parano='DATATP')";
                         tranCommand1.ExecuteNonQuery();
                         break;
                 }
