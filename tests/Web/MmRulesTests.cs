@@ -91,6 +91,21 @@ namespace Tests.Web
             Assert.Null(MmSite.Scalar("erp", "select dotype from asyalert where refno=@v0 and funcno=@v1", no, model));
         }
 
+        [Fact]
+        public void DocumentOutsideTheFlowIsRefusedWhenItsProcedureFails()
+        {
+            string model = site.NewModel("Loans");
+            // The function taken out of the flow, which no page of this module does: with no
+            // procedure set, its documents are confirmed at once; a failing procedure refuses them.
+            MmSite.Scalar("erp", "update asymod3 set isworkflow='0' where funcno=@v0", model);
+            string no = site.NewDocument(model, "Laptop");
+            Assert.Equal(1, System.Convert.ToInt32(MmSite.Scalar("erp", "select dook from apemodn" + model.Substring(0, 7) + "h where newtb_no=@v0", no)));
+            MmSite.Scalar("erp", "update apemodseth set spname='mm_loancheck' where modset_no=@v0", model);
+            string failed = site.Post("apenewmoditem.aspx?save=1&curFunc_no=" + model, MmSite.Rows("editmode='1' newtb_no='' newtb_nm='Phone' dodt='2024-05-04' createby='tester' lasteditby='tester'"));
+            Assert.False(failed.StartsWith("ok:"), failed);
+            Assert.Equal(1, System.Convert.ToInt32(MmSite.Scalar("erp", "select count(*) from apemodn" + model.Substring(0, 7) + "h")));
+        }
+
         [Theory]
         [InlineData("erp;drop table asypara")]
         [InlineData("nosuchdb")]

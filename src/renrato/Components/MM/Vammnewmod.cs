@@ -98,7 +98,7 @@ namespace renrato.Components.MM
                 {
                     case "1":
                         tempstr1 = "insert apemodn" + Fldvalue.Substring(0, 7) + "h(newtb_no,newtb_nm,dodt,doby,dept_no,remark1,remark2,remark3,remark4,remark5,remark6,remark7,remark8,remark9,remark10,createby,lasteditby";
-                        str_sql = ") values('" + newtb_no + "',N'" + lrow.GetAttribute("newtb_nm") + "','" + remark + "',N'"
+                        str_sql = ") values('" + newtb_no + "',N'" + lrow.GetAttribute("newtb_nm") + "',@dodt,N'"
                             + lrow.GetAttribute("doby") + "',N'"
                             + lrow.GetAttribute("dept_no") + "',N'"
                             + lrow.GetAttribute("remark1") + "',N'"
@@ -129,11 +129,13 @@ namespace renrato.Components.MM
                         dr.Close();
                         tempstr1 = tempstr1 + str_sql + ")";
                         lCommand.CommandText = tempstr1;
+                        lCommand.Parameters.AddWithValue("@dodt", remark.Replace("''", "'"));
                         lCommand.ExecuteNonQuery();
+                        lCommand.Parameters.Clear();
                         break;
                     case "2":
-                        tempstr1 = "update apemodn" + Fldvalue.Substring(0, 7) + "h set newtb_nm=N'" + lrow.GetAttribute("newtb_nm") + "',dodt='" + remark
-                            + "',doby='" + lrow.GetAttribute("doby") + "',dept_no=N'" + lrow.GetAttribute("dept_no") + "',remark1=N'"
+                        tempstr1 = "update apemodn" + Fldvalue.Substring(0, 7) + "h set newtb_nm=N'" + lrow.GetAttribute("newtb_nm") + "',dodt=@dodt"
+                            + ",doby='" + lrow.GetAttribute("doby") + "',dept_no=N'" + lrow.GetAttribute("dept_no") + "',remark1=N'"
                             + lrow.GetAttribute("remark1") + "',remark2=N'"
                             + lrow.GetAttribute("remark2") + "',remark3=N'"
                             + lrow.GetAttribute("remark3") + "',remark4=N'"
@@ -156,7 +158,8 @@ namespace renrato.Components.MM
                             {
                                 tempvalue = tempvalue.Substring(0, 10);
                             }
-                            tempstr1 = tempstr1 + "," + dr["colid"].ToString().Trim() + "=N'" + tempvalue + "'";
+                            tempstr1 = tempstr1 + "," + dr["colid"].ToString().Trim() + "=@" + dr["colid"].ToString().Trim();
+                            lCommand.Parameters.AddWithValue("@" + dr["colid"].ToString().Trim(), tempvalue.Replace("''", "'"));
                             if (System.Convert.ToInt16(dr["datatype"].ToString()) > 16 && System.Convert.ToInt16(dr["datatype"].ToString()) != 19)
                             {
                                 tempstr1 = tempstr1 + "," + dr["colid"].ToString().Trim() + "_name=N'" + lrow.GetAttribute(dr["colid"].ToString().Trim() + "_name") + "'";
@@ -165,7 +168,9 @@ namespace renrato.Components.MM
                         dr.Close();
                         tempstr1 = tempstr1 + str_sql;
                         lCommand.CommandText = tempstr1;
+                        lCommand.Parameters.AddWithValue("@dodt", remark.Replace("''", "'"));
                         lCommand.ExecuteNonQuery();
+                        lCommand.Parameters.Clear();
 
                         break;
                     case "3":
@@ -347,7 +352,7 @@ namespace renrato.Components.MM
                 command.Parameters.AddWithValue("@modset_no", funcno ?? "");
                 temp = command.ExecuteScalar();
                 command.Parameters.Clear();
-                if (!System.Convert.IsDBNull(temp))
+                if (System.Convert.ToString(temp) != "")
                 {
                     tempstr = (string)temp;
                     if (doType == 1)
@@ -379,7 +384,7 @@ namespace renrato.Components.MM
             }
             catch (System.Exception ex)
             {
-                string Re = ex.Message + "-" + ex.InnerException + "-" + ex.Source + ex.StackTrace + "-" + ex.TargetSite;
+                string Re = "error:" + ex.Message + "-" + ex.InnerException + "-" + ex.Source + ex.StackTrace + "-" + ex.TargetSite;
                 return Re;
             }
         }
