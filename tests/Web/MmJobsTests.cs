@@ -41,16 +41,21 @@ namespace Tests.Web
         public void SearchSettingIsSavedAndBuildsTheSearchFieldsOfItsFunction()
         {
             Assert.Contains("ammsetseachEdit.aspx", site.Text("ammsetseachlist.aspx"));
-            Assert.Contains("<option value=\"3\">Attachment</option>", site.Text("ammsetseachEdit.aspx?editmode=1"));
+            string edit = site.Text("ammsetseachEdit.aspx?editmode=1");
+            Assert.Contains("<option value=\"3\">Attachment</option>", edit);
+            Assert.Contains("<option value=\"17\">Customer</option>", edit);
+            Assert.Contains("value=\"1\">Yes", edit);
             string ok = site.Post("ammsetseachItem.aspx?save=1", MmSite.Rows(
                 "editmode='1' curmodu='MM' cursect='MM_BA' modset_no1='' modset_no='' c_desc='Find users' createby='tester' lasteditby='tester' dodt='2024-05-01'",
-                "<z:row editmode='1' dataname='User' sortno='1' datatype='1' data_length='20' remark='' formula='userno' dbid='asyuser' createby='tester' lasteditby='tester' />"));
+                "<z:row editmode='1' dataname='User' sortno='1' datatype='1' data_length='20' remark='' formula='userno' dbid='asyuser' createby='tester' lasteditby='tester' />"
+                + "<z:row editmode='1' dataname='Part' sortno='2' datatype='4' data_length='10' remark='' formula='' dbid='' createby='tester' lasteditby='tester' />"));
             Assert.StartsWith("ok:", ok);
             string func = ok.Substring(3);
             Assert.Contains("dataname=\"User\"", site.Text("ammsetseachItem.aspx?modset_no=" + func));
             string search = site.Text("ammNewseachlist.aspx?pCurfunc=" + func);
             Assert.Contains("<title>Find users</title>", search);
             Assert.Contains("id=COLH_1 name=w1", search);
+            Assert.Contains("id=COLH_2 name=w1", search);
             Assert.Contains("id=\"F_COLH_1\" value=\"userno\" dbid=\"asyuser\"", search);
         }
 

@@ -38,10 +38,28 @@ namespace Tests.Web
         }
 
         [Fact]
-        public void SearchSettingOnATakenFunctionNumberIsRefused()
+        public void SearchSettingGoesIntoAModuleWithoutSectionsAndASectionWithoutFunctions()
+        {
+            // A new module put in an existing section has no section of its own.
+            string first = site.Post("ammsetseachItem.aspx?save=1", MmSite.Rows(
+                "editmode='1' curmodu='1' curmodu_desc='Stores' cursect='MM_BA' modset_no1='' modset_no='' c_desc='Find stock' createby='tester' lasteditby='tester' dodt=''")).Substring(3);
+            string modu = (string)MmSite.Scalar("erp", "select curmodu from apemodseth where modset_no=@v0", first);
+            // A function moved out of its new section leaves that section without functions.
+            string moved = site.Post("ammsetseachItem.aspx?save=1", MmSite.Rows(
+                "editmode='1' curmodu='MM' cursect='1' cursect_desc='Extra' modset_no1='' modset_no='' c_desc='Find parts' createby='tester' lasteditby='tester' dodt=''")).Substring(3);
+            Assert.Equal("ok:" + moved, site.Post("ammsetseachItem.aspx?save=1", MmSite.Rows(
+                "editmode='2' curmodu='MM' cursect='MM_BA' modset_no1='" + moved.Substring(0, 7) + "' modset_no='" + moved + "' c_desc='Find parts' spname='' createby='tester' lasteditby='tester' dodt=''")));
+            Assert.StartsWith("ok:", site.Post("ammsetseachItem.aspx?save=1", MmSite.Rows(
+                "editmode='1' curmodu='" + modu + "' cursect='" + moved.Substring(8) + "' modset_no1='' modset_no='' c_desc='Find bins' createby='tester' lasteditby='tester' dodt=''")));
+        }
+
+        [Fact]
+        public void SearchSettingOrFormModelOnATakenFunctionNumberIsRefused()
         {
             Assert.Equal("10", site.Post("ammsetseachItem.aspx?save=1", MmSite.Rows(
                 "editmode='1' curmodu='MM' cursect='MM_BA' modset_no1='' modset_no='MM_BA_BA' c_desc='Clash' createby='tester' lasteditby='tester' dodt=''")));
+            Assert.Equal("10", site.Post("apemodsetitem.aspx?save=1", MmSite.Rows(
+                "editmode='1' curmodu='MM' cursect='MM_BA' modset_no1='' modset_no='MM_BA_BA' c_desc='Clash' spname='' remark='' createby='tester' lasteditby='tester'")));
             Assert.Equal(0, System.Convert.ToInt32(MmSite.Scalar("erp", "select count(*) from apemodseth where modset_no=@v0", "MM_BA_BA")));
             Assert.StartsWith("ok:", site.Post("ammsetselItem.aspx?save=1", MmSite.Rows("editmode='1' tablename='asyuser' seldesc='After' lasteditby='tester'")));
         }
@@ -67,12 +85,28 @@ namespace Tests.Web
             string edit = site.Text("apenewmodedit.aspx?editmode=1&curFunc_no=" + model);
             Assert.Contains("id=COLH_4 readonly=1", edit);
             Assert.DoesNotContain(">Qty</td>", edit);
+            // The customer field gives its column to a vendor field.
+            string customer = Regex.Match(item, "seqno=\"([^\"]+)\" dataname=\"Customer\"").Groups[1].Value;
+            Assert.Equal("ok:" + model, site.Post("apemodsetitem.aspx?save=1", MmSite.Rows(
+                "editmode='2' curmodu='" + model.Substring(14) + "' cursect='" + model.Substring(8) + "' modset_no1='" + model.Substring(0, 7) + "' modset_no='" + model + "' c_desc='Visits' spname='' remark='' createby='tester' lasteditby='tester'",
+                "<z:row_1><z:row editmode='3' seqno='" + customer + "' datatype='17' colid='COLH_2' />"
+                + "<z:row editmode='1' dataname='Vendor' sortno='5' readonly='0' datatype='18' data_length='10' colid='COLH_2' /></z:row_1>")));
+            Assert.Contains("selvendno(COLH_2", site.Text("apenewmodedit.aspx?editmode=1&curFunc_no=" + model));
 
             Assert.Equal("ok:" + model, site.Post("apemodsetitem.aspx?save=1", MmSite.Rows(
                 "editmode='3' curmodu='" + model.Substring(14) + "' cursect='" + model.Substring(8) + "' modset_no1='" + model.Substring(0, 7) + "' modset_no='" + model + "'")));
             Assert.DoesNotContain("z:row", site.Text("apemodsetitem.aspx?modset_no=" + model));
             Assert.Contains("<h3>New form</h3>", site.Text("apenewmodlist.aspx?pCurfunc=" + model));
             Assert.Equal(0, System.Convert.ToInt32(MmSite.Scalar("erp", "select count(*) from sysobjects where name=@v0", "apemodn" + model.Substring(0, 7) + "h")));
+        }
+
+        [Fact]
+        public void FormModelInANewSectionOfAModuleWithoutSectionsGetsItsTables()
+        {
+            // A new module put in an existing section has no section of its own.
+            string first = site.NewModel("Stock", "1", "MM_BA");
+            string model = site.NewModel("Stock count", (string)MmSite.Scalar("erp", "select curmodu from apemodseth where modset_no=@v0", first));
+            Assert.Equal(1, System.Convert.ToInt32(MmSite.Scalar("erp", "select count(*) from sysobjects where name=@v0", "apemodn" + model.Substring(0, 7) + "h")));
         }
 
         [Fact]

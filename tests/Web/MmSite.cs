@@ -65,11 +65,12 @@ namespace Tests.Web
         }
 
         // A form model (function) with a number and a customer field in the head, a remark
-        // label, and a text and a number column in the body; returns its number.
-        public string NewModel(string name)
+        // label, and a text and a number column in the body, by default in a new module and
+        // section; returns its number.
+        public string NewModel(string name, string curmodu = "1", string cursect = "1")
         {
             string ok = Post("apemodsetitem.aspx?save=1", Rows(
-                "editmode='1' curmodu='1' curmodu_desc='Test module' cursect='1' cursect_desc='Test section' modset_no1='' modset_no='' c_desc='" + name + "' spname='' remark='' createby='tester' lasteditby='tester' dodt=''",
+                "editmode='1' curmodu='" + curmodu + "' curmodu_desc='Test module' cursect='" + cursect + "' cursect_desc='Test section' modset_no1='' modset_no='' c_desc='" + name + "' spname='' remark='' createby='tester' lasteditby='tester' dodt=''",
                 "<z:row_1><z:row editmode='1' dataname='Amount' sortno='1' readonly='0' datatype='0' data_length='10' colid='' />"
                 + "<z:row editmode='1' dataname='Customer' sortno='2' readonly='0' datatype='17' data_length='10' colid='' />"
                 + "<z:row editmode='1' dataname='Deliver to' sortno='3' readonly='0' datatype='13' data_length='20' colid='' /></z:row_1>"

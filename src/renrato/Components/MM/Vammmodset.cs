@@ -516,6 +516,13 @@ namespace renrato.Components.MM
                             case 3:
                                 break;
                             case 4:
+                                advstr = advstr + "<td width='150' class='newaddtbleft' nowrap>" + dr["dataname"].ToString().Trim() + "："
+                                    + "</td><td><input type=\"text\" id=" + dr["colid"].ToString().Trim() + " name=w1 onkeyup=\"dosetfocus(this,'w1')\" maxlength=" + Convert.ToInt16(dr["data_length"].ToString()) + " onchange=\"headchange(this,'" + dr["colid"].ToString().Trim() + "');checkchang(this,'PRMM_ID" + dr["sortno"].ToString().Trim().Replace("-", "_") + "')\" size=\"" + Convert.ToInt16(dr["data_length"].ToString()) + "\">\t";
+                                advstr = advstr + "<button id=\"selbutton\" class=\"selbutton\" name='selbutton' onclick=\"selpartno(" + dr["colid"].ToString().Trim() + ",'" + dr["colid"].ToString().Trim() + "')\">...</button> ";
+                                advstr = advstr + "<input type=\"text\" id=" + dr["colid"].ToString().Trim() + "_desc readonly=1 class=readonly "
+                                       + " onchange=\"headchange(this,'" + dr["colid"].ToString().Trim() + "_desc');\" size=\"" + Convert.ToInt16(dr["data_length"].ToString()) * 1.5 + "\">\t";
+                                advstr = advstr + "<input type=\"text\" id=" + dr["colid"].ToString().Trim() + "_size readonly=1 class=readonly "
+                                       + " onchange=\"headchange(this,'" + dr["colid"].ToString().Trim() + "_size');\" size=\"" + Convert.ToInt16(dr["data_length"].ToString()) * 1.5 + "\">\t</td> </tr>";
                                 break;
                             default:
                                 if (Convert.ToInt16(dr["datatype"].ToString()) > 100 && Convert.ToInt16(dr["datatype"].ToString()) != 9999)
@@ -860,12 +867,13 @@ namespace renrato.Components.MM
         public string headstr(string fldName,string DBStr)
         {
             string headstr = "";
+            SqlCommand mycm = null;
 
             try
             {
                 string rs;
                 rs = "select * from apemodsetii where modset_no=@modset_no order by sortno";
-                SqlCommand mycm = SqlHelper.GetCommand1(DBStr);
+                mycm = SqlHelper.GetCommand1(DBStr);
                 mycm.CommandText = rs;
                 mycm.Parameters.AddWithValue("@modset_no", fldName);
                 SqlDataReader dr = mycm.ExecuteReader();
@@ -890,6 +898,8 @@ namespace renrato.Components.MM
             }
             catch
             {
+                if (mycm != null)
+                    SqlHelper.EndCommand(mycm);
                 return "";
             }
         }
@@ -1294,6 +1304,10 @@ namespace renrato.Components.MM
                         {
                             sql = sql + " alter table " + QuoteName("apemodn" + doc_no.Substring(0, 7) + "h") + " drop column " + QuoteName(el.GetAttribute("colid")) + ";";
 
+                            if (Convert.ToInt16(el.GetAttribute("datatype").Trim()) > 16 && Convert.ToInt16(el.GetAttribute("datatype").Trim()) != 19)
+                            {
+                                sql = sql + " alter table " + QuoteName("apemodn" + doc_no.Substring(0, 7) + "h") + " drop column " + QuoteName(el.GetAttribute("colid") + "_name") + ";";
+                            }
                         }
                     }
 
@@ -1443,7 +1457,12 @@ namespace renrato.Components.MM
 
                 if (result != 2)
                 {
-                    FlowFunc(doc_no, funcdesc, cursect, sectdesc, curmodu, modudesc, result, mycm);
+                    RspStr = FlowFunc(doc_no, funcdesc, cursect, sectdesc, curmodu, modudesc, result, mycm);
+                    if (!RspStr.StartsWith("ok:"))
+                    {
+                        SqlHelper.SqlRollback(mycm);
+                        return RspStr;
+                    }
                 }
 				
 				SqlHelper.SqlCommit(mycm);
@@ -1496,7 +1515,7 @@ namespace renrato.Components.MM
                         {
                             command.CommandText = "select max(sortno) as sortno from asyMod2 where moduno='" + curmodu + "'";
                             rcnt1 = command.ExecuteScalar();
-                            if (rcnt1 != null)
+                            if (rcnt1 != null && !Convert.IsDBNull(rcnt1))
                                 rec_c = System.Convert.ToInt16(rcnt1) + 1;
                         }
                         else
@@ -1512,7 +1531,7 @@ namespace renrato.Components.MM
                         {
                             command.CommandText = "select max(sortno) as sortno from asyMod3  where sectno='" + cursect + "'";
                             rcnt1 = command.ExecuteScalar();
-                            if (rcnt1 != null)
+                            if (rcnt1 != null && !Convert.IsDBNull(rcnt1))
                                 rec_func = System.Convert.ToInt16(rcnt1) + 1;
                         }
                         else
@@ -1530,7 +1549,7 @@ namespace renrato.Components.MM
                         }
 
                         sql = "insert into asyMod3(moduno,sectno,funcno,sortno,funcdesc,webpage,createby,lasteditby,isworkflow) values(N'" + curmodu + "',N'" + cursect + "', N'" + Fldvalue + "',"
-                            + rec_func + ",'" + Fldname + "','../MM/apenewmodlist.asp','supervisor','supervisor','1')";
+                            + rec_func + ",N'" + Fldname + "','../MM/apenewmodlist.asp','supervisor','supervisor','1')";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
@@ -1656,7 +1675,7 @@ namespace renrato.Components.MM
                         command.ExecuteNonQuery();
 
                         //创建视图
-                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + Fldvalue + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + Fldvalue + "_v");
+                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v");
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
 

@@ -154,7 +154,7 @@ namespace renrato.Components.MM
                         {
                             tranCommand1.CommandText = "select max(sortno) as sortno from asyMod2 where moduno='" + curmodu + "'";
                             obj2 = tranCommand1.ExecuteScalar();
-                            if (obj2 != null)
+                            if ((obj2 != null) && !Convert.IsDBNull(obj2))
                             {
                                 num3 = Convert.ToInt16(obj2) + 1;
                             }
@@ -177,7 +177,7 @@ namespace renrato.Components.MM
                         {
                             tranCommand1.CommandText = "select max(sortno) as sortno from asyMod3  where sectno='" + str8 + "'";
                             obj3 = tranCommand1.ExecuteScalar();
-                            if (obj3 != null)
+                            if ((obj3 != null) && !Convert.IsDBNull(obj3))
                             {
                                 num4 = Convert.ToInt16(obj3) + 1;
                             }

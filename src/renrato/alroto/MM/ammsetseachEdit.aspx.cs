@@ -19,9 +19,17 @@ namespace renrato.alroto.MM
             flowtype = Request.QueryString["flowtype"];
             base.Page_Load();
             LoadLanguageTags("PR");
-            Components.SY.VasyParaList.GetVAsyparaS("SEARCH", "DATA1TP", (string)Session["DBStr"]);
+            Components.SY.VasyParaList.GetVAsyparaS("SEARCH", "RDCHK", (string)Session["DBStr"]);
+            RDCHK_1.DataSource = Components.SY.VasyParaList.VAsyparaS;
+            RDCHK_1.DataBind();
+            RDCHK_2.DataSource = Components.SY.VasyParaList.VAsyparaS;
+            RDCHK_2.DataBind();
+            Components.SY.VasyParaList.GetVAsyparaS("SEARCH", "DATATP", (string)Session["DBStr"]);
             DATATP_1.DataSource = Components.SY.VasyParaList.VAsyparaS;
             DATATP_1.DataBind();
+            Components.SY.VasyParaList.GetVAsyparaS("SEARCH", "DATA1TP", (string)Session["DBStr"]);
+            DATATP_2.DataSource = Components.SY.VasyParaList.VAsyparaS;
+            DATATP_2.DataBind();
         }
 
         protected override void OnInit(EventArgs e)

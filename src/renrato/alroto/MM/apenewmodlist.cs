@@ -26,10 +26,11 @@ namespace renrato.alroto.MM
 				base.Page_Load();
 				base.LoadLanguageTags("PR");
 			}
+			SqlCommand objcmd=null;
 			try
 			{
 				string mysql="";
-				SqlCommand objcmd=com.midarex.elvavan.DataAccessLayer.SqlHelper.GetCommand1((string)Session["DBStr"]);
+				objcmd=com.midarex.elvavan.DataAccessLayer.SqlHelper.GetCommand1((string)Session["DBStr"]);
 				mysql="select funcdesc from asymod3 where funcno=@funcno";
 
 				objcmd.CommandText=mysql;
@@ -51,6 +52,8 @@ namespace renrato.alroto.MM
 			}
 			catch
 			{
+				if (objcmd!=null)
+					com.midarex.elvavan.DataAccessLayer.SqlHelper.EndCommand(objcmd);
 				curfunname=base.GetString("newmode");
 			}
 		}
