@@ -6,18 +6,15 @@ namespace MaterialSkin
 {
        /// <summary>
        /// Builds JavaScript source that exposes every public method of obj under the global name
-       /// jsName. The header comes first, then one stub per method is appended, for registration
-       /// together with a CefJsV8Handler.
+       /// jsName. The header comes first, then one stub per method is appended and the wrapping
+       /// function is closed, for registration together with a CefJsV8Handler.
        /// </summary>
        public class CefJavaScriptEx
        {
               [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
               public static string CreateJsCodeByObject(object obj,string jsName)
               {
-                     string Str = "window."+jsName+" || ("+jsName+" = {}); (function(){ "+jsName+".{0} = function() { "+
-                            " var requestObj = native function {0}(); " +
-	                            "	return requestObj({1}); "+
-                            " };})()";
+                     string Str = "window."+jsName+" || ("+jsName+" = {}); (function(){ ";
                      try
                      {
                             Type type = obj.GetType();
@@ -50,11 +47,11 @@ namespace MaterialSkin
                                    // The stub declares a native function with the .NET method
                                    // name. That name is what Execute receives and looks up by
                                    // reflection.
-                                   jsCode = jsName+"."+MethodName+"("+paraNames+")" +
+                                   jsCode = jsName+"."+MethodName+" = function("+paraNames+")" +
                                           "{" +
-                                                 "	var requestObj = native function "+MethodName+"("+paraNames+"); " +
-	                                          "	return requestObj."+MethodName+"("+paraNames+"); "+
-                                          "}";
+                                                 "	native function "+MethodName+"("+paraNames+"); " +
+	                                          "	return "+MethodName+"("+paraNames+"); "+
+                                          "};";
 
                                    Str = Str + jsCode;
                             }
@@ -65,7 +62,7 @@ namespace MaterialSkin
                             // source built so far is still returned.
                             System.Windows.Forms.MessageBox.Show(ex.Message);
                      }
-                     Str += "";
+                     Str += "})();";
                      return Str;
               }
               
@@ -94,14 +91,17 @@ namespace MaterialSkin
                      Type type = JsObject.GetType();
 
                      // The lookup is case-sensitive. GetMethod(string) throws
-                     // AmbiguousMatchException when the name is overloaded.
+                     // AmbiguousMatchException when the name is overloaded; that, and any
+                     // failure of the call below, is reported to script as an exception.
+                     try
+                     {
                      MethodInfo methodInfo = type.GetMethod(name);
                      if (methodInfo != null)
                      {
-                            // Arguments become string, int, bool, object[] or null according to
-                            // their V8 type, and any other V8 type stays null. Invoke throws if
-                            // the argument count or the resulting types do not fit the .NET
-                            // parameters.
+                            // Arguments become string, int, double, bool, object[] or null
+                            // according to their V8 type, and any other V8 type stays null. Invoke
+                            // throws if the argument count or the resulting types do not fit the
+                            // .NET parameters, or if the method throws.
                             if (arguments.Length > 0)
                             {
                                    object[] parameters = new object[arguments.Length];
@@ -119,7 +119,7 @@ namespace MaterialSkin
                                           }
                                           else if (cefValue.IsDouble)
                                           {
-                                                 parameters[i] = cefValue.GetIntValue();
+                                                 parameters[i] = cefValue.GetDoubleValue();
                                           }
                                           else if (cefValue.IsArray)
                                           {
@@ -165,6 +165,13 @@ namespace MaterialSkin
                                    objTemp = methodInfo.Invoke(JsObject, null); 
                             }
                      }
+                     }
+                     catch (Exception ex)
+                     {
+                            returnValue = null;
+                            exception = (ex.InnerException ?? ex).Message;
+                            return true;
+                     }
 
                      // Script always receives a string. A void method, a null result or an unknown
                      // method name gives "", and any other value gives its ToString text.
@@ -174,8 +181,8 @@ namespace MaterialSkin
                      }
 
                      returnValue = CefV8Value.CreateString(strResult);
-                     // True is always returned with no exception, so script sees no error even for
-                     // an unknown name.
+                     // Otherwise true is returned with no exception, so script sees no error even
+                     // for an unknown name.
                      exception = null;
                      return true;
               }

@@ -60,7 +60,7 @@ namespace MaterialSkin
                     strhtml = strhtml.Replace("0.?", " ");
                     strhtml = System.Text.RegularExpressions.Regex.Replace(strhtml, @"\s[\s]+", "");
                     strhtml = strhtml.Trim();
-                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + strhtml + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
+                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + JsString(strhtml) + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                     materialTabControl1.SelectedTab = materialTabControl1.TabPages[0];
                 }
                 else if (cefweb3.Contains("http://"))
@@ -72,7 +72,7 @@ namespace MaterialSkin
                     strhtml = strhtml.Replace(@"amp;", "").Replace("\uFEFF", "");
                     strhtml = System.Text.RegularExpressions.Regex.Replace(strhtml, @"\s[\s]+", "");
                     strhtml = strhtml.Trim();
-                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + strhtml + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
+                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + JsString(strhtml) + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                     materialTabControl1.SelectedTab = materialTabControl1.TabPages[0];
                 }
                 else if (cefweb3.Contains("shaobiu"))
@@ -103,7 +103,7 @@ namespace MaterialSkin
                     strhtml = strhtml.Replace("0.?", " ");
                     strhtml = System.Text.RegularExpressions.Regex.Replace(strhtml, @"\s[\s]+", "");
                     strhtml = strhtml.Trim();
-                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + strhtml + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
+                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + JsString(strhtml) + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                     materialTabControl1.SelectedTab = materialTabControl1.TabPages[0];
                 }
                 else
@@ -115,7 +115,7 @@ namespace MaterialSkin
                     strhtml = strhtml.Replace(@"amp;", "").Replace("\uFEFF", "");
                     strhtml = System.Text.RegularExpressions.Regex.Replace(strhtml, @"\s[\s]+", "");
                     strhtml = strhtml.Trim();
-                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + strhtml + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
+                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript("var str='" + JsString(strhtml) + "';document.write(str);", cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                     materialTabControl1.SelectedTab = materialTabControl1.TabPages[0];
                 }
             }
@@ -265,6 +265,10 @@ namespace MaterialSkin
             pictureBox1.UseWaitCursor = true;
             pictureBox1.WaitOnLoad = false;
             int b = Convert.ToInt16((numericUpDown2.Value - 1) * 10);
+            if (i + b >= piccount)
+            {
+                return;
+            }
             pictureBox1.LoadAsync(cdn_url[i + b]);
             picpanel.Controls.Add(pictureBox1);
         }
@@ -281,12 +285,12 @@ namespace MaterialSkin
                 {
                     return;
                 }
-                int endj = htmlcode.IndexOf(@"""");
-                int end = htmlcode.IndexOf(@"""");
+                int endj = htmlcode.IndexOf(@"""", site + 12);
+                int end = htmlcode.IndexOf(@"""", site + 12);
                 pixabay_url[m] = htmlcode.Substring(site + 12, end - site - 15).Replace(@"_340", @"_640");
+                htmlcode = htmlcode.Substring(endj + 20);
                 if (!pixabay_url[m].Contains("jpg_blank"))
                 {
-                    htmlcode = htmlcode.Substring(endj + 20);
                     AddPic(m);
                 }
                 m++;

@@ -174,7 +174,7 @@ namespace MaterialSkin
                         cmd.Connection = conn;
                         cmd.CommandText = @"select * from mtable where title=@title ";
                         cmd.Parameters.Add("@title", DbType.String).Value = title;
-                        SQLiteDataReader dr = cmd.ExecuteReader();
+                        using (SQLiteDataReader dr = cmd.ExecuteReader())
                         if (dr.HasRows)
                         {
                             while (dr.Read())
@@ -304,7 +304,7 @@ namespace MaterialSkin
             }
             string jsr = @"(function(){  
                 var i = document.getElementById('td_301');
-                i.src = '"+ url1 + @"';})();";
+                i.src = '"+ JsString(url1) + @"';})();";
             cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(jsr, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
         }
         private void pictureBox_LoadCompleted(object sender, AsyncCompletedEventArgs e)
@@ -359,7 +359,7 @@ namespace MaterialSkin
                 if (radioButton1.Checked)
                 {//多张CDN图片循环
                     string str11 = @"(function(){
-                var i = str11;
+                var i = '" + JsString(string.Join("\n", cdn_url)) + @"'.split('\n');
                 var l = i.length;
                 var j = Math.floor((Math.random()*60));
                 var k = document.getElementById('url302');
@@ -367,7 +367,7 @@ namespace MaterialSkin
                 var box = document.querySelector('iframe');
                 var innerDoc = box.contentDocument || box.contentWindow.document;  
                 var m = document.getElementById('js_content');
-                m.innerHTML = '" + str2 + @"';
+                m.innerHTML = '" + JsString(str2) + @"';
                 })();";
                     cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(str11, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                 }
@@ -378,11 +378,17 @@ namespace MaterialSkin
                 var box = document.querySelector('iframe');
                 var innerDoc = box.contentDocument || box.contentWindow.document;  
                 var m = document.getElementById('js_content');
-                m.innerHTML = '" + str2 + @"';
+                m.innerHTML = '" + JsString(str2) + @"';
                 })();";
                     cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(str12, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                 }
             }
+        }
+
+        // text as the content of a quoted script string: backslashes, quotes, line breaks and "</" escaped
+        private static string JsString(string text)
+        {
+            return text.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029").Replace("</", "<\\/");
         }
 
         private void materialRaisedButton29_Click(object sender, EventArgs e)

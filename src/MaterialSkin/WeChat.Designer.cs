@@ -60,7 +60,7 @@ namespace MaterialSkin
             {
                 HtmlSourceCode = text;
 
-                if (HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17346)) > 0)
+                if (HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17346)) > 0 && HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17364)) - HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17346)) >= 7)
                 {
                     int index_start = HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17346));
                     int index_end = HtmlSourceCode.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17364));
@@ -269,7 +269,7 @@ namespace MaterialSkin
                 //获取标题
                 int index_bt1 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15114));
                 int index_bt2 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15144));
-                string bt = html.Substring(index_bt1 + 15, index_bt2 - index_bt1 - 53).Trim();
+                string bt = index_bt1 < 0 || index_bt2 - index_bt1 < 53 ? "" : html.Substring(index_bt1 + 15, index_bt2 - index_bt1 - 53).Trim();
 
                 dgr.Cells[0].Value = DateTime.Now.ToString(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15172));
                 dgr.Cells[1].Value = bt;

@@ -413,11 +413,11 @@ namespace MaterialSkin
 		private void Thread_AutoUpdate()
 		{
 			long num = 0L;
+			try
+			{
 			WebRequest request = WebRequest.Create(Literals.Get(3660));
 			WebResponse response = request.GetResponse();
 			num = response.ContentLength;
-			try
-			{
 				Stream responseStream = response.GetResponseStream();
 				StreamReader streamReader = new StreamReader(responseStream);
 				byte[] array = new byte[num];

@@ -4,10 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using MaterialSkin;
 using MaterialSkin.Controls;
+using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
 using Xunit;
 
@@ -106,9 +108,7 @@ namespace Tests.Desktop
             }
             finally
             {
-                // open_Select returns from inside its reader, which keeps a read lock until collected.
-                GC.Collect();
-                GC.WaitForPendingFinalizers();
+                // The program holds no lock on the database once the job is done.
                 Sql(Password, "delete from mtable where title = @p0", title);
             }
         }
@@ -193,15 +193,21 @@ namespace Tests.Desktop
         [Fact]
         public void SavedArticlesAreListedAndOneOpensIntoTheEditor()
         {
-            WithArticle("saved-article", "<div>hello<br>world&nbsp;</div>", w =>
+            WithArticle("saved-article", "<div>it's<br>one\ntwo&nbsp;</div>", w =>
             {
                 Click(w, "button3");
                 ListBox list = Get<ListBox>(w, "listBox2");
                 Assert.Same(Get<Panel>(w, "panel13"), Get<Panel>(w, "panel9").Controls[0]);
                 Assert.Contains("saved-article", list.Items.Cast<string>());
                 list.SelectedItem = "saved-article";
-                string sent = Sent(() => Raise(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
-                Assert.Contains("m.innerHTML = 'hello<p>world';", sent);
+                // With the single cover, then with several covers.
+                foreach (bool several in new[] { false, true })
+                {
+                    Get<RadioButton>(w, "radioButton1").Checked = several;
+                    string sent = Sent(() => Raise(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+                    Assert.Contains("m.innerHTML = 'it\\'s<p>one\\ntwo';", sent);
+                    Assert.DoesNotContain("str11", sent);
+                }
             });
             // The file is encrypted: without its password it is no database.
             Assert.Throws<SQLiteException>(() => Sql(null, "select count(*) from mtable"));
@@ -219,6 +225,44 @@ namespace Tests.Desktop
                 Raise(list, "OnClick", EventArgs.Empty);
                 Assert.Equal("saved-title", Get<MaterialSingleLineTextField>(w, "materialSingleLineTextField3").Text);
             });
+        }
+
+        [Fact]
+        public void ThePageBridgeGivesScriptTheMethodsOfJsEventAndReportsFailedCalls()
+        {
+            // As RenderProcessHandler registers it.
+            var jsEvent = new JsEvent();
+            string code = Regex.Replace(CefJavaScriptEx.CreateJsCodeByObject(jsEvent, "jsevent"), @"\s+", " ");
+            Assert.StartsWith("window.jsevent || (jsevent = {}); (function(){ ", code);
+            Assert.Contains("jsevent.JS2C = function(arg0){ native function JS2C(arg0); return JS2C(arg0); };", code);
+            Assert.EndsWith("})();", code);
+
+            var handler = new CefJsV8Handler(jsEvent);
+            Func<string, object[], string[]> execute = (name, values) =>
+            {
+                var args = new object[] { name, null, values.Select(v => (CefV8Value)Activator.CreateInstance(typeof(CefV8Value), Any, null, new[] { v }, null)).ToArray(), null, null };
+                Assert.True((bool)typeof(CefJsV8Handler).GetMethod("Execute", Any).Invoke(handler, args));
+                return new[] { ((CefV8Value)args[3])?.GetStringValue(), (string)args[4] };
+            };
+            execute("set_MyParam", new object[] { 2.5 });
+            Assert.Equal(new[] { 2.5.ToString(), null }, execute("GetMyParam", new object[0]));
+            // JS2C without its argument fails, and script is told.
+            string[] failed = execute("JS2C", new object[0]);
+            Assert.Null(failed[0]);
+            Assert.NotEmpty(failed[1]);
+        }
+
+        [Fact]
+        public void TheFreePicturesPageGivesAPictureForEachEntryButTheBlankOnes()
+        {
+            using (WeChat w = Open())
+            {
+                string entry = "<img src=\"/static/blank.gif\" data-lazy=\" https://cdn.pixabay.example/{0}_340.jpg 1x\" alt=\"\">";
+                string page = "<html lang=\"zh\"><body>" + string.Format(entry, "one") + string.Format(entry, "jpg_blank") + string.Format(entry, "two") + "</body></html>";
+                typeof(WeChat).GetMethod("pixabaypic", Any).Invoke(w, new object[] { page });
+                Assert.Equal(new[] { "https://cdn.pixabay.example/one_640.jpg", "https://cdn.pixabay.example/two_640.jpg" },
+                    Get<Panel>(w, "picpanel").Controls.Cast<PictureBox>().Select(p => p.ImageLocation));
+            }
         }
 
         [Fact]

@@ -114,7 +114,7 @@ namespace MaterialSkin.SQLite
 			ArrayList arrayList = new ArrayList();
 			string sql = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(9620);
 			SQLiteParameter[] parameterValues = new SQLiteParameter[0];
-			SQLiteDataReader sqliteDataReader = SQLiteMethod.sqlhelper.ExecuteReader(sql, parameterValues);
+			using (SQLiteDataReader sqliteDataReader = SQLiteMethod.sqlhelper.ExecuteReader(sql, parameterValues))
 			if (sqliteDataReader.HasRows)
 			{
 				while (sqliteDataReader.Read())
@@ -133,7 +133,7 @@ namespace MaterialSkin.SQLite
 			{
 				new SQLiteParameter(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15272), title)
 			};
-			SQLiteDataReader sqliteDataReader = SQLiteMethod.sqlhelper.ExecuteReader(sql, parameterValues);
+			using (SQLiteDataReader sqliteDataReader = SQLiteMethod.sqlhelper.ExecuteReader(sql, parameterValues))
 			// Only column 1 of the first row is read; later rows are ignored.
 			if (sqliteDataReader.HasRows)
 			{
