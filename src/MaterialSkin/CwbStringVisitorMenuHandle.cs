@@ -24,6 +24,7 @@ namespace MaterialSkin
         protected override void OnBeforeContextMenu(CefBrowser browser, CefFrame frame, CefContextMenuParams state, CefMenuModel model)
         {
             model.Clear();
+            commandItems.Clear();
             // Ids start at 1001 and advance for every host item, separators included, so the id
             // follows the item's position.
             int index = 1001;

@@ -23,7 +23,8 @@ namespace MaterialSkin
                 // The 10000 ms timeout covers GetResponse. ReadToEnd is bounded by
                 // ReadWriteTimeout instead.
                 MyHttpWebRequest.Timeout = 10000;
-                HttpWebResponse MyHttpWebResponse = (HttpWebResponse)MyHttpWebRequest.GetResponse();
+                using (HttpWebResponse MyHttpWebResponse = (HttpWebResponse)MyHttpWebRequest.GetResponse())
+                {
                 Stream myStream = MyHttpWebResponse.GetResponseStream();
                 // The body is read as UTF-8 unless a byte order mark says otherwise. The response
                 // charset header is not consulted.
@@ -32,6 +33,7 @@ namespace MaterialSkin
                 streamReader.Close();
                 MyHttpWebResponse.Close();
                 return content;
+                }
             }
             catch
             {
@@ -51,13 +53,15 @@ namespace MaterialSkin
                 MyHttpWebRequest.Method = "GET";
                 MyHttpWebRequest.UserAgent = "Mozilla/5.0 (Linux; U; Android 2.2; en-us; Nexus One Build/FRF91) AppleWebKit/533.1 (KHTML, like Gecko) Version/4.0 Mobile Safari/533.1 MicroMessenger/4.3.2.216";
                 MyHttpWebRequest.Timeout = 10000;
-                HttpWebResponse MyHttpWebResponse = (HttpWebResponse)MyHttpWebRequest.GetResponse();
+                using (HttpWebResponse MyHttpWebResponse = (HttpWebResponse)MyHttpWebRequest.GetResponse())
+                {
                 Stream myStream = MyHttpWebResponse.GetResponseStream();
                 StreamReader streamReader = new StreamReader(myStream, Encoding.Default, true);
                 string content = streamReader.ReadToEnd();
                 streamReader.Close();
                 MyHttpWebResponse.Close();
                 return content;
+                }
             }
             catch
             {

@@ -134,6 +134,7 @@ namespace MaterialSkin
                 gatherapi = client.Gather().Trim();
                 starturl = client.Start().Trim();
                 tplurl = client.Tpl();
+                client.Close();
             }
             catch
             {

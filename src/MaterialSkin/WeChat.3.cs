@@ -137,7 +137,8 @@ namespace MaterialSkin
                 Bitmap bitmap = new Bitmap(scrollWidth, scrollHeight);
                 webBrowser1.BringToFront();
                 webBrowser1.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
-                bitmap.Save(savefileName, System.Drawing.Imaging.ImageFormat.Png);
+                bitmap.Save(savefileName, new[] { System.Drawing.Imaging.ImageFormat.Jpeg, System.Drawing.Imaging.ImageFormat.Gif, System.Drawing.Imaging.ImageFormat.Png }[saveFileDialog.FilterIndex - 1]);
+                bitmap.Dispose();
             }
             webBrowser1.ClientSize = new Size(306, 570);
             webBrowser1.ScrollBarsEnabled = true;
@@ -180,7 +181,7 @@ namespace MaterialSkin
         {
             if (materialSingleLineTextField4.Text.Trim() != "")
             {
-                searchkeywords = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + materialSingleLineTextField4.Text.Trim() + "";
+                searchkeywords = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + Uri.EscapeDataString(materialSingleLineTextField4.Text.Trim()) + "";
                 cefWebBrowser6.Browser.GetMainFrame().LoadUrl(searchkeywords);
                 dataGridView1.Rows.Clear();
                 b_articleflag = true;

@@ -226,7 +226,7 @@ namespace MaterialSkin
                             if (pagenum++ <= 9)//搜索文章列表页面
                             {
 
-                                string url_3 = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17136) + materialSingleLineTextField4.Text + q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17238) + pagenum;
+                                string url_3 = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17136) + Uri.EscapeDataString(materialSingleLineTextField4.Text) + q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17238) + pagenum;
                                 cefWebBrowser6.Browser.GetMainFrame().LoadUrl(url_3);
                             }
                             else

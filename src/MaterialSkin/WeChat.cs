@@ -478,12 +478,14 @@ namespace MaterialSkin
 				WeChat.starturl = wsdlportTypeClient.Start().Trim();
 				WeChat.tplurl = wsdlportTypeClient.Tpl();
 				WeChat.sgkeywords = wsdlportTypeClient.Keywords();
+				wsdlportTypeClient.Close();
 				if (!WeChat.online_soft_version.Equals(WeChat.offline_soft_version))
 				{
-					UpdateFrm updateFrm = new UpdateFrm();
+					using (UpdateFrm updateFrm = new UpdateFrm())
 					if (updateFrm.ShowDialog() == DialogResult.OK)
 					{
 						this.Close();
+						return;
 					}
 				}
 				this.b_verision = true;
