@@ -413,11 +413,11 @@ namespace MaterialSkin
 		private void Thread_AutoUpdate()
 		{
 			long num = 0L;
+			try
+			{
 			WebRequest request = WebRequest.Create(Literals.Get(3660));
 			WebResponse response = request.GetResponse();
 			num = response.ContentLength;
-			try
-			{
 				Stream responseStream = response.GetResponseStream();
 				StreamReader streamReader = new StreamReader(responseStream);
 				byte[] array = new byte[num];
@@ -478,12 +478,14 @@ namespace MaterialSkin
 				WeChat.starturl = wsdlportTypeClient.Start().Trim();
 				WeChat.tplurl = wsdlportTypeClient.Tpl();
 				WeChat.sgkeywords = wsdlportTypeClient.Keywords();
+				wsdlportTypeClient.Close();
 				if (!WeChat.online_soft_version.Equals(WeChat.offline_soft_version))
 				{
-					UpdateFrm updateFrm = new UpdateFrm();
+					using (UpdateFrm updateFrm = new UpdateFrm())
 					if (updateFrm.ShowDialog() == DialogResult.OK)
 					{
 						this.Close();
+						return;
 					}
 				}
 				this.b_verision = true;
