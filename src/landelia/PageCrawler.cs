@@ -17,30 +17,30 @@ namespace landelia {
         public string Title;                         //页面标题
         public DataTable LinkTable;                  //链接表
         public DataTable PageTable;                  //内容表
-        public PageCrawler(string url1, int le1, int thid2) {
+        public PageCrawler(string startUrl, int maxDepth, int threadId) {
             BaseUrl = "";
-            StartUrl = url1;
-            MaxDepth = le1;
-            ThreadId = thid2;
+            StartUrl = startUrl;
+            MaxDepth = maxDepth;
+            ThreadId = threadId;
         }
-        public void ExtractLinks(int pid) {                   //取得页面中的连接
-            string re1String = @"<a[^>]+?href=""?(?<href>[^>""" + "(\"\\s*TARGET=)]*)(\"\\s*TARGET=(.*))?\"?[^>]*>(?<text>(?!</a>).*?)</a>";
-            Regex regex = new Regex(re1String, RegexOptions.Compiled);
+        public void ExtractLinks(int depth) {                   //取得页面中的连接
+            string pattern = @"<a[^>]+?href=""?(?<href>[^>""" + "(\"\\s*TARGET=)]*)(\"\\s*TARGET=(.*))?\"?[^>]*>(?<text>(?!</a>).*?)</a>";
+            Regex regex = new Regex(pattern, RegexOptions.Compiled);
             MatchCollection matches = regex.Matches(PageContent);
             for (int i = 0; i < matches.Count; i++) {
                 try {
                     DataRow newRow = LinkTable.NewRow();
-                    string addhref = matches[i].Groups["href"].Value.ToString();
-                    if (addhref != "" && addhref != "#") {
-                        if (addhref.Length >= 7) {
-                            string hh = addhref.Substring(0, 7);
-                            if (hh != "http://") addhref = ResolveUrl(BaseUrl, addhref);
-                            if (hh == "mailto:") {
+                    string href = matches[i].Groups["href"].Value;
+                    if (href != "" && href != "#") {
+                        if (href.Length >= 7) {
+                            string scheme = href.Substring(0, 7);
+                            if (scheme != "http://") href = ResolveUrl(BaseUrl, href);
+                            if (scheme == "mailto:") {
                                 continue;
                             }
-                        } else addhref = ResolveUrl(BaseUrl, addhref);
-                        newRow["href"] = addhref;
-                        newRow["id"] = pid + 1;
+                        } else href = ResolveUrl(BaseUrl, href);
+                        newRow["href"] = href;
+                        newRow["id"] = depth + 1;
                         LinkTable.Rows.Add(newRow);
                         LinkCount++;
                     }
@@ -48,83 +48,78 @@ namespace landelia {
             }
         }
         public void CleanContent() {
-            PageContent = PageContent.Replace("®", "®");
             PageContent = Regex.Replace(PageContent, "<SCRIPT[^>]*?>.*?</SCRIPT>", "", RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline);
             PageContent = PageContent.Replace("  ", "");
             PageContent = Regex.Replace(PageContent, @"<(.[^>]*)>", "", RegexOptions.Compiled | RegexOptions.Singleline);
-            Regex rg = new Regex(@"([\u4e00-\u9fa5]*[\w])");
-            MatchCollection matches = rg.Matches(PageContent);
+            Regex words = new Regex(@"([\u4e00-\u9fa5]*[\w])");
+            MatchCollection matches = words.Matches(PageContent);
             PageContent = "";
             for (int i = 0; i < matches.Count; i++) PageContent += matches[i].Groups[0].Value;
         }
-        public string GetBaseDirectory(string url2) {
-            bool urlflag;
-            int pos = url2.IndexOf("#");
-            if (pos != -1) url2 = url2.Substring(0, pos);
-            Uri u = new Uri(url2);
-            string stru = u.AbsolutePath;
-            if ((stru.LastIndexOf(".") >= stru.LastIndexOf("/")) || (stru.IndexOf(".") != -1)) urlflag = (stru != "/" ? false : true); else urlflag = true;
-            if (urlflag) {
-                if (url2.LastIndexOf("/") == url2.Length - 1) return url2; else return url2 + "/";
-            } else return url2.Substring(0, url2.LastIndexOf("/") + 1);
+        public string GetBaseDirectory(string url) {
+            bool isDirectory;
+            int pos = url.IndexOf("#");
+            if (pos != -1) url = url.Substring(0, pos);
+            Uri u = new Uri(url);
+            string path = u.AbsolutePath;
+            if ((path.LastIndexOf(".") >= path.LastIndexOf("/")) || (path.IndexOf(".") != -1)) isDirectory = path == "/"; else isDirectory = true;
+            if (isDirectory) {
+                if (url.LastIndexOf("/") == url.Length - 1) return url; else return url + "/";
+            } else return url.Substring(0, url.LastIndexOf("/") + 1);
         }
         public string DownloadPage(string url) {                                 //根据URL返回内容
             if (CheckUrl(url) != ".shtml") return ""; else {
-                string str;
-                string url1 = "";
+                string content;
                 try {
                     Uri u = new Uri(url); Console.WriteLine(url);
-                    WebRequest wq = WebRequest.Create(url);
-                    wq.Timeout = AppConfig.p;
-                    using (WebResponse wr = wq.GetResponse())
-                    if (u.Equals(wr.ResponseUri)) {
-                        string header = wr.Headers.ToString().ToLower();
-                        Stream s1 = wr.GetResponseStream();                          // 声名一个 Stream 并 把返回的网页内容写进Stream 返回
-                        StreamReader sr = new StreamReader(s1, Encoding.Default);   //声名一个StreamReader
-                        url1 = sr.ReadToEnd();
-                        wr.Close(); s1.Close(); sr.Close();
-                        url1 = url1.ToLower();
-                        str = url1;
+                    WebRequest request = WebRequest.Create(url);
+                    request.Timeout = AppConfig.p;
+                    using (WebResponse response = request.GetResponse())
+                    if (u.Equals(response.ResponseUri)) {
+                        Stream stream = response.GetResponseStream();                          // 声名一个 Stream 并 把返回的网页内容写进Stream 返回
+                        StreamReader reader = new StreamReader(stream, Encoding.Default);   //声名一个StreamReader
+                        content = reader.ReadToEnd();
+                        response.Close(); stream.Close(); reader.Close();
+                        content = content.ToLower();
                     } else {
-                        Console.WriteLine("重定向URL[{0}]到URL[{1}],取消对原URL的抓取请求。", url, wr.ResponseUri);
+                        Console.WriteLine("重定向URL[{0}]到URL[{1}],取消对原URL的抓取请求。", url, response.ResponseUri);
                         return "";
                     }
                 } catch {
                     Console.WriteLine("线程ID: " + ThreadId + " Error: " + url);
-                    str = "";
+                    content = "";
                 }
-                return str;
+                return content;
             }
         }
         public void ExtractTitle() {                             //取得标题
-            Regex r1 = new Regex(@"<title>(.*)</title>", RegexOptions.Compiled);
-            Match title = r1.Match(PageContent);
+            Regex titlePattern = new Regex(@"<title>(.*)</title>", RegexOptions.Compiled);
+            Match title = titlePattern.Match(PageContent);
             if (title.Success) Title = title.Groups[1].Value;
             else Title = "";
         }
-        public string CheckUrl(string url1) {               //取得URL 后缀
-            string strPrefix;
+        public string CheckUrl(string url) {               //取得URL 后缀
+            string result;
             try {
-                string strPostfix = "";
-                Uri u = new Uri(url1);
+                string extension = "";
+                Uri u = new Uri(url);
                 string path = u.AbsolutePath;                 //获取url 文件名
                 if (path.LastIndexOf(".") == path.Length - 1) return ".notfind";
-                string geturlID = ".";
-                if (path.IndexOf(geturlID) == -1) return "";
+                if (path.IndexOf(".") == -1) return "";
                 int pos = path.LastIndexOf(".");
-                strPostfix = path.Substring(pos + 1, 3);
-                if (strPostfix == "") return ".notdir";
-                string ext = ">shtml>jsp>php>";       //定义需要抓取文件类型(突破文件扩展名的限制)
-                if (ext.IndexOf(strPostfix) != -1) return ".shtml";
-                else strPrefix = "";
-            } catch { strPrefix = ""; }
-            return strPrefix;
+                extension = path.Substring(pos + 1, 3);
+                if (extension == "") return ".notdir";
+                string wanted = ">shtml>jsp>php>";       //定义需要抓取文件类型(突破文件扩展名的限制)
+                if (wanted.IndexOf(extension) != -1) return ".shtml";
+                else result = "";
+            } catch { result = ""; }
+            return result;
         }
-        public string ResolveUrl(string oldurl, string Url) {                     //根据当前页地址与上级页面url地址返回新的URl地址
+        public string ResolveUrl(string pageUrl, string url) {                     //根据当前页地址与上级页面url地址返回新的URl地址
             try {
-                Uri u1 = new Uri(oldurl);
-                Uri u2 = new Uri(u1, Url);
-                return u2.ToString();
+                Uri page = new Uri(pageUrl);
+                Uri resolved = new Uri(page, url);
+                return resolved.ToString();
             } catch { return ""; }
         }
         public void Crawl() {          //往数据中添加抓取来的数据
@@ -187,24 +182,24 @@ namespace landelia {
             }
         }
         public void CrawlStoredLinks() {                                 //开始存档
-            int my_num = 0;
+            int fetched = 0;
             for (int t = 0; t < LinkCount; t++) {
-                int level2 = int.Parse(LinkTable.Rows[t]["id"].ToString());
-                if (my_num > AppConfig.q - 2) return;
-                if (level2 <= MaxDepth - 1) {
-                    string tempurl = LinkTable.Rows[t]["href"].ToString();
-                    PageContent = DownloadPage(tempurl);
+                int depth = int.Parse(LinkTable.Rows[t]["id"].ToString());
+                if (fetched > AppConfig.q - 2) return;
+                if (depth <= MaxDepth - 1) {
+                    string url = LinkTable.Rows[t]["href"].ToString();
+                    PageContent = DownloadPage(url);
                     if (PageContent != "") {
-                        BaseUrl = GetBaseDirectory(tempurl);
-                        if (level2 <= MaxDepth - 2) ExtractLinks(level2);
+                        BaseUrl = GetBaseDirectory(url);
+                        if (depth <= MaxDepth - 2) ExtractLinks(depth);
                         ExtractTitle(); CleanContent();
-                        Console.WriteLine("[线程 " + ThreadId + "! 处理队列条数: " + level2 + " 占总队列:" + t * 100 / LinkCount + "% 处理URL:" + tempurl);
+                        Console.WriteLine("[线程 " + ThreadId + "! 处理队列条数: " + depth + " 占总队列:" + t * 100 / LinkCount + "% 处理URL:" + url);
                         DataRow newRow = PageTable.NewRow();
-                        newRow["href"] = tempurl;
+                        newRow["href"] = url;
                         newRow["content"] = PageContent;
                         newRow["webtitle"] = Title;
                         PageTable.Rows.Add(newRow);
-                        my_num++;
+                        fetched++;
                         GC.Collect();
                     }
                 }
