@@ -31,7 +31,7 @@ namespace renrato.Components.MM
                 return DBStr;
             }
         }
-        public static string AddChildNodes3(DataSet firstds,DataSet secondds,DataSet thirst)
+        public static string AddChildNodes3(DataSet firstds,DataSet secondds,DataSet third)
 		{
 			string strXML=firstds.GetXml();
 			string strXML_child="";
@@ -59,14 +59,14 @@ namespace renrato.Components.MM
 			if(strXML_child.Equals("<NewDataSet />"))
 				strXML_child="";
 
-			thirst.Tables[0].TableName="row";
-			thirst.Tables["row"].Namespace="#RowsetSchema" ;
-			thirst.Tables["row"].Prefix="z";			
-			foreach (DataColumn dc in thirst.Tables["row"].Columns)
+			third.Tables[0].TableName="row";
+			third.Tables["row"].Namespace="#RowsetSchema" ;
+			third.Tables["row"].Prefix="z";			
+			foreach (DataColumn dc in third.Tables["row"].Columns)
 			{
 				dc.ColumnMapping=MappingType.Attribute; 
 			}
-			strXML_child3=thirst.GetXml().Trim();
+			strXML_child3=third.GetXml().Trim();
 
 			if(strXML_child3.Equals("<NewDataSet />"))
 				strXML_child3="";
@@ -82,7 +82,7 @@ namespace renrato.Components.MM
         /// </summary>
         /// <param name="fldName"></param>
         /// <returns></returns>
-        public string Aheadstr(string fldName, string tabalename, string DBStr)
+        public string Aheadstr(string fldName, string tablename, string DBStr)
         {
             string advstr = "";
             int icount = 1;
@@ -90,7 +90,7 @@ namespace renrato.Components.MM
             SqlCommand mycm = SqlHelper.GetCommand1(DBStr);
             try
             {
-                rs = "select a.*,isnull(b.searchset,'') as searchset  from " + tabalename + " a "
+                rs = "select a.*,isnull(b.searchset,'') as searchset  from " + tablename + " a "
                    + " left outer join ammselset b on b.datatype=Convert(int,a.datatype) "
                    + " where a.modset_no=@modset_no and (Convert(int,a.datatype)<5 or Convert(int,a.datatype)>16) order by a.sortno ";
                
@@ -1468,10 +1468,10 @@ namespace renrato.Components.MM
 				SqlHelper.SqlCommit(mycm);
                 RspStr = "ok:" + doc_no;
 			}
-			catch(Exception RspStr1)
+			catch(Exception ex)
 			{
 				SqlHelper.SqlRollback(mycm);
-                RspStr = RspStr1.Message + "-" + RspStr1.InnerException + "-" + RspStr1.Source + RspStr1.StackTrace + "-" + RspStr1.TargetSite;
+                RspStr = ex.Message + "-" + ex.InnerException + "-" + ex.Source + ex.StackTrace + "-" + ex.TargetSite;
 			}
 
             return RspStr;
