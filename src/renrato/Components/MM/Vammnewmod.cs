@@ -34,7 +34,7 @@ namespace renrato.Components.MM
             int i;
             string tempstr1 = "";
             string tempvalue = "";
-            string remark = "";
+            string dodt = "";
             string str_sql = "";
             string str_field = "";
             System.Data.SqlClient.SqlDataReader dr;
@@ -60,16 +60,16 @@ namespace renrato.Components.MM
                 lrow = (System.Xml.XmlElement)lDom.SelectSingleNode("//xml/rs:data/z:row", nsmgr);
                 if (lrow.GetAttribute("dodt").Length > 10)
                 {
-                    remark = lrow.GetAttribute("dodt").Substring(0, 10);
+                    dodt = lrow.GetAttribute("dodt").Substring(0, 10);
 
                 }
                 else
                 {
-                    remark = lrow.GetAttribute("dodt");
+                    dodt = lrow.GetAttribute("dodt");
                 }
                 try
                 {
-                    long_dodt = System.Convert.ToDateTime(remark);
+                    long_dodt = System.Convert.ToDateTime(dodt);
                 }
                 catch { }
 
@@ -129,7 +129,7 @@ namespace renrato.Components.MM
                         dr.Close();
                         tempstr1 = tempstr1 + str_sql + ")";
                         lCommand.CommandText = tempstr1;
-                        lCommand.Parameters.AddWithValue("@dodt", remark.Replace("''", "'"));
+                        lCommand.Parameters.AddWithValue("@dodt", dodt.Replace("''", "'"));
                         lCommand.ExecuteNonQuery();
                         lCommand.Parameters.Clear();
                         break;
@@ -168,7 +168,7 @@ namespace renrato.Components.MM
                         dr.Close();
                         tempstr1 = tempstr1 + str_sql;
                         lCommand.CommandText = tempstr1;
-                        lCommand.Parameters.AddWithValue("@dodt", remark.Replace("''", "'"));
+                        lCommand.Parameters.AddWithValue("@dodt", dodt.Replace("''", "'"));
                         lCommand.ExecuteNonQuery();
                         lCommand.Parameters.Clear();
 
