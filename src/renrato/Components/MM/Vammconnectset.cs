@@ -37,9 +37,9 @@ using com.midarex.elvavan.DataAccessLayer;
 		/// "err:00" when the database name is invalid or the database does not exist, "err:01" when
 		/// there are no form definitions, or the exception text after a rollback.
 		/// </summary>
-		public static string CopyItem(string dtbase,string userno,string falg,string DBStr)
+		public static string CopyItem(string dtbase,string userno,string flag,string DBStr)
 		{
-			string pid="";
+			string result="";
 			string strsql;
 			SqlDataReader rd;
 			string  tbname="";
@@ -441,7 +441,7 @@ using com.midarex.elvavan.DataAccessLayer;
 					// Commit happens only after every table and every form structure has been
 					// rebuilt; any failure before this point undoes all of it.
 					SqlHelper.SqlCommit(cmd);
-				pid="ok";
+				result="ok";
 
 			}
 
@@ -450,11 +450,11 @@ using com.midarex.elvavan.DataAccessLayer;
 				SqlHelper.SqlRollback(cmd);
 				// The error text combines the message, inner exception, source, stack trace and
 				// target site into one string, returned to the caller in place of "ok".
-				pid=e.Message+"-"+e.InnerException+"-"+e.Source+e.StackTrace+"-"+e.TargetSite;
-				return pid;
+				result=e.Message+"-"+e.InnerException+"-"+e.Source+e.StackTrace+"-"+e.TargetSite;
+				return result;
 			}
 			
-			return pid;
+			return result;
 
 
 
