@@ -548,7 +548,7 @@ namespace renrato.Components.MM
                 } 
                 return advstr;
             }
-            catch (Exception ex)
+            catch
             {
                 return "";
             }
@@ -937,7 +937,6 @@ namespace renrato.Components.MM
 		/// <returns></returns>
 		public static string SaveItem(System.Xml.XmlDocument lDom,string DBStr)
 		{
-			XmlDocument doc=new XmlDocument();
 			XmlElement el;
 			XmlNodeList elist;
             

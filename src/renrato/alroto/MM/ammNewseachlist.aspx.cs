@@ -25,7 +25,6 @@ namespace renrato.alroto.MM
             lformula.DataSource = DataAccessLayer.SqlHelper.ExecuteDataset((string)Session["DBStr"], System.Data.CommandType.Text, "select colid,formula,dbid from apemodseachi where modset_no=@modset_no", new System.Data.SqlClient.SqlParameter("@modset_no", "" + curFunc));
             lformula.DataBind();
 
-            string tmpstr = "";
             lCommand.CommandText = "select funcdesc from asymod3 where funcno=@funcno";
             lCommand.CommandType = System.Data.CommandType.Text;
             lCommand.Parameters.AddWithValue("@funcno", "" + curFunc);

@@ -7,8 +7,6 @@ namespace renrato.alroto.MM
         private void Page_Load(object sender, EventArgs e)
         {
             string m_state = Request.QueryString["state"];
-            Components.MM.Vammconnectset Lstrt_item = new renrato.Components.MM.Vammconnectset();
-            Lstrt_item.setDBStr = (string)Session["DBStr"];
 
             //获取数据
             if (m_state != null && m_state == "1")
