@@ -36,19 +36,19 @@ namespace renrato.Components.MM
 
         public static string SaveItem(XmlDocument lDom, string DBStr)
         {
-            string str2 = "";
+            string funcdesc = "";
             string curmodu_desc = "";
             string cursect_desc = "";
             string str4 = "";
             string curmodu = "";
             string curmodu1 = "";
             string cursect1 = "";
-            string str8 = "";
-            string str9 = "";
-            string str10 = "";
+            string cursect = "";
+            string modset_no = "";
+            string modset_no1 = "";
             DateTime dt = DateTime.Now;
-            int num = 0;
-            int num2 = 0;
+            int isnewMod = 0;
+            int isnewSect = 0;
             StringBuilder builder = new StringBuilder(lDom.InnerXml);
             builder = builder.Replace("'", "''");
             lDom.LoadXml(builder.ToString());
@@ -73,7 +73,7 @@ namespace renrato.Components.MM
                     };
                     curmodu1 = no.NextSeqno("MODSET_NO", dt, tranCommand1);
                     curmodu = curmodu1;
-                    num = 1;
+                    isnewMod = 1;
                 }
                 else
                 {
@@ -85,47 +85,47 @@ namespace renrato.Components.MM
                         setDBStr = DBStr
                     };
                     cursect1 = no.NextSeqno("SECSET_NO", dt, tranCommand1);
-                    str8 = cursect1 + "_" + curmodu;
-                    num2 = 1;
+                    cursect = cursect1 + "_" + curmodu;
+                    isnewSect = 1;
                 }
                 else
                 {
-                    str8 = node.GetAttribute("cursect");
+                    cursect = node.GetAttribute("cursect");
                 }
                 if (node.GetAttribute("modset_no1").Trim().Length == 0)
                 {
                     no = new VasySeqNo {
                         setDBStr = DBStr
                     };
-                    str10 = no.NextSeqno("FUCSET_NO", dt, tranCommand1);
+                    modset_no1 = no.NextSeqno("FUCSET_NO", dt, tranCommand1);
                 }
                 else if (!node.GetAttribute("modset_no1").StartsWith("ZZ"))
                 {
-                    str10 = "ZZ" + node.GetAttribute("modset_no1");
+                    modset_no1 = "ZZ" + node.GetAttribute("modset_no1");
                 }
                 else
                 {
-                    str10 = node.GetAttribute("modset_no1");
+                    modset_no1 = node.GetAttribute("modset_no1");
                 }
-                str9 = str10 + "_" + str8;
+                modset_no = modset_no1 + "_" + cursect;
                 if (node.GetAttribute("modset_no") != "")
                 {
-                    str9 = node.GetAttribute("modset_no");
+                    modset_no = node.GetAttribute("modset_no");
                 }
-                str2 = node.GetAttribute("c_desc");
+                funcdesc = node.GetAttribute("c_desc");
                 curmodu_desc = node.GetAttribute("curmodu_desc");
                 cursect_desc = node.GetAttribute("cursect_desc");
-                string str5 = node.GetAttribute("editmode");
-                switch (str5)
+                string editmode = node.GetAttribute("editmode");
+                switch (editmode)
                 {
                     case "1":
                         string[] textArray1 = new string[0x17];
                         textArray1[0] = "insert apemodseth(modset_no,modset_no1,c_desc,curmodu,curmodu1,curmodu_desc,cursect,cursect1,cursect_desc,modtype,createdt,lasteditdt,createby,lasteditby) values(N'";
-                        textArray1[1] = str9;
+                        textArray1[1] = modset_no;
                         textArray1[2] = "',N'";
-                        textArray1[3] = str10;
+                        textArray1[3] = modset_no1;
                         textArray1[4] = "',N'";
-                        textArray1[5] = str2;
+                        textArray1[5] = funcdesc;
                         textArray1[6] = "',N'";
                         textArray1[7] = curmodu;
                         textArray1[8] = "',N'";
@@ -133,7 +133,7 @@ namespace renrato.Components.MM
                         textArray1[10] = "',N'";
                         textArray1[11] = curmodu_desc;
                         textArray1[12] = "',N'";
-                        textArray1[13] = str8;
+                        textArray1[13] = cursect;
                         textArray1[14] = "',N'";
                         textArray1[15] = cursect1;
                         textArray1[0x10] = "',N'";
@@ -148,15 +148,15 @@ namespace renrato.Components.MM
                         tranCommand1.ExecuteNonQuery();
                         tranCommand1.CommandText = "select * from asyMod1 where moduno='" + curmodu + "'";
                         object obj2 = tranCommand1.ExecuteScalar();
-                        int num3 = 0;
-                        int num4 = 0;
+                        int sectsortno = 0;
+                        int funcsortno = 0;
                         if (obj2 != null)
                         {
                             tranCommand1.CommandText = "select max(sortno) as sortno from asyMod2 where moduno='" + curmodu + "'";
                             obj2 = tranCommand1.ExecuteScalar();
                             if ((obj2 != null) && !Convert.IsDBNull(obj2))
                             {
-                                num3 = Convert.ToInt16(obj2) + 1;
+                                sectsortno = Convert.ToInt16(obj2) + 1;
                             }
                         }
                         else
@@ -171,15 +171,15 @@ namespace renrato.Components.MM
                             tranCommand1.CommandText = str4;
                             tranCommand1.ExecuteNonQuery();
                         }
-                        tranCommand1.CommandText = "select * from asyMod2 where sectno='" + str8 + "' ";
+                        tranCommand1.CommandText = "select * from asyMod2 where sectno='" + cursect + "' ";
                         object obj3 = tranCommand1.ExecuteScalar();
                         if (obj3 != null)
                         {
-                            tranCommand1.CommandText = "select max(sortno) as sortno from asyMod3  where sectno='" + str8 + "'";
+                            tranCommand1.CommandText = "select max(sortno) as sortno from asyMod3  where sectno='" + cursect + "'";
                             obj3 = tranCommand1.ExecuteScalar();
                             if ((obj3 != null) && !Convert.IsDBNull(obj3))
                             {
-                                num4 = Convert.ToInt16(obj3) + 1;
+                                funcsortno = Convert.ToInt16(obj3) + 1;
                             }
                         }
                         else
@@ -188,17 +188,17 @@ namespace renrato.Components.MM
                             objArray1[0] = "insert into asyMod2(moduno,sectno,sectdesc,sortno,createby,lasteditby) values('";
                             objArray1[1] = curmodu;
                             objArray1[2] = "','";
-                            objArray1[3] = str8;
+                            objArray1[3] = cursect;
                             objArray1[4] = "', N'";
                             objArray1[5] = cursect_desc;
                             objArray1[6] = "',";
-                            objArray1[7] = num3;
+                            objArray1[7] = sectsortno;
                             objArray1[8] = ",'supervisor','supervisor')";
                             str4 = string.Concat(objArray1);
                             tranCommand1.CommandText = str4;
                             tranCommand1.ExecuteNonQuery();
                         }
-                        tranCommand1.CommandText = "select * from asyMod3 where funcno='" + str9 + "' ";
+                        tranCommand1.CommandText = "select * from asyMod3 where funcno='" + modset_no + "' ";
                         object obj4 = tranCommand1.ExecuteScalar();
                         if (obj4 != null)
                         {
@@ -209,33 +209,33 @@ namespace renrato.Components.MM
                         objArray2[0] = "insert into asyMod3(moduno,sectno,funcno,sortno,funcdesc,webpage,createby,lasteditby,isworkflow) values('";
                         objArray2[1] = curmodu;
                         objArray2[2] = "','";
-                        objArray2[3] = str8;
+                        objArray2[3] = cursect;
                         objArray2[4] = "', '";
-                        objArray2[5] = str9;
+                        objArray2[5] = modset_no;
                         objArray2[6] = "',";
-                        objArray2[7] = num4;
+                        objArray2[7] = funcsortno;
                         objArray2[8] = ",N'";
-                        objArray2[9] = str2;
+                        objArray2[9] = funcdesc;
                         objArray2[10] = "','../MM/ammNewseachlist.asp','supervisor','supervisor','0')";
                         str4 = string.Concat(objArray2);
                         tranCommand1.CommandText = str4;
                         tranCommand1.ExecuteNonQuery();
                         string[] textArray2 = new string[5];
                         textArray2[0] = "insert into asyrpth(rptno,rptdesc) values('";
-                        textArray2[1] = str9.Substring(0, 7);
+                        textArray2[1] = modset_no.Substring(0, 7);
                         textArray2[2] = "',N'";
-                        textArray2[3] = str2;
+                        textArray2[3] = funcdesc;
                         textArray2[4] = "')";
                         str4 = string.Concat(textArray2);
                         tranCommand1.CommandText = str4;
                         tranCommand1.ExecuteNonQuery();
                         string[] textArray3 = new string[7];
                         textArray3[0] = "insert into asyrpti(rptno,rptname,rptfile) values('";
-                        textArray3[1] = str9.Substring(0, 7);
+                        textArray3[1] = modset_no.Substring(0, 7);
                         textArray3[2] = "',N'";
-                        textArray3[3] = str2;
+                        textArray3[3] = funcdesc;
                         textArray3[4] = "',N'";
-                        textArray3[5] = str2;
+                        textArray3[5] = funcdesc;
                         textArray3[6] = ".rpt')";
                         str4 = string.Concat(textArray3);
                         tranCommand1.CommandText = str4;
@@ -251,7 +251,7 @@ namespace renrato.Components.MM
                         textArray4[4] = "',curmodu_desc=N'";
                         textArray4[5] = curmodu_desc;
                         textArray4[6] = "',cursect=N'";
-                        textArray4[7] = str8;
+                        textArray4[7] = cursect;
                         textArray4[8] = "',cursect_desc=N'";
                         textArray4[9] = cursect_desc;
                         textArray4[10] = "',spname=N'";
@@ -261,18 +261,18 @@ namespace renrato.Components.MM
                         textArray4[14] = "',lasteditby=N'";
                         textArray4[15] = node.GetAttribute("lasteditby");
                         str4 = string.Concat(textArray4);
-                        str4 = str4 + "'  where modset_no='" + str9 + "'";
+                        str4 = str4 + "'  where modset_no='" + modset_no + "'";
                         tranCommand1.CommandText = str4;
                         tranCommand1.ExecuteNonQuery();
-                        if ((str9.Length > 8) && str9.StartsWith("ZZ"))
+                        if ((modset_no.Length > 8) && modset_no.StartsWith("ZZ"))
                         {
-                            if (str2 != "")
+                            if (funcdesc != "")
                             {
                                 string[] textArray5 = new string[5];
                                 textArray5[0] = "update asymod3 set funcdesc=N'";
-                                textArray5[1] = str2;
+                                textArray5[1] = funcdesc;
                                 textArray5[2] = "' where funcno='";
-                                textArray5[3] = str9;
+                                textArray5[3] = modset_no;
                                 textArray5[4] = "'";
                                 str4 = string.Concat(textArray5);
                                 tranCommand1.CommandText = str4;
@@ -282,11 +282,11 @@ namespace renrato.Components.MM
                             textArray6[0] = "update asymod3 set moduno='";
                             textArray6[1] = curmodu;
                             textArray6[2] = "',sectno='";
-                            textArray6[3] = str8;
+                            textArray6[3] = cursect;
                             textArray6[4] = "',funcdesc=N'";
-                            textArray6[5] = str2;
+                            textArray6[5] = funcdesc;
                             textArray6[6] = "' where funcno='";
-                            textArray6[7] = str9;
+                            textArray6[7] = modset_no;
                             textArray6[8] = "'";
                             str4 = string.Concat(textArray6);
                             tranCommand1.CommandText = str4;
@@ -303,27 +303,27 @@ namespace renrato.Components.MM
                                 tranCommand1.ExecuteNonQuery();
                             }
                         }
-                        if ((str8.Length > 8) && str8.StartsWith("ZZ"))
+                        if ((cursect.Length > 8) && cursect.StartsWith("ZZ"))
                         {
-                            if ((cursect_desc != "") && (num2 == 0))
+                            if ((cursect_desc != "") && (isnewSect == 0))
                             {
                                 string[] textArray7 = new string[5];
                                 textArray7[0] = "update asymod2 set sectdesc=N'";
                                 textArray7[1] = cursect_desc;
                                 textArray7[2] = "' where sectno='";
-                                textArray7[3] = str8;
+                                textArray7[3] = cursect;
                                 textArray7[4] = "'";
                                 str4 = string.Concat(textArray7);
                                 tranCommand1.CommandText = str4;
                                 tranCommand1.ExecuteNonQuery();
                             }
-                            if (num2 == 1)
+                            if (isnewSect == 1)
                             {
                                 string[] textArray8 = new string[7];
                                 textArray8[0] = "insert into asyMod2(moduno,sectno,sectdesc,sortno,createby,lasteditby) values('";
                                 textArray8[1] = curmodu;
                                 textArray8[2] = "','";
-                                textArray8[3] = str8;
+                                textArray8[3] = cursect;
                                 textArray8[4] = "', N'";
                                 textArray8[5] = cursect_desc;
                                 textArray8[6] = "','1','supervisor','supervisor')";
@@ -345,7 +345,7 @@ namespace renrato.Components.MM
                         }
                         if ((curmodu.Length > 3) && curmodu.StartsWith("ZZ"))
                         {
-                            if ((curmodu_desc != "") && (num == 0))
+                            if ((curmodu_desc != "") && (isnewMod == 0))
                             {
                                 string[] textArray9 = new string[5];
                                 textArray9[0] = "update asymod1 set modudesc=N'";
@@ -357,7 +357,7 @@ namespace renrato.Components.MM
                                 tranCommand1.CommandText = str4;
                                 tranCommand1.ExecuteNonQuery();
                             }
-                            if (num == 1)
+                            if (isnewMod == 1)
                             {
                                 string[] textArray10 = new string[5];
                                 textArray10[0] = "insert into asyMod1(moduno,modudesc,sortno,createby,lasteditby) values('";
@@ -372,18 +372,18 @@ namespace renrato.Components.MM
                         }
                         string[] textArray11 = new string[5];
                         textArray11[0] = "update asyrpth set rptdesc=N'";
-                        textArray11[1] = str2;
+                        textArray11[1] = funcdesc;
                         textArray11[2] = "' where rptno='";
-                        textArray11[3] = str9.Substring(0, 7);
+                        textArray11[3] = modset_no.Substring(0, 7);
                         textArray11[4] = "'";
                         str4 = string.Concat(textArray11);
                         tranCommand1.CommandText = str4;
                         tranCommand1.ExecuteNonQuery();
                         string[] textArray12 = new string[5];
                         textArray12[0] = "update asyrpti set rptname=N'";
-                        textArray12[1] = str2;
+                        textArray12[1] = funcdesc;
                         textArray12[2] = "' where rptno='";
-                        textArray12[3] = str9.Substring(0, 7);
+                        textArray12[3] = modset_no.Substring(0, 7);
                         textArray12[4] = "'";
                         str4 = string.Concat(textArray12);
                         tranCommand1.CommandText = str4;
@@ -391,23 +391,23 @@ namespace renrato.Components.MM
                         break;
 
                     case "3":
-                        tranCommand1.CommandText = "delete apemodseth where modset_no='" + str9 + "'";
+                        tranCommand1.CommandText = "delete apemodseth where modset_no='" + modset_no + "'";
                         tranCommand1.ExecuteNonQuery();
-                        tranCommand1.CommandText = "delete apemodseachi where modset_no='" + str9 + "'";
+                        tranCommand1.CommandText = "delete apemodseachi where modset_no='" + modset_no + "'";
                         tranCommand1.ExecuteNonQuery();
-                        if ((str9.Length > 8) && str9.StartsWith("ZZ"))
+                        if ((modset_no.Length > 8) && modset_no.StartsWith("ZZ"))
                         {
-                            str4 = "delete from asyMod3 where funcno='" + str9 + "'";
+                            str4 = "delete from asyMod3 where funcno='" + modset_no + "'";
                             tranCommand1.CommandText = str4;
                             tranCommand1.ExecuteNonQuery();
                         }
-                        if ((str8.Length > 8) && str8.StartsWith("ZZ"))
+                        if ((cursect.Length > 8) && cursect.StartsWith("ZZ"))
                         {
-                            tranCommand1.CommandText = "select * from apemodseth where cursect='" + str8 + "' ";
+                            tranCommand1.CommandText = "select * from apemodseth where cursect='" + cursect + "' ";
                             object obj7 = tranCommand1.ExecuteScalar();
                             if (obj7 == null)
                             {
-                                str4 = "delete from asyMod2 where sectno='" + str8 + "'";
+                                str4 = "delete from asyMod2 where sectno='" + cursect + "'";
                                 tranCommand1.CommandText = str4;
                                 tranCommand1.ExecuteNonQuery();
                             }
@@ -423,15 +423,15 @@ namespace renrato.Components.MM
                                 tranCommand1.ExecuteNonQuery();
                             }
                         }
-                        str4 = "delete from asyrpth where rptno='" + str9.Substring(0, 7) + "'";
+                        str4 = "delete from asyrpth where rptno='" + modset_no.Substring(0, 7) + "'";
                         tranCommand1.CommandText = str4;
                         tranCommand1.ExecuteNonQuery();
-                        str4 = "delete from asyrpti where rptno='" + str9.Substring(0, 7) + "'";
+                        str4 = "delete from asyrpti where rptno='" + modset_no.Substring(0, 7) + "'";
                         tranCommand1.CommandText = str4;
                         tranCommand1.ExecuteNonQuery();
                         break;
                 }
-                if (str5 != "3")
+                if (editmode != "3")
                 {
                     XmlNodeList list = lDom.SelectNodes("//rs:data/z:row/z:row", nsmgr);
                     for (int i = 0; i <= (list.Count - 1); i++)
@@ -441,7 +441,7 @@ namespace renrato.Components.MM
                         {
                             case "1":
                                 string colid;
-                                tranCommand1.CommandText = "select  max(Convert(int,substring(colid,6,10))) from apemodseachi where modset_no='" + str9 + "'";
+                                tranCommand1.CommandText = "select  max(Convert(int,substring(colid,6,10))) from apemodseachi where modset_no='" + modset_no + "'";
                                 object obj9 = tranCommand1.ExecuteScalar();
                                 if (!Convert.IsDBNull(obj9))
                                 {
@@ -453,7 +453,7 @@ namespace renrato.Components.MM
                                 }
                                 string[] textArray13 = new string[0x17];
                                 textArray13[0] = "insert apemodseachi(modset_no,dataname,sortno,seqno,datatype,data_length,remark,colid,formula,dbid,createdt,createby,lasteditby) values(N'";
-                                textArray13[1] = str9;
+                                textArray13[1] = modset_no;
                                 textArray13[2] = "',N'";
                                 textArray13[3] = node.GetAttribute("dataname");
                                 textArray13[4] = "',N'";
@@ -514,7 +514,7 @@ namespace renrato.Components.MM
                     }
                 }
                 SqlHelper.SqlCommit(tranCommand1);
-                return ("ok:" + str9);
+                return ("ok:" + modset_no);
             }
             catch (Exception exception)
             {
