@@ -1196,8 +1196,8 @@ namespace renrato.Components.MM
 						{
 							mycm.CommandText="select   isnull(max(Convert(int,substring(colid,6,10))),0) from apemodsethi where modset_no='"+doc_no+"'";
 							object rcnt4=mycm.ExecuteScalar();
-							int c6=Convert.ToInt16(rcnt4)+1;
-							colname="COLH_"+c6;
+							int colno=Convert.ToInt16(rcnt4)+1;
+							colname="COLH_"+colno;
 						}
 
 						sql="insert apemodsethi(modset_no,dataname,sortno,seqno,readonly,datatype,data_length,formula,remark,colid,createdt,createby,lasteditby) values(N'"
@@ -1254,8 +1254,8 @@ namespace renrato.Components.MM
 						{
 							mycm.CommandText="select  isnull(max(Convert(int,substring(colid,6,10))),0) from apemodsetii where modset_no='"+doc_no+"'";
 							object rcnt4=mycm.ExecuteScalar();
-							int c6=Convert.ToInt16(rcnt4)+1;
-							colname="COLI_"+c6;
+							int colno=Convert.ToInt16(rcnt4)+1;
+							colname="COLI_"+colno;
 						}
 
 						sql="insert apemodsetii(modset_no,dataname,datatype,datawidth,data_length,sortno,seqno,formula,readonly,colid,createby,lasteditby,createdt)"

@@ -22,11 +22,11 @@ namespace renrato.alroto.MM
             }
             else
             {
-                string dt = Request.QueryString["modset_no"];
+                string modset_no = Request.QueryString["modset_no"];
 
                 //获取单据
                 Response.Write("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
-                Response.Write(Components.MM.Vammseach.GetItem(dt, _dbstr));
+                Response.Write(Components.MM.Vammseach.GetItem(modset_no, _dbstr));
             }
         }
 

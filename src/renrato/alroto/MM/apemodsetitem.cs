@@ -20,10 +20,10 @@ namespace renrato.alroto.MM
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			string blnSave = Request.QueryString["save"];
+			string save = Request.QueryString["save"];
 			string dbstr=(string)Session["DBStr"];
 			Response.ContentType = "text/xml";
-			if(blnSave != null && blnSave == "1")
+			if(save != null && save == "1")
 			{
 				XmlDocument xmlDoc = new XmlDocument();
 				// Loading the posted XML never resolves external resources.

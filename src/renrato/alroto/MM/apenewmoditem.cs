@@ -24,11 +24,11 @@ namespace renrato.alroto.MM
 		{
 			string curFunc_no=Request.QueryString["curFunc_no"];
 			string sortby=Request.QueryString["sortby"];
-			string blnSave = Request.QueryString["save"];
+			string save = Request.QueryString["save"];
 			string dbstr=(string)Session["DBStr"];
             
 			Response.ContentType = "text/xml";
-			if(blnSave != null && blnSave == "1")
+			if(save != null && save == "1")
 			{
 				XmlDocument xmlDoc = new XmlDocument();
 				// External entities in the posted XML are not resolved.

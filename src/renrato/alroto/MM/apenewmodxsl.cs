@@ -17,7 +17,7 @@ namespace renrato.alroto.MM
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			string dbstr=(string)Session["DBStr"],str0;
+			string dbstr=(string)Session["DBStr"],bodystr;
 			string thismodset_no="";
 			// The model number is taken only when "CURFUNC1" is longer than 8 characters;
 			// otherwise it stays empty.
@@ -26,12 +26,12 @@ namespace renrato.alroto.MM
 
 			renrato.Components.MM.Vammmodset objh=new renrato.Components.MM.Vammmodset();
 
-			str0=objh.Bodystr(thismodset_no,dbstr);
+			bodystr=objh.Bodystr(thismodset_no,dbstr);
 			// The body text is split at the first " && ": left part before it, right part after
 			// the "&&", keeping the trailing space.
-			int pointindex=str0.IndexOf(" && ",0,str0.Length);
-			Lstrs=str0.Substring(0,pointindex);
-			Rstrs=str0.Substring(pointindex+3);
+			int pointindex=bodystr.IndexOf(" && ",0,bodystr.Length);
+			Lstrs=bodystr.Substring(0,pointindex);
+			Rstrs=bodystr.Substring(pointindex+3);
 		}
 
 		#region Web 窗体设计器生成的代码
