@@ -80,9 +80,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得查询新单时的查询栏位
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string Aheadstr(string fldName, string tablename, string DBStr)
+        public string Aheadstr(string modset_no, string tablename, string DBStr)
         {
             string advstr = "";
             int icount = 1;
@@ -95,7 +95,7 @@ namespace renrato.Components.MM
                    + " where a.modset_no=@modset_no and (Convert(int,a.datatype)<5 or Convert(int,a.datatype)>16) order by a.sortno ";
                
                 mycm.CommandText = rs;
-                mycm.Parameters.AddWithValue("@modset_no", fldName);
+                mycm.Parameters.AddWithValue("@modset_no", modset_no);
                 SqlDataReader dr = mycm.ExecuteReader();
                 while (dr.Read())
                 {
@@ -560,9 +560,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得查询新单时的查询栏位
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string remarkstr(string fldName,string remarkstr)
+        public string remarkstr(string modset_no,string remarkstr)
         {
             string advstr = "";
             SqlDataReader dr;
@@ -573,7 +573,7 @@ namespace renrato.Components.MM
                 {
                     advstr = " select c_desc from apemodseth where modset_no=@modset_no";
                     mycm.CommandText = advstr;
-                    mycm.Parameters.AddWithValue("@modset_no", fldName);
+                    mycm.Parameters.AddWithValue("@modset_no", modset_no);
                     dr = mycm.ExecuteReader();
                     if (dr.Read())
                     {
@@ -593,7 +593,7 @@ namespace renrato.Components.MM
 
                     mycm.CommandText = advstr;
                     mycm.Parameters.AddWithValue("@datatype", remarkstr);
-                    mycm.Parameters.AddWithValue("@modset_no", fldName);
+                    mycm.Parameters.AddWithValue("@modset_no", modset_no);
                     dr = mycm.ExecuteReader();
                     if (dr.Read())
                     {
@@ -620,9 +620,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得查询新单时的查询身体栏位
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string Bodystr(string fldName,string DBStr)
+        public string Bodystr(string modset_no,string DBStr)
         {
             SqlCommand mycm = SqlHelper.GetCommand1(DBStr);
             string rs;
@@ -631,7 +631,7 @@ namespace renrato.Components.MM
 
             rs = "select a.*,isnull(b.searchset,'') as searchset  from apemodsetii a left outer join ammselset b on b.datatype=a.datatype where a.modset_no=@modset_no order by a.sortno";
             mycm.CommandText = rs;
-            mycm.Parameters.AddWithValue("@modset_no", fldName);
+            mycm.Parameters.AddWithValue("@modset_no", modset_no);
             SqlDataReader dr = mycm.ExecuteReader();
             while (dr.Read())
             {
@@ -862,9 +862,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得表身栏位的表头
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string headstr(string fldName,string DBStr)
+        public string headstr(string modset_no,string DBStr)
         {
             string headstr = "";
             SqlCommand mycm = null;
@@ -875,7 +875,7 @@ namespace renrato.Components.MM
                 rs = "select * from apemodsetii where modset_no=@modset_no order by sortno";
                 mycm = SqlHelper.GetCommand1(DBStr);
                 mycm.CommandText = rs;
-                mycm.Parameters.AddWithValue("@modset_no", fldName);
+                mycm.Parameters.AddWithValue("@modset_no", modset_no);
                 SqlDataReader dr = mycm.ExecuteReader();
                 while (dr.Read())
                 {
