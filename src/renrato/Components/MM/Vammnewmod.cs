@@ -5,14 +5,14 @@ namespace renrato.Components.MM
     public class Vammnewmod
     {
         #region 取单个信息
-        public static string GetItem(string newtb_no, string sortby, string Fldvalue, string DBStr)
+        public static string GetItem(string newtb_no, string sortby, string funcno, string DBStr)
         {
             try
             {
                 System.Data.DataSet dstemp1, dstemp2;
                 string tempstr = "", Re;
-                dstemp1 = DataAccessLayer.SqlHelper.ExecuteDataset(DBStr, System.Data.CommandType.Text, "select a.*,b.lname,c.c_desc as deptname from apemodn" + Fldvalue.Substring(0, 7) + "h a left outer join asyUser b on a.doby=b.userno left outer join apedept c on a.dept_no=c.dept_no where a.newtb_no=@newtb_no", new System.Data.SqlClient.SqlParameter("@newtb_no", newtb_no ?? ""));
-                dstemp2 = DataAccessLayer.SqlHelper.ExecuteDataset(DBStr, System.Data.CommandType.Text, "select * from apemodn" + Fldvalue.Substring(0, 7) + "i where newtb_no=@newtb_no order by " + sortby, new System.Data.SqlClient.SqlParameter("@newtb_no", newtb_no ?? ""));
+                dstemp1 = DataAccessLayer.SqlHelper.ExecuteDataset(DBStr, System.Data.CommandType.Text, "select a.*,b.lname,c.c_desc as deptname from apemodn" + funcno.Substring(0, 7) + "h a left outer join asyUser b on a.doby=b.userno left outer join apedept c on a.dept_no=c.dept_no where a.newtb_no=@newtb_no", new System.Data.SqlClient.SqlParameter("@newtb_no", newtb_no ?? ""));
+                dstemp2 = DataAccessLayer.SqlHelper.ExecuteDataset(DBStr, System.Data.CommandType.Text, "select * from apemodn" + funcno.Substring(0, 7) + "i where newtb_no=@newtb_no order by " + sortby, new System.Data.SqlClient.SqlParameter("@newtb_no", newtb_no ?? ""));
                 tempstr = Components.common.ConvertXml.AddChildNodes2(dstemp1, dstemp2);
                 Re = tempstr;
                 return Re;
@@ -25,7 +25,7 @@ namespace renrato.Components.MM
         #endregion
 
         #region 保存单个信息
-        public static string SaveItem(System.Xml.XmlDocument lDom, string Fldvalue, string DBStr)
+        public static string SaveItem(System.Xml.XmlDocument lDom, string funcno, string DBStr)
         {
             System.Xml.XmlDocument rDom = new System.Xml.XmlDocument();
             System.Xml.XmlElement lrow;
@@ -39,7 +39,7 @@ namespace renrato.Components.MM
             string str_field = "";
             System.Data.SqlClient.SqlDataReader dr;
             bool isState = false;
-            string editmode, fld;
+            string editmode;
             System.DateTime long_dodt; long_dodt = new System.DateTime();
 
             System.Text.StringBuilder tempSB = new System.Text.StringBuilder(lDom.InnerXml);
@@ -48,7 +48,6 @@ namespace renrato.Components.MM
 
             renrato.Components.common.VasyAlert valert = new Components.common.VasyAlert();
             valert.setDBStr = DBStr;
-            fld = Fldvalue;
             System.Data.SqlClient.SqlCommand lCommand = DataAccessLayer.SqlHelper.GetTranCommand1(DBStr);
             Components.SY.VasySeqNo VSeqNo;
             System.Xml.XmlNamespaceManager nsmgr;
@@ -78,7 +77,7 @@ namespace renrato.Components.MM
                 {
                     VSeqNo = new Components.SY.VasySeqNo();
                     VSeqNo.setDBStr = DBStr;
-                    newtb_no = VSeqNo.NextSeqno("MM" + Fldvalue, long_dodt, lCommand);
+                    newtb_no = VSeqNo.NextSeqno("MM" + funcno, long_dodt, lCommand);
                 }
                 else
                 {
@@ -92,12 +91,12 @@ namespace renrato.Components.MM
 
                 if (editmode != "1")
                 {
-                    isState = !common.DataTools.IsNoByFlow(fld, DBStr, "newtb_no='" + newtb_no + "'", "apemodn" + Fldvalue.Substring(0, 7) + "h", lCommand);
+                    isState = !common.DataTools.IsNoByFlow(funcno, DBStr, "newtb_no='" + newtb_no + "'", "apemodn" + funcno.Substring(0, 7) + "h", lCommand);
                 }
                 switch (lrow.GetAttribute("editmode"))
                 {
                     case "1":
-                        tempstr1 = "insert apemodn" + Fldvalue.Substring(0, 7) + "h(newtb_no,newtb_nm,dodt,doby,dept_no,remark1,remark2,remark3,remark4,remark5,remark6,remark7,remark8,remark9,remark10,createby,lasteditby";
+                        tempstr1 = "insert apemodn" + funcno.Substring(0, 7) + "h(newtb_no,newtb_nm,dodt,doby,dept_no,remark1,remark2,remark3,remark4,remark5,remark6,remark7,remark8,remark9,remark10,createby,lasteditby";
                         str_sql = ") values('" + newtb_no + "',N'" + lrow.GetAttribute("newtb_nm") + "',@dodt,N'"
                             + lrow.GetAttribute("doby") + "',N'"
                             + lrow.GetAttribute("dept_no") + "',N'"
@@ -113,7 +112,7 @@ namespace renrato.Components.MM
                             + lrow.GetAttribute("remark10") + "',N'"
                             + lrow.GetAttribute("createby") + "','" + lrow.GetAttribute("lasteditby") + "'";
 
-                        str_field = "select sortno,seqno,datatype,colid from apemodsethi where modset_no='" + Fldvalue + "' and (datatype<'03' or datatype>'16') order by sortno";
+                        str_field = "select sortno,seqno,datatype,colid from apemodsethi where modset_no='" + funcno + "' and (datatype<'03' or datatype>'16') order by sortno";
                         lCommand.CommandText = str_field;
                         dr = lCommand.ExecuteReader();
                         while (dr.Read())
@@ -134,7 +133,7 @@ namespace renrato.Components.MM
                         lCommand.Parameters.Clear();
                         break;
                     case "2":
-                        tempstr1 = "update apemodn" + Fldvalue.Substring(0, 7) + "h set newtb_nm=N'" + lrow.GetAttribute("newtb_nm") + "',dodt=@dodt"
+                        tempstr1 = "update apemodn" + funcno.Substring(0, 7) + "h set newtb_nm=N'" + lrow.GetAttribute("newtb_nm") + "',dodt=@dodt"
                             + ",doby='" + lrow.GetAttribute("doby") + "',dept_no=N'" + lrow.GetAttribute("dept_no") + "',remark1=N'"
                             + lrow.GetAttribute("remark1") + "',remark2=N'"
                             + lrow.GetAttribute("remark2") + "',remark3=N'"
@@ -148,7 +147,7 @@ namespace renrato.Components.MM
                             + lrow.GetAttribute("remark10") + "',lasteditby='" + lrow.GetAttribute("lasteditby") + "',lasteditdt=getdate()";
                         str_sql = " where newtb_no='" + newtb_no + "'";
 
-                        str_field = "select sortno,seqno,datatype,colid from apemodsethi where modset_no='" + Fldvalue + "' and (datatype<3 or datatype>16) order by sortno";
+                        str_field = "select sortno,seqno,datatype,colid from apemodsethi where modset_no='" + funcno + "' and (datatype<3 or datatype>16) order by sortno";
                         lCommand.CommandText = str_field;
                         dr = lCommand.ExecuteReader();
                         while (dr.Read())
@@ -174,13 +173,13 @@ namespace renrato.Components.MM
 
                         break;
                     case "3":
-                        lCommand.CommandText = "delete apemodn" + Fldvalue.Substring(0, 7) + "h where newtb_no='" + lrow.GetAttribute("newtb_no") + "'";
+                        lCommand.CommandText = "delete apemodn" + funcno.Substring(0, 7) + "h where newtb_no='" + lrow.GetAttribute("newtb_no") + "'";
                         lCommand.ExecuteNonQuery();
-                        lCommand.CommandText = "delete apemodn" + Fldvalue.Substring(0, 7) + "hist where newtb_no='" + lrow.GetAttribute("newtb_no") + "'";
+                        lCommand.CommandText = "delete apemodn" + funcno.Substring(0, 7) + "hist where newtb_no='" + lrow.GetAttribute("newtb_no") + "'";
                         lCommand.ExecuteNonQuery();
-                        lCommand.CommandText = "delete apemodn" + Fldvalue.Substring(0, 7) + "i where newtb_no='" + lrow.GetAttribute("newtb_no") + "'";
+                        lCommand.CommandText = "delete apemodn" + funcno.Substring(0, 7) + "i where newtb_no='" + lrow.GetAttribute("newtb_no") + "'";
                         lCommand.ExecuteNonQuery();
-                        tempstr1 = "delete asyalert where funcno='" + fld + "' and refno='" + newtb_no + "'";
+                        tempstr1 = "delete asyalert where funcno='" + funcno + "' and refno='" + newtb_no + "'";
                         lCommand.CommandText = tempstr1;
                         lCommand.CommandType = System.Data.CommandType.Text;
                         lCommand.ExecuteNonQuery();
@@ -196,10 +195,10 @@ namespace renrato.Components.MM
                         switch (lrow.GetAttribute("editmode"))
                         {
                             case "1":
-                                tempstr1 = "insert apemodn" + Fldvalue.Substring(0, 7) + "i(newtb_no,sortno,createby,lasteditby,lasteditdt";
+                                tempstr1 = "insert apemodn" + funcno.Substring(0, 7) + "i(newtb_no,sortno,createby,lasteditby,lasteditdt";
                                 str_sql = ") values('" + newtb_no + "','" + lrow.GetAttribute("sortno") + "','" + lrow.GetAttribute("createby") + "','" + lrow.GetAttribute("lasteditby") + "', getdate()";
 
-                                str_field = "select sortno,seqno,datatype,colid from apemodsetii where modset_no='" + Fldvalue + "'order by sortno";
+                                str_field = "select sortno,seqno,datatype,colid from apemodsetii where modset_no='" + funcno + "'order by sortno";
                                 lCommand.CommandText = str_field;
                                 dr = lCommand.ExecuteReader();
                                 while (dr.Read())
@@ -231,10 +230,10 @@ namespace renrato.Components.MM
                                 lCommand.ExecuteNonQuery();
                                 break;
                             case "2":
-                                tempstr1 = "update apemodn" + Fldvalue.Substring(0, 7) + "i set lasteditby='" + lrow.GetAttribute("lasteditby") + "',lasteditdt=getdate()";
+                                tempstr1 = "update apemodn" + funcno.Substring(0, 7) + "i set lasteditby='" + lrow.GetAttribute("lasteditby") + "',lasteditdt=getdate()";
                                 str_sql = " where seqno='" + lrow.GetAttribute("seqno") + "'";
 
-                                str_field = "select sortno,seqno,datatype,colid from apemodsetii where modset_no='" + Fldvalue + "'order by sortno";
+                                str_field = "select sortno,seqno,datatype,colid from apemodsetii where modset_no='" + funcno + "'order by sortno";
                                 lCommand.CommandText = str_field;
                                 dr = lCommand.ExecuteReader();
                                 while (dr.Read())
@@ -262,7 +261,7 @@ namespace renrato.Components.MM
                                 lCommand.ExecuteNonQuery();
                                 break;
                             case "3":
-                                lCommand.CommandText = "delete apemodn" + Fldvalue.Substring(0, 7) + "i where seqno='" + lrow.GetAttribute("seqno") + "'";
+                                lCommand.CommandText = "delete apemodn" + funcno.Substring(0, 7) + "i where seqno='" + lrow.GetAttribute("seqno") + "'";
                                 lCommand.ExecuteNonQuery();
                                 break;
                         }
@@ -271,14 +270,14 @@ namespace renrato.Components.MM
                 switch (editmode)
                 {
                     case "1":
-                        isState = !common.DataTools.IsNoByFlow(fld, DBStr, "newtb_no='" + newtb_no + "'", "apemodn" + Fldvalue.Substring(0, 7) + "h", lCommand);
+                        isState = !common.DataTools.IsNoByFlow(funcno, DBStr, "newtb_no='" + newtb_no + "'", "apemodn" + funcno.Substring(0, 7) + "h", lCommand);
                         if (!isState)
                         {
-                            tempstr1 = "update apemodn" + Fldvalue.Substring(0, 7) + "h set dook=1 where newtb_no='" + newtb_no + "'";
+                            tempstr1 = "update apemodn" + funcno.Substring(0, 7) + "h set dook=1 where newtb_no='" + newtb_no + "'";
                             lCommand.CommandText = tempstr1;
                             lCommand.CommandType = System.Data.CommandType.Text;
                             lCommand.ExecuteNonQuery();
-                            if (!common.TypeCheck.SubString(FlowConfirm(newtb_no, 1, lCommand, fld), 0, 2).Equals("er"))
+                            if (!common.TypeCheck.SubString(FlowConfirm(newtb_no, 1, lCommand, funcno), 0, 2).Equals("er"))
                             {
                                 break;
                             }
@@ -288,12 +287,12 @@ namespace renrato.Components.MM
                             }
                         }
                         //单据接口<s>
-                        tempstr1 = "delete asyalert where funcno='" + fld + "' and refno='" + newtb_no + "'";
+                        tempstr1 = "delete asyalert where funcno='" + funcno + "' and refno='" + newtb_no + "'";
                         lCommand.CommandText = tempstr1;
                         lCommand.CommandType = System.Data.CommandType.Text;
                         lCommand.ExecuteNonQuery();
                         tempstr1 = "insert asyalert(refno,funcno,reffld,dotype,refby,refcreateby,remark)"
-                            + " values(N'" + newtb_no + "',N'" + fld + "','newtb_no',N'" + valert.GetNextFlow(lCommand, fld, "m") +
+                            + " values(N'" + newtb_no + "',N'" + funcno + "','newtb_no',N'" + valert.GetNextFlow(lCommand, funcno, "m") +
                             "',N'" + createby + "','" + createby + "',N'" + Components.common.ERPConfig.GetString("addno") + "')";
                         lCommand.CommandText = tempstr1;
                         lCommand.CommandType = System.Data.CommandType.Text;
@@ -302,13 +301,13 @@ namespace renrato.Components.MM
                         break;
                     case "2":
                         //修改表头是否已经存在审核流程记录如果没有则自动插入表记录
-                        isState = !common.DataTools.IsNoByFlow(fld, DBStr, "newtb_no='" + newtb_no + "'", "apemodn" + Fldvalue.Substring(0, 7) + "h", lCommand);
+                        isState = !common.DataTools.IsNoByFlow(funcno, DBStr, "newtb_no='" + newtb_no + "'", "apemodn" + funcno.Substring(0, 7) + "h", lCommand);
                         if (!isState)
                         {
-                            lCommand.CommandText = "delete asyalert where funcno='" + fld + "' and refno='" + newtb_no + "';update apemodn"
-                                + Fldvalue.Substring(0, 7) + "h set dook=1 where newtb_no='" + newtb_no + "'";
+                            lCommand.CommandText = "delete asyalert where funcno='" + funcno + "' and refno='" + newtb_no + "';update apemodn"
+                                + funcno.Substring(0, 7) + "h set dook=1 where newtb_no='" + newtb_no + "'";
                             lCommand.ExecuteNonQuery();
-                            if (common.TypeCheck.SubString(FlowConfirm(newtb_no, 1, lCommand, fld), 0, 2).Equals("er"))
+                            if (common.TypeCheck.SubString(FlowConfirm(newtb_no, 1, lCommand, funcno), 0, 2).Equals("er"))
                             {
                                 throw new System.Exception();
                             }
@@ -316,12 +315,12 @@ namespace renrato.Components.MM
                         else
                         {
                             //单据接口<S>
-                            tempstr1 = "delete asyalert where funcno='" + fld + "' and refno='" + newtb_no + "'";
+                            tempstr1 = "delete asyalert where funcno='" + funcno + "' and refno='" + newtb_no + "'";
                             lCommand.CommandText = tempstr1;
                             lCommand.CommandType = System.Data.CommandType.Text;
                             lCommand.ExecuteNonQuery();
                             tempstr1 = "insert asyalert(refno,funcno,reffld,dotype,refby,refcreateby,remark)"
-                               + "values(N'" + newtb_no + "',N'" + fld + "','newtb_no',N'" + valert.GetNextFlow(lCommand, fld, "m") +
+                               + "values(N'" + newtb_no + "',N'" + funcno + "','newtb_no',N'" + valert.GetNextFlow(lCommand, funcno, "m") +
                                "','" + lasteditby + "','" + createby + "',N'" + lasteditby + Components.common.ERPConfig.GetString("modifyno") + "')";
                             lCommand.CommandText = tempstr1;
                             lCommand.CommandType = System.Data.CommandType.Text;
