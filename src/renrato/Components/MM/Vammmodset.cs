@@ -1483,7 +1483,7 @@ namespace renrato.Components.MM
             return "[" + name.Replace("]", "]]") + "]";
         }
 
-        public static string FlowFunc(string Fldvalue, string Fldname, string cursect, string cursect_desc, string curmodu, string curmodu_desc, int doType, SqlCommand command)
+        public static string FlowFunc(string funcno, string funcdesc, string cursect, string cursect_desc, string curmodu, string curmodu_desc, int doType, SqlCommand command)
         {
             string filestr = "";
             string RspStr = "";
@@ -1504,7 +1504,7 @@ namespace renrato.Components.MM
                     rec_s = System.Convert.ToInt16(rcnt1);
 
                 //更改新单表结构
-                rs = "apemodn" + Fldvalue.Substring(0, 7);
+                rs = "apemodn" + funcno.Substring(0, 7);
                 switch (doType)
                 {
                     case 1:
@@ -1540,24 +1540,24 @@ namespace renrato.Components.MM
                             command.ExecuteNonQuery();
                         }
 
-                        command.CommandText = "select * from asyMod3 where funcno='" + Fldvalue + "' ";
+                        command.CommandText = "select * from asyMod3 where funcno='" + funcno + "' ";
                         rcnt1 = command.ExecuteScalar();
                         if (rcnt1 != null)
                         {
                             return "10";
                         }
 
-                        sql = "insert into asyMod3(moduno,sectno,funcno,sortno,funcdesc,webpage,createby,lasteditby,isworkflow) values(N'" + curmodu + "',N'" + cursect + "', N'" + Fldvalue + "',"
-                            + rec_func + ",N'" + Fldname + "','../MM/apenewmodlist.asp','supervisor','supervisor','1')";
+                        sql = "insert into asyMod3(moduno,sectno,funcno,sortno,funcdesc,webpage,createby,lasteditby,isworkflow) values(N'" + curmodu + "',N'" + cursect + "', N'" + funcno + "',"
+                            + rec_func + ",N'" + funcdesc + "','../MM/apenewmodlist.asp','supervisor','supervisor','1')";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
                         //处理报表
-                        sql = "insert into asyrpth(rptno,rptdesc) values('" + Fldvalue.Substring(0, 7) + "',N'" + Fldname + "')";
+                        sql = "insert into asyrpth(rptno,rptdesc) values('" + funcno.Substring(0, 7) + "',N'" + funcdesc + "')";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
-                        sql = "insert into asyrpti(rptno,rptname,rptfile) values('" + Fldvalue.Substring(0, 7) + "',N'" + Fldname + "',N'" + Fldvalue + ".rpt')";
+                        sql = "insert into asyrpti(rptno,rptname,rptfile) values('" + funcno.Substring(0, 7) + "',N'" + funcdesc + "',N'" + funcno + ".rpt')";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
@@ -1571,7 +1571,7 @@ namespace renrato.Components.MM
                         tailstr = "[doby] [varchar] (20) NOT NULL  DEFAULT (''),[dodt] [datetime] NOT NULL  DEFAULT (getdate()),[dept_no] [varchar] (20) NOT NULL  DEFAULT (''),[remark1] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark2] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark3] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark4] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark5] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark6] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark7] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark8] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark9] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark10] [nvarchar] (4000) NOT NULL  DEFAULT (''),[brej] [smallint] NOT NULL  DEFAULT (0),[bok] [bit] NOT NULL  DEFAULT (0),[brec] [smallint] NOT NULL  DEFAULT (0),[crej] [smallint] NOT NULL  DEFAULT (0),[cok] [bit] NOT NULL  DEFAULT (0),[crec] [smallint] NOT NULL  DEFAULT (0),[drej] [smallint] NOT NULL  DEFAULT (0),[dok] [bit] NOT NULL  DEFAULT (0),[drec] [smallint] NOT NULL  DEFAULT (0),[erej] [smallint] NOT NULL  DEFAULT (0),[eok] [bit] NOT NULL  DEFAULT (0),[erec] [smallint] NOT NULL  DEFAULT (0),[dook] [bit] NOT NULL  DEFAULT (0),[createby] [varchar] (20) NOT NULL  DEFAULT (''),[createdt] [datetime] NOT NULL  DEFAULT (getdate()),[lasteditby] [varchar] (20) NOT NULL  DEFAULT (''),[lasteditdt] [datetime] NOT NULL  DEFAULT (getdate()),) ON [PRIMARY]";
 
                         //创建Nxxx-yyyyh表头表
-                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsethi where modset_no='" + Fldvalue + "' and (datatype<3 or datatype>16) order by sortno";
+                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsethi where modset_no='" + funcno + "' and (datatype<3 or datatype>16) order by sortno";
                         command.CommandText = sql;
 
                         SqlDataReader dr = command.ExecuteReader();
@@ -1615,7 +1615,7 @@ namespace renrato.Components.MM
                             + "[sortno] [int] NOT NULL  DEFAULT (0),"
                             + "[newtb_no] [nvarchar] (30) NOT NULL  DEFAULT (''),";
                         tailstr = "[doby] [varchar] (20) NOT NULL  DEFAULT (''),[seqno] [uniqueidentifier] NOT NULL DEFAULT (newid()),[dodt] [datetime] NOT NULL  DEFAULT (getdate()),[createby] [varchar] (20) NOT NULL  DEFAULT (''),[createdt] [datetime] NOT NULL  DEFAULT (getdate()),[lasteditby] [varchar] (20) NOT NULL  DEFAULT (''),[lasteditdt] [datetime] NOT NULL  DEFAULT (getdate()),) ON [PRIMARY]";
-                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsetii where modset_no='" + Fldvalue + "' order by sortno";
+                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsetii where modset_no='" + funcno + "' order by sortno";
                         command.CommandText = sql;
 
                         dr = command.ExecuteReader();
@@ -1669,26 +1669,26 @@ namespace renrato.Components.MM
                         command.ExecuteNonQuery();
 
                         //增加编码
-                        filestr = "insert ASYseqno(seqnoname,seqno,seqdesc,digits,seqtable,seqfld,headstr,createby) values('MM" + Fldvalue + "','001','新增模組" + Fldvalue + "','3','" + rs + "h','newtb_no','ML','supervisor')";
+                        filestr = "insert ASYseqno(seqnoname,seqno,seqdesc,digits,seqtable,seqfld,headstr,createby) values('MM" + funcno + "','001','新增模組" + funcno + "','3','" + rs + "h','newtb_no','ML','supervisor')";
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
 
                         //创建视图
-                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v");
+                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v");
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
 
-                        filestr = "CREATE VIEW dbo." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v") + " AS SELECT         a.newtb_nm AS newtb_nm, b.* FROM             dbo." + QuoteName(rs + "h") + " a LEFT OUTER JOIN dbo." + QuoteName(rs + "i") + " b ON a.newtb_no = b.newtb_no";
+                        filestr = "CREATE VIEW dbo." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v") + " AS SELECT         a.newtb_nm AS newtb_nm, b.* FROM             dbo." + QuoteName(rs + "h") + " a LEFT OUTER JOIN dbo." + QuoteName(rs + "i") + " b ON a.newtb_no = b.newtb_no";
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
                         break;
 
                     case 3:
-                        if (Fldvalue.Length > 8)
+                        if (funcno.Length > 8)
                         {
-                            if (Fldvalue.StartsWith("ZZ"))
+                            if (funcno.StartsWith("ZZ"))
                             {
-                                sql = "delete from asyMod3 where funcno='" + Fldvalue + "'";
+                                sql = "delete from asyMod3 where funcno='" + funcno + "'";
                                 command.CommandText = sql;
                                 command.ExecuteNonQuery();
                             }
@@ -1729,11 +1729,11 @@ namespace renrato.Components.MM
                         }
 
                         //处理报表
-                        sql = "delete from asyrpth where rptno='" + Fldvalue.Substring(0, 7) + "'";
+                        sql = "delete from asyrpth where rptno='" + funcno.Substring(0, 7) + "'";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
-                        sql = "delete from asyrpti where rptno='" + Fldvalue.Substring(0, 7) + "'";
+                        sql = "delete from asyrpti where rptno='" + funcno.Substring(0, 7) + "'";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
@@ -1750,18 +1750,18 @@ namespace renrato.Components.MM
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
                         //删除编码
-                        filestr = "delete from ASYseqno where seqnoname='MM" + Fldvalue + "'";
+                        filestr = "delete from ASYseqno where seqnoname='MM" + funcno + "'";
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
 
                         //删除视图
-                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v");
+                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v");
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
                         break;
 
                 }
-                RspStr = "ok:" + Fldvalue;
+                RspStr = "ok:" + funcno;
             }
             catch (Exception ex)
             {
