@@ -119,7 +119,7 @@ namespace renrato.Components.MM
                 switch (editmode)
                 {
                     case "1":
-                        string[] textArray1 = new string[0x17];
+                        string[] textArray1 = new string[23];
                         textArray1[0] = "insert apemodseth(modset_no,modset_no1,c_desc,curmodu,curmodu1,curmodu_desc,cursect,cursect1,cursect_desc,modtype,createdt,lasteditdt,createby,lasteditby) values(N'";
                         textArray1[1] = modset_no;
                         textArray1[2] = "',N'";
@@ -136,13 +136,13 @@ namespace renrato.Components.MM
                         textArray1[13] = cursect;
                         textArray1[14] = "',N'";
                         textArray1[15] = cursect1;
-                        textArray1[0x10] = "',N'";
-                        textArray1[0x11] = cursect_desc;
-                        textArray1[0x12] = "','1',getdate() , getdate() ,N'";
-                        textArray1[0x13] = node.GetAttribute("createby");
+                        textArray1[16] = "',N'";
+                        textArray1[17] = cursect_desc;
+                        textArray1[18] = "','1',getdate() , getdate() ,N'";
+                        textArray1[19] = node.GetAttribute("createby");
                         textArray1[20] = "',N'";
-                        textArray1[0x15] = node.GetAttribute("lasteditby");
-                        textArray1[0x16] = "')";
+                        textArray1[21] = node.GetAttribute("lasteditby");
+                        textArray1[22] = "')";
                         str4 = string.Concat(textArray1);
                         tranCommand1.CommandText = str4;
                         tranCommand1.ExecuteNonQuery();
@@ -243,7 +243,7 @@ namespace renrato.Components.MM
                         break;
 
                     case "2":
-                        string[] textArray4 = new string[0x10];
+                        string[] textArray4 = new string[16];
                         textArray4[0] = "update apemodseth set c_desc=N'";
                         textArray4[1] = node.GetAttribute("c_desc");
                         textArray4[2] = "',curmodu=N'";
@@ -451,7 +451,7 @@ namespace renrato.Components.MM
                                 {
                                     colid = "COLH_" + node.GetAttribute("sortno");
                                 }
-                                string[] textArray13 = new string[0x17];
+                                string[] textArray13 = new string[23];
                                 textArray13[0] = "insert apemodseachi(modset_no,dataname,sortno,seqno,datatype,data_length,remark,colid,formula,dbid,createdt,createby,lasteditby) values(N'";
                                 textArray13[1] = modset_no;
                                 textArray13[2] = "',N'";
@@ -468,20 +468,20 @@ namespace renrato.Components.MM
                                 textArray13[13] = colid;
                                 textArray13[14] = "',N'";
                                 textArray13[15] = node.GetAttribute("formula");
-                                textArray13[0x10] = "',N'";
-                                textArray13[0x11] = node.GetAttribute("dbid");
-                                textArray13[0x12] = "',getdate(),N'";
-                                textArray13[0x13] = node.GetAttribute("createby");
+                                textArray13[16] = "',N'";
+                                textArray13[17] = node.GetAttribute("dbid");
+                                textArray13[18] = "',getdate(),N'";
+                                textArray13[19] = node.GetAttribute("createby");
                                 textArray13[20] = "',N'";
-                                textArray13[0x15] = node.GetAttribute("lasteditby");
-                                textArray13[0x16] = "')";
+                                textArray13[21] = node.GetAttribute("lasteditby");
+                                textArray13[22] = "')";
                                 str4 = string.Concat(textArray13);
                                 tranCommand1.CommandText = str4;
                                 tranCommand1.ExecuteNonQuery();
                                 break;
 
                             case "2":
-                                string[] textArray14 = new string[0x13];
+                                string[] textArray14 = new string[19];
                                 textArray14[0] = "update apemodseachi set dataname=N'";
                                 textArray14[1] = node.GetAttribute("dataname");
                                 textArray14[2] = "',sortno=N'";
@@ -498,9 +498,9 @@ namespace renrato.Components.MM
                                 textArray14[13] = node.GetAttribute("remark");
                                 textArray14[14] = "',lasteditby=N'";
                                 textArray14[15] = node.GetAttribute("lasteditby");
-                                textArray14[0x10] = "',lasteditdt=getdate() where seqno='";
-                                textArray14[0x11] = node.GetAttribute("seqno");
-                                textArray14[0x12] = "'";
+                                textArray14[16] = "',lasteditdt=getdate() where seqno='";
+                                textArray14[17] = node.GetAttribute("seqno");
+                                textArray14[18] = "'";
                                 str4 = string.Concat(textArray14);
                                 tranCommand1.CommandText = str4;
                                 tranCommand1.ExecuteNonQuery();
