@@ -30,7 +30,7 @@ namespace renrato.alroto.MM
 				// With no resolver, the posted XML cannot pull in external entities or DTDs while
 				// it loads.
 				xmlDoc.XmlResolver = null;
-				xmlDoc.Load(Request.InputStream);;
+				xmlDoc.Load(Request.InputStream);
 				Response.Write(Vammselset.SaveItem(xmlDoc,dbstr));
 			}
 			else

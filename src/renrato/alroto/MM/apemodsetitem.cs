@@ -28,7 +28,7 @@ namespace renrato.alroto.MM
 				XmlDocument xmlDoc = new XmlDocument();
 				// Loading the posted XML never resolves external resources.
 				xmlDoc.XmlResolver = null;
-				xmlDoc.Load(Request.InputStream);;
+				xmlDoc.Load(Request.InputStream);
 				Response.Write(Vammmodset.SaveItem(xmlDoc,dbstr));
 			}
 			else

@@ -33,7 +33,7 @@ namespace renrato.alroto.MM
 				XmlDocument xmlDoc = new XmlDocument();
 				// External entities in the posted XML are not resolved.
 				xmlDoc.XmlResolver = null;
-				xmlDoc.Load(Request.InputStream);;
+				xmlDoc.Load(Request.InputStream);
                 Response.Write(Vammnewmod.SaveItem(xmlDoc, curFunc_no, dbstr));
 			}
 			else
