@@ -31,7 +31,7 @@ namespace renrato.Components.MM
                 return DBStr;
             }
         }
-        public static string AddChildNodes3(DataSet firstds,DataSet secondds,DataSet thirst)
+        public static string AddChildNodes3(DataSet firstds,DataSet secondds,DataSet third)
 		{
 			string strXML=firstds.GetXml();
 			string strXML_child="";
@@ -59,14 +59,14 @@ namespace renrato.Components.MM
 			if(strXML_child.Equals("<NewDataSet />"))
 				strXML_child="";
 
-			thirst.Tables[0].TableName="row";
-			thirst.Tables["row"].Namespace="#RowsetSchema" ;
-			thirst.Tables["row"].Prefix="z";			
-			foreach (DataColumn dc in thirst.Tables["row"].Columns)
+			third.Tables[0].TableName="row";
+			third.Tables["row"].Namespace="#RowsetSchema" ;
+			third.Tables["row"].Prefix="z";			
+			foreach (DataColumn dc in third.Tables["row"].Columns)
 			{
 				dc.ColumnMapping=MappingType.Attribute; 
 			}
-			strXML_child3=thirst.GetXml().Trim();
+			strXML_child3=third.GetXml().Trim();
 
 			if(strXML_child3.Equals("<NewDataSet />"))
 				strXML_child3="";
@@ -80,9 +80,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得查询新单时的查询栏位
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string Aheadstr(string fldName, string tabalename, string DBStr)
+        public string Aheadstr(string modset_no, string tablename, string DBStr)
         {
             string advstr = "";
             int icount = 1;
@@ -90,12 +90,12 @@ namespace renrato.Components.MM
             SqlCommand mycm = SqlHelper.GetCommand1(DBStr);
             try
             {
-                rs = "select a.*,isnull(b.searchset,'') as searchset  from " + tabalename + " a "
+                rs = "select a.*,isnull(b.searchset,'') as searchset  from " + tablename + " a "
                    + " left outer join ammselset b on b.datatype=Convert(int,a.datatype) "
                    + " where a.modset_no=@modset_no and (Convert(int,a.datatype)<5 or Convert(int,a.datatype)>16) order by a.sortno ";
                
                 mycm.CommandText = rs;
-                mycm.Parameters.AddWithValue("@modset_no", fldName);
+                mycm.Parameters.AddWithValue("@modset_no", modset_no);
                 SqlDataReader dr = mycm.ExecuteReader();
                 while (dr.Read())
                 {
@@ -548,7 +548,7 @@ namespace renrato.Components.MM
                 } 
                 return advstr;
             }
-            catch (Exception ex)
+            catch
             {
                 return "";
             }
@@ -560,9 +560,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得查询新单时的查询栏位
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string remarkstr(string fldName,string remarkstr)
+        public string remarkstr(string modset_no,string remarkstr)
         {
             string advstr = "";
             SqlDataReader dr;
@@ -573,7 +573,7 @@ namespace renrato.Components.MM
                 {
                     advstr = " select c_desc from apemodseth where modset_no=@modset_no";
                     mycm.CommandText = advstr;
-                    mycm.Parameters.AddWithValue("@modset_no", fldName);
+                    mycm.Parameters.AddWithValue("@modset_no", modset_no);
                     dr = mycm.ExecuteReader();
                     if (dr.Read())
                     {
@@ -593,7 +593,7 @@ namespace renrato.Components.MM
 
                     mycm.CommandText = advstr;
                     mycm.Parameters.AddWithValue("@datatype", remarkstr);
-                    mycm.Parameters.AddWithValue("@modset_no", fldName);
+                    mycm.Parameters.AddWithValue("@modset_no", modset_no);
                     dr = mycm.ExecuteReader();
                     if (dr.Read())
                     {
@@ -620,9 +620,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得查询新单时的查询身体栏位
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string Bodystr(string fldName,string DBStr)
+        public string Bodystr(string modset_no,string DBStr)
         {
             SqlCommand mycm = SqlHelper.GetCommand1(DBStr);
             string rs;
@@ -631,7 +631,7 @@ namespace renrato.Components.MM
 
             rs = "select a.*,isnull(b.searchset,'') as searchset  from apemodsetii a left outer join ammselset b on b.datatype=a.datatype where a.modset_no=@modset_no order by a.sortno";
             mycm.CommandText = rs;
-            mycm.Parameters.AddWithValue("@modset_no", fldName);
+            mycm.Parameters.AddWithValue("@modset_no", modset_no);
             SqlDataReader dr = mycm.ExecuteReader();
             while (dr.Read())
             {
@@ -862,9 +862,9 @@ namespace renrato.Components.MM
         /// <summary>
         /// 取得表身栏位的表头
         /// </summary>
-        /// <param name="fldName"></param>
+        /// <param name="modset_no"></param>
         /// <returns></returns>
-        public string headstr(string fldName,string DBStr)
+        public string headstr(string modset_no,string DBStr)
         {
             string headstr = "";
             SqlCommand mycm = null;
@@ -875,7 +875,7 @@ namespace renrato.Components.MM
                 rs = "select * from apemodsetii where modset_no=@modset_no order by sortno";
                 mycm = SqlHelper.GetCommand1(DBStr);
                 mycm.CommandText = rs;
-                mycm.Parameters.AddWithValue("@modset_no", fldName);
+                mycm.Parameters.AddWithValue("@modset_no", modset_no);
                 SqlDataReader dr = mycm.ExecuteReader();
                 while (dr.Read())
                 {
@@ -937,7 +937,6 @@ namespace renrato.Components.MM
 		/// <returns></returns>
 		public static string SaveItem(System.Xml.XmlDocument lDom,string DBStr)
 		{
-			XmlDocument doc=new XmlDocument();
 			XmlElement el;
 			XmlNodeList elist;
             
@@ -1197,8 +1196,8 @@ namespace renrato.Components.MM
 						{
 							mycm.CommandText="select   isnull(max(Convert(int,substring(colid,6,10))),0) from apemodsethi where modset_no='"+doc_no+"'";
 							object rcnt4=mycm.ExecuteScalar();
-							int c6=Convert.ToInt16(rcnt4)+1;
-							colname="COLH_"+c6;
+							int colno=Convert.ToInt16(rcnt4)+1;
+							colname="COLH_"+colno;
 						}
 
 						sql="insert apemodsethi(modset_no,dataname,sortno,seqno,readonly,datatype,data_length,formula,remark,colid,createdt,createby,lasteditby) values(N'"
@@ -1255,8 +1254,8 @@ namespace renrato.Components.MM
 						{
 							mycm.CommandText="select  isnull(max(Convert(int,substring(colid,6,10))),0) from apemodsetii where modset_no='"+doc_no+"'";
 							object rcnt4=mycm.ExecuteScalar();
-							int c6=Convert.ToInt16(rcnt4)+1;
-							colname="COLI_"+c6;
+							int colno=Convert.ToInt16(rcnt4)+1;
+							colname="COLI_"+colno;
 						}
 
 						sql="insert apemodsetii(modset_no,dataname,datatype,datawidth,data_length,sortno,seqno,formula,readonly,colid,createby,lasteditby,createdt)"
@@ -1468,10 +1467,10 @@ namespace renrato.Components.MM
 				SqlHelper.SqlCommit(mycm);
                 RspStr = "ok:" + doc_no;
 			}
-			catch(Exception RspStr1)
+			catch(Exception ex)
 			{
 				SqlHelper.SqlRollback(mycm);
-                RspStr = RspStr1.Message + "-" + RspStr1.InnerException + "-" + RspStr1.Source + RspStr1.StackTrace + "-" + RspStr1.TargetSite;
+                RspStr = ex.Message + "-" + ex.InnerException + "-" + ex.Source + ex.StackTrace + "-" + ex.TargetSite;
 			}
 
             return RspStr;
@@ -1484,7 +1483,7 @@ namespace renrato.Components.MM
             return "[" + name.Replace("]", "]]") + "]";
         }
 
-        public static string FlowFunc(string Fldvalue, string Fldname, string cursect, string cursect_desc, string curmodu, string curmodu_desc, int doType, SqlCommand command)
+        public static string FlowFunc(string funcno, string funcdesc, string cursect, string cursect_desc, string curmodu, string curmodu_desc, int doType, SqlCommand command)
         {
             string filestr = "";
             string RspStr = "";
@@ -1505,7 +1504,7 @@ namespace renrato.Components.MM
                     rec_s = System.Convert.ToInt16(rcnt1);
 
                 //更改新单表结构
-                rs = "apemodn" + Fldvalue.Substring(0, 7);
+                rs = "apemodn" + funcno.Substring(0, 7);
                 switch (doType)
                 {
                     case 1:
@@ -1541,24 +1540,24 @@ namespace renrato.Components.MM
                             command.ExecuteNonQuery();
                         }
 
-                        command.CommandText = "select * from asyMod3 where funcno='" + Fldvalue + "' ";
+                        command.CommandText = "select * from asyMod3 where funcno='" + funcno + "' ";
                         rcnt1 = command.ExecuteScalar();
                         if (rcnt1 != null)
                         {
                             return "10";
                         }
 
-                        sql = "insert into asyMod3(moduno,sectno,funcno,sortno,funcdesc,webpage,createby,lasteditby,isworkflow) values(N'" + curmodu + "',N'" + cursect + "', N'" + Fldvalue + "',"
-                            + rec_func + ",N'" + Fldname + "','../MM/apenewmodlist.asp','supervisor','supervisor','1')";
+                        sql = "insert into asyMod3(moduno,sectno,funcno,sortno,funcdesc,webpage,createby,lasteditby,isworkflow) values(N'" + curmodu + "',N'" + cursect + "', N'" + funcno + "',"
+                            + rec_func + ",N'" + funcdesc + "','../MM/apenewmodlist.asp','supervisor','supervisor','1')";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
                         //处理报表
-                        sql = "insert into asyrpth(rptno,rptdesc) values('" + Fldvalue.Substring(0, 7) + "',N'" + Fldname + "')";
+                        sql = "insert into asyrpth(rptno,rptdesc) values('" + funcno.Substring(0, 7) + "',N'" + funcdesc + "')";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
-                        sql = "insert into asyrpti(rptno,rptname,rptfile) values('" + Fldvalue.Substring(0, 7) + "',N'" + Fldname + "',N'" + Fldvalue + ".rpt')";
+                        sql = "insert into asyrpti(rptno,rptname,rptfile) values('" + funcno.Substring(0, 7) + "',N'" + funcdesc + "',N'" + funcno + ".rpt')";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
@@ -1572,7 +1571,7 @@ namespace renrato.Components.MM
                         tailstr = "[doby] [varchar] (20) NOT NULL  DEFAULT (''),[dodt] [datetime] NOT NULL  DEFAULT (getdate()),[dept_no] [varchar] (20) NOT NULL  DEFAULT (''),[remark1] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark2] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark3] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark4] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark5] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark6] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark7] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark8] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark9] [nvarchar] (4000) NOT NULL  DEFAULT (''),[remark10] [nvarchar] (4000) NOT NULL  DEFAULT (''),[brej] [smallint] NOT NULL  DEFAULT (0),[bok] [bit] NOT NULL  DEFAULT (0),[brec] [smallint] NOT NULL  DEFAULT (0),[crej] [smallint] NOT NULL  DEFAULT (0),[cok] [bit] NOT NULL  DEFAULT (0),[crec] [smallint] NOT NULL  DEFAULT (0),[drej] [smallint] NOT NULL  DEFAULT (0),[dok] [bit] NOT NULL  DEFAULT (0),[drec] [smallint] NOT NULL  DEFAULT (0),[erej] [smallint] NOT NULL  DEFAULT (0),[eok] [bit] NOT NULL  DEFAULT (0),[erec] [smallint] NOT NULL  DEFAULT (0),[dook] [bit] NOT NULL  DEFAULT (0),[createby] [varchar] (20) NOT NULL  DEFAULT (''),[createdt] [datetime] NOT NULL  DEFAULT (getdate()),[lasteditby] [varchar] (20) NOT NULL  DEFAULT (''),[lasteditdt] [datetime] NOT NULL  DEFAULT (getdate()),) ON [PRIMARY]";
 
                         //创建Nxxx-yyyyh表头表
-                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsethi where modset_no='" + Fldvalue + "' and (datatype<3 or datatype>16) order by sortno";
+                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsethi where modset_no='" + funcno + "' and (datatype<3 or datatype>16) order by sortno";
                         command.CommandText = sql;
 
                         SqlDataReader dr = command.ExecuteReader();
@@ -1616,7 +1615,7 @@ namespace renrato.Components.MM
                             + "[sortno] [int] NOT NULL  DEFAULT (0),"
                             + "[newtb_no] [nvarchar] (30) NOT NULL  DEFAULT (''),";
                         tailstr = "[doby] [varchar] (20) NOT NULL  DEFAULT (''),[seqno] [uniqueidentifier] NOT NULL DEFAULT (newid()),[dodt] [datetime] NOT NULL  DEFAULT (getdate()),[createby] [varchar] (20) NOT NULL  DEFAULT (''),[createdt] [datetime] NOT NULL  DEFAULT (getdate()),[lasteditby] [varchar] (20) NOT NULL  DEFAULT (''),[lasteditdt] [datetime] NOT NULL  DEFAULT (getdate()),) ON [PRIMARY]";
-                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsetii where modset_no='" + Fldvalue + "' order by sortno";
+                        sql = "select sortno,seqno,dataname,datatype,colid from apemodsetii where modset_no='" + funcno + "' order by sortno";
                         command.CommandText = sql;
 
                         dr = command.ExecuteReader();
@@ -1670,26 +1669,26 @@ namespace renrato.Components.MM
                         command.ExecuteNonQuery();
 
                         //增加编码
-                        filestr = "insert ASYseqno(seqnoname,seqno,seqdesc,digits,seqtable,seqfld,headstr,createby) values('MM" + Fldvalue + "','001','新增模組" + Fldvalue + "','3','" + rs + "h','newtb_no','ML','supervisor')";
+                        filestr = "insert ASYseqno(seqnoname,seqno,seqdesc,digits,seqtable,seqfld,headstr,createby) values('MM" + funcno + "','001','新增模組" + funcno + "','3','" + rs + "h','newtb_no','ML','supervisor')";
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
 
                         //创建视图
-                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v");
+                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v");
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
 
-                        filestr = "CREATE VIEW dbo." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v") + " AS SELECT         a.newtb_nm AS newtb_nm, b.* FROM             dbo." + QuoteName(rs + "h") + " a LEFT OUTER JOIN dbo." + QuoteName(rs + "i") + " b ON a.newtb_no = b.newtb_no";
+                        filestr = "CREATE VIEW dbo." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v") + " AS SELECT         a.newtb_nm AS newtb_nm, b.* FROM             dbo." + QuoteName(rs + "h") + " a LEFT OUTER JOIN dbo." + QuoteName(rs + "i") + " b ON a.newtb_no = b.newtb_no";
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
                         break;
 
                     case 3:
-                        if (Fldvalue.Length > 8)
+                        if (funcno.Length > 8)
                         {
-                            if (Fldvalue.StartsWith("ZZ"))
+                            if (funcno.StartsWith("ZZ"))
                             {
-                                sql = "delete from asyMod3 where funcno='" + Fldvalue + "'";
+                                sql = "delete from asyMod3 where funcno='" + funcno + "'";
                                 command.CommandText = sql;
                                 command.ExecuteNonQuery();
                             }
@@ -1730,11 +1729,11 @@ namespace renrato.Components.MM
                         }
 
                         //处理报表
-                        sql = "delete from asyrpth where rptno='" + Fldvalue.Substring(0, 7) + "'";
+                        sql = "delete from asyrpth where rptno='" + funcno.Substring(0, 7) + "'";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
-                        sql = "delete from asyrpti where rptno='" + Fldvalue.Substring(0, 7) + "'";
+                        sql = "delete from asyrpti where rptno='" + funcno.Substring(0, 7) + "'";
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
 
@@ -1751,18 +1750,18 @@ namespace renrato.Components.MM
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
                         //删除编码
-                        filestr = "delete from ASYseqno where seqnoname='MM" + Fldvalue + "'";
+                        filestr = "delete from ASYseqno where seqnoname='MM" + funcno + "'";
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
 
                         //删除视图
-                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + Fldvalue.Substring(0, 7) + "_v");
+                        filestr = "if exists (select * from dbo.sysobjects where id = object_id(N'[dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v") + "') and OBJECTPROPERTY(id, N'IsView') = 1) drop view [dbo]." + QuoteName("apenewn" + funcno.Substring(0, 7) + "_v");
                         command.CommandText = filestr;
                         command.ExecuteNonQuery();
                         break;
 
                 }
-                RspStr = "ok:" + Fldvalue;
+                RspStr = "ok:" + funcno;
             }
             catch (Exception ex)
             {

@@ -20,15 +20,15 @@ namespace renrato.alroto.MM
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			string blnSave = Request.QueryString["save"];
+			string save = Request.QueryString["save"];
 			string dbstr=(string)Session["DBStr"];
 			Response.ContentType = "text/xml";
-			if(blnSave != null && blnSave == "1")
+			if(save != null && save == "1")
 			{
 				XmlDocument xmlDoc = new XmlDocument();
 				// Loading the posted XML never resolves external resources.
 				xmlDoc.XmlResolver = null;
-				xmlDoc.Load(Request.InputStream);;
+				xmlDoc.Load(Request.InputStream);
 				Response.Write(Vammmodset.SaveItem(xmlDoc,dbstr));
 			}
 			else
