@@ -26,7 +26,7 @@ namespace Tests.Desktop
         static WeChatJobsTests()
         {
             // Under Mono, xunit's app domain has no '/' at the end of its base directory, unlike the
-            // program's own start; WeChat.4.cs appends the database path to it.
+            // program's own start; WeChat.Panels.cs appends the database path to it.
             if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith("/"))
             {
                 ((AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", Any).GetValue(AppDomain.CurrentDomain)).ApplicationBase += "/";
