@@ -30,17 +30,17 @@ namespace MaterialSkin
             public string lpData;
         }
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private object ad;
+        private object myParam;
 
         public object MyParam
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
-            { return ad; }
+            { return myParam; }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
-            { ad = value; }
+            { myParam = value; }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -83,28 +83,28 @@ namespace MaterialSkin
             {
                 // The receiver is found by its window title. A result of 0 means no such window
                 // exists, so the user is told and nothing is sent.
-                int WINDOW_HANDLER = FindWindow(null, "mm_setup");
+                int hWnd = FindWindow(null, "mm_setup");
 
-                if (WINDOW_HANDLER == 0)
+                if (hWnd == 0)
                 {
                     System.Windows.Forms.MessageBox.Show("目标未启动!");
                     return;
                 }
                 // 构建COPYDATASTRUCT结构体变量.
                 // WM_COPYDATA 的 dwData 参数.
-                byte[] sarr = System.Text.Encoding.Default.GetBytes(dir);
+                byte[] bytes = System.Text.Encoding.Default.GetBytes(dir);
                 // cbData counts the ANSI bytes plus one for the terminating null, because lpData
                 // is marshalled as an LPStr in the same default code page.
-                int len = sarr.Length;
+                int len = bytes.Length;
                 COPYDATASTRUCT cds;
-                cds.dwData = (IntPtr)Convert.ToInt16(1);
+                cds.dwData = (IntPtr)1;
                 // WM_COPYDATA 的 cbData 参数.
                 cds.cbData = len + 1;
                 // WM_COPYDATA 的 lpData 参数.
                 cds.lpData = dir;
                 // 0x4A is WM_COPYDATA. SendMessage blocks until the receiver has handled it, and
                 // the copied data is valid only during that call.
-                SendMessage(WINDOW_HANDLER, (int)0x4A, 0, ref cds);
+                SendMessage(hWnd, 0x4A, 0, ref cds);
             }
         }
 
