@@ -79,7 +79,6 @@ namespace MaterialSkin
               [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
               public CefJsV8Handler(Object obj)
               {
-                     JsObject = null;
                      JsObject = obj;
               }
 

@@ -43,11 +43,11 @@ namespace MaterialSkin
             double ratio = blend / 255d;
             double invRatio = 1d - ratio;
             int red = (int)(backgroundColor.R * invRatio + frontColor.R * ratio);
-            int gread = (int)(backgroundColor.G * invRatio + frontColor.G * ratio);
+            int green = (int)(backgroundColor.G * invRatio + frontColor.G * ratio);
             int blue = (int)(backgroundColor.B * invRatio + frontColor.B * ratio);
             return Color.FromArgb(
                 red,
-                gread,
+                green,
                 blue);
         }
         //blend the frontColor into the backgroundColor at the alpha of frontColor
@@ -55,7 +55,7 @@ namespace MaterialSkin
         public static Color BlendColor(Color backgroundColor, Color frontColor)
         {
             // Front alpha 0 returns the background, and alpha 255 returns the front colour.
-            return BlendColor(backgroundColor, frontColor, (int)frontColor.A);
+            return BlendColor(backgroundColor, frontColor, frontColor.A);
         }
     }
 }
