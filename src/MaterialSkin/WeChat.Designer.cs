@@ -73,12 +73,12 @@ namespace MaterialSkin
         #endregion
 
 
-        #region QQPannel
+        #region cefWebBrowser6
         private void cefWebBrowser6_LoadEnd(object sender, Xilium.CefGlue.WindowsForms.LoadEndEventArgs e)
         {
             if (e.Frame.IsMain)
             {
-                CwbStringVisitor vs = new CwbStringVisitor(checkcode_flag ? new Action<string>(receive_checkcode_message) : new Action<string>(receiveLongInt));
+                CwbStringVisitor vs = new CwbStringVisitor(checkcode_flag ? new Action<string>(receive_checkcode_message) : new Action<string>(receive_search_message));
                 e.Frame.GetSource(vs);
             }
         }
@@ -106,7 +106,7 @@ namespace MaterialSkin
 
 
         // 处理消息
-        private void receiveLongInt(string text)
+        private void receive_search_message(string text)
         {
             BeginInvoke(new Action(() =>
             {
@@ -171,25 +171,25 @@ namespace MaterialSkin
                             }
                             if (Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count >= 1 && b_gzhflag == 2)
                             {
-                                int weicount = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
-                                for (int i = 0; i < weicount; i++)
+                                int account_count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
+                                for (int i = 0; i < account_count; i++)
                                 {
                                     int start0 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
                                     int end = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
-                                    string w_str1 = keyword_str.Substring(start0, end - start0 + 8);
-                                    int start2 = w_str1.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
-                                    int start1 = w_str1.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
-                                    string w_str = w_str1.Substring(start2 + 14, start1 - start2 - 14);
-                                    if (w_str == wechataccount)
+                                    string account_str = keyword_str.Substring(start0, end - start0 + 8);
+                                    int start2 = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
+                                    int start1 = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
+                                    string account_name = account_str.Substring(start2 + 14, start1 - start2 - 14);
+                                    if (account_name == wechataccount)
                                     {
-                                        string co = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
-                                        Regex re = new Regex(co, RegexOptions.IgnoreCase);
-                                        MatchCollection mc = re.Matches(w_str1);
-                                        string zz = mc[0].ToString();
+                                        string pattern = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
+                                        Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
+                                        MatchCollection mc = re.Matches(account_str);
+                                        string account_url = mc[0].ToString();
 
-                                        if (zz.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2532)) || zz.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2598)))
+                                        if (account_url.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2532)) || account_url.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2598)))
                                         {
-                                            cefWebBrowser6.Browser.GetMainFrame().LoadUrl(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16520)+zz);
+                                            cefWebBrowser6.Browser.GetMainFrame().LoadUrl(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16520)+account_url);
                                             b_gzhflag = 1;
                                             return;
                                         }
@@ -251,7 +251,7 @@ namespace MaterialSkin
 
         #region
 
-        private void am()
+        private void AddHotArticle()
         {
             if (cefWebBrowser4.Address.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2760)) || cefWebBrowser4.Address.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2704)))
             {
@@ -267,12 +267,12 @@ namespace MaterialSkin
 
                 string html = GetHtml.WxHtml(cefWebBrowser4.Address);
                 //获取标题
-                int index_bt1 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15114));
-                int index_bt2 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15144));
-                string bt = index_bt1 < 0 || index_bt2 - index_bt1 < 53 ? "" : html.Substring(index_bt1 + 15, index_bt2 - index_bt1 - 53).Trim();
+                int index_title_start = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15114));
+                int index_title_end = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15144));
+                string article_title = index_title_start < 0 || index_title_end - index_title_start < 53 ? "" : html.Substring(index_title_start + 15, index_title_end - index_title_start - 53).Trim();
 
                 dgr.Cells[0].Value = DateTime.Now.ToString(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15172));
-                dgr.Cells[1].Value = bt;
+                dgr.Cells[1].Value = article_title;
                 dgr.Cells[2].Value = cefWebBrowser4.Address;
                 dgr.Cells[3].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4268);
                 dgr.Cells[4].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4280);
