@@ -53,8 +53,8 @@ namespace MaterialSkin
                 }
                 if (e.ColumnIndex == 3)
                 {
-                    var Web_code = dataGridView1.Rows[e.RowIndex].Cells[q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8184)].Value.ToString();
-                    string html = GetHtml.WxHtml(Web_code);
+                    var article_url = dataGridView1.Rows[e.RowIndex].Cells[q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8184)].Value.ToString();
+                    string html = GetHtml.WxHtml(article_url);
                     var page_content_start = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4692));
                     var page_content_end = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4716));
                     html = html.Substring(page_content_start + 12, page_content_end - page_content_start - 123).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4754), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4778) + gatherapi).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4792), "").Trim();
@@ -70,23 +70,23 @@ namespace MaterialSkin
                 }
                 if (e.ColumnIndex == 4)
                 {
-                    var Web_code = dataGridView1.Rows[e.RowIndex].Cells[q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8184)].Value.ToString();
+                    var article_url = dataGridView1.Rows[e.RowIndex].Cells[q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8184)].Value.ToString();
                     MessageBox.Show(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8196), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2350));
-                    Clipboard.SetDataObject(Web_code);        
+                    Clipboard.SetDataObject(article_url);        
                 }
             }
             catch
             {
             }
         }
-        public void Url_Add1(string url)
+        public void Url_Add1(string html)
         {
-            var begin_temp1 = url.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8212));
-            var last_temp1 = url.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8230));
-            var title = url.Substring(begin_temp1 + 7, last_temp1 - begin_temp1 - 7);
+            var title_start = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8212));
+            var title_end = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8230));
+            var title = html.Substring(title_start + 7, title_end - title_start - 7);
             var regextxt = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
             Regex regex = new Regex(regextxt, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            MatchCollection match = regex.Matches(url);
+            MatchCollection match = regex.Matches(html);
             for (int i = 0; i <= match.Count - 1; i++)
             {
                 var url_text = match[i].ToString();
@@ -102,14 +102,14 @@ namespace MaterialSkin
                 }
             }
         }
-        public void Url_Add2(string url)
+        public void Url_Add2(string html)
         {
             var regextxt1 = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8320);
             Regex regex1 = new Regex(regextxt1, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            MatchCollection match1 = regex1.Matches(url);
+            MatchCollection match1 = regex1.Matches(html);
             var regextxt2 = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4066);
             Regex regex2 = new Regex(regextxt2, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            MatchCollection match2 = regex2.Matches(url);
+            MatchCollection match2 = regex2.Matches(html);
 
             var url_text = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8348) + match1[0].ToString().Substring(7);
             var title = match2[0].ToString();
@@ -122,17 +122,17 @@ namespace MaterialSkin
             dataGridView1.Rows[rowIndex].Cells[4].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4268);
             dataGridView1.Rows[rowIndex].Cells[5].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4280);
         }
-        public void Url_Add3(string url)
+        public void Url_Add3(string html)
         {
             var regextxt1 = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
             Regex regex1 = new Regex(regextxt1, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            MatchCollection match1 = regex1.Matches(url);
+            MatchCollection match1 = regex1.Matches(html);
 
-            var begin_temp1 = url.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8400));
-            var last_temp1 = url.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8408));
+            var title_start = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8400));
+            var title_end = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(8408));
 
             var url_text = match1[0].ToString();
-            var title = url.Substring(begin_temp1 + 2, last_temp1 - begin_temp1 - 2);
+            var title = html.Substring(title_start + 2, title_end - title_start - 2);
             
             int rowIndex = dataGridView1.Rows.Add();
             dataGridView1.Rows[rowIndex].Cells[0].Value = (dataGridView1.Rows.Count - 1).ToString();

@@ -544,14 +544,14 @@ namespace MaterialSkin
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Url_Add(string url)
+		public void Url_Add(string html)
 		{
 			try
 			{
 				this.dataGridView1.Rows.Clear();
 				string pattern = Literals.Get(3934);
 				Regex regex = new Regex(pattern, RegexOptions.IgnoreCase);
-				MatchCollection matchCollection = regex.Matches(url);
+				MatchCollection matchCollection = regex.Matches(html);
 				for (int num = 0; num <= matchCollection.Count - 1; num++)
 				{
 					string text = matchCollection[num].ToString();
