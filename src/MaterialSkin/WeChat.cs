@@ -83,7 +83,7 @@ namespace MaterialSkin
 
 		private int b_gzhflag;
 
-		private bool b_verision;
+		private bool b_version;
 
 		private bool b_urlchange;
 
@@ -361,7 +361,7 @@ namespace MaterialSkin
 			this.scrollWidth = 0;
 			this.pagenum = 0;
 			this.b_gzhflag = 0;
-			this.b_verision = false;
+			this.b_version = false;
 			this.b_urlchange = false;
 			this.b_hotpageflag = false;
 			this.b_tplpageflag = false;
@@ -389,7 +389,7 @@ namespace MaterialSkin
 				this.online_style_version = text.Substring(0, 8).Trim();
 				WeChat.online_soft_version = text.Substring(8, 5).Trim();
 				WeChat.update_url = text.Substring(13);
-				this.b_verision = true;
+				this.b_version = true;
 			}
 			catch
 			{
@@ -458,9 +458,9 @@ namespace MaterialSkin
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Url_Save(object count)
 		{
-			for (int num = 0; num < (int)count; num++)
+			for (int i = 0; i < (int)count; i++)
 			{
-				SQLiteMethod.UrlSave(num, num, this.cdn_url[num], DateTime.Now.ToString());
+				SQLiteMethod.UrlSave(i, i, this.cdn_url[i], DateTime.Now.ToString());
 			}
 		}
 
@@ -488,7 +488,7 @@ namespace MaterialSkin
 						return;
 					}
 				}
-				this.b_verision = true;
+				this.b_version = true;
 			}
 			catch
 			{
@@ -552,24 +552,23 @@ namespace MaterialSkin
 				string pattern = Literals.Get(3934);
 				Regex regex = new Regex(pattern, RegexOptions.IgnoreCase);
 				MatchCollection matchCollection = regex.Matches(html);
-				for (int num = 0; num <= matchCollection.Count - 1; num++)
+				for (int i = 0; i <= matchCollection.Count - 1; i++)
 				{
-					string text = matchCollection[num].ToString();
+					string entry = matchCollection[i].ToString();
 					pattern = Literals.Get(3960);
 					Regex regex2 = new Regex(pattern, RegexOptions.IgnoreCase);
-					MatchCollection matchCollection2 = regex2.Matches(text);
+					MatchCollection matchCollection2 = regex2.Matches(entry);
 					pattern = Literals.Get(4066);
 					Regex regex3 = new Regex(pattern, RegexOptions.IgnoreCase);
-					MatchCollection matchCollection3 = regex3.Matches(text);
+					MatchCollection matchCollection3 = regex3.Matches(entry);
 					try
 					{
-						string text2 = matchCollection2[0].ToString();
-						string text3 = matchCollection3[0].ToString();
+						string url_text = matchCollection2[0].ToString();
+						string title_text = matchCollection3[0].ToString();
 						int index = this.dataGridView1.Rows.Add();
-						DataGridViewCell dataGridViewCell = this.dataGridView1.Rows[index].Cells[0];
-						dataGridViewCell.Value = (num + 1).ToString();
-						this.dataGridView1.Rows[index].Cells[1].Value = text3;
-						this.dataGridView1.Rows[index].Cells[2].Value = text2 + Literals.Get(4098);
+						this.dataGridView1.Rows[index].Cells[0].Value = (i + 1).ToString();
+						this.dataGridView1.Rows[index].Cells[1].Value = title_text;
+						this.dataGridView1.Rows[index].Cells[2].Value = url_text + Literals.Get(4098);
 						this.dataGridView1.Rows[index].Cells[3].Value = Literals.Get(4268);
 						this.dataGridView1.Rows[index].Cells[4].Value = Literals.Get(4280);
 					}
@@ -724,11 +723,11 @@ namespace MaterialSkin
 					MatchCollection matchCollection2 = regex2.Matches(WeChat.tplurl);
 					for (int i = 0; i <= matchCollection.Count - 1; i++)
 					{
-						string text = matchCollection[i].ToString();
-						string text2 = matchCollection2[i].ToString();
-						ListViewItem value = this.listView1.Items.Add((this.listView1.Items.Count + 1).ToString());
-						value.SubItems.Add(text2);
-						value.SubItems.Add(text);
+						string url_text = matchCollection[i].ToString();
+						string title_text = matchCollection2[i].ToString();
+						ListViewItem item = this.listView1.Items.Add((this.listView1.Items.Count + 1).ToString());
+						item.SubItems.Add(title_text);
+						item.SubItems.Add(url_text);
 					}
 				}
 				catch
