@@ -412,30 +412,30 @@ namespace MaterialSkin
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Thread_AutoUpdate()
 		{
-			long num = 0L;
+			long length = 0L;
 			try
 			{
 			WebRequest request = WebRequest.Create(Literals.Get(3660));
 			WebResponse response = request.GetResponse();
-			num = response.ContentLength;
+			length = response.ContentLength;
 				Stream responseStream = response.GetResponseStream();
 				StreamReader streamReader = new StreamReader(responseStream);
-				byte[] array = new byte[num];
-				int num2 = array.Length;
-				int num3 = 0;
-				while (num > 0L)
+				byte[] array = new byte[length];
+				int remaining = array.Length;
+				int offset = 0;
+				while (length > 0L)
 				{
 					Application.DoEvents();
-					int num4 = responseStream.Read(array, num3, num2);
-					if (num4 == 0)
+					int read = responseStream.Read(array, offset, remaining);
+					if (read == 0)
 					{
 						break;
 					}
-					num3 += num4;
-					num2 -= num4;
-					float num5 = (float)num3 / 1024f;
-					float num6 = (float)array.Length / 1024f;
-					int num7 = (int)Math.Round((double)num5 / (double)num6 * 100.0);
+					offset += read;
+					remaining -= read;
+					float readKb = offset / 1024f;
+					float totalKb = array.Length / 1024f;
+					int percent = (int)Math.Round((double)readKb / totalKb * 100.0);
 				}
 				string filename = Application.StartupPath + Literals.Get(3748);
 				FileStream fileStream = new FileStream(filename, FileMode.Create, FileAccess.Write);
