@@ -347,18 +347,18 @@ namespace MaterialSkin
         {
             if (listBox2.SelectedItem != null)
             {
-                string str1 = listBox2.SelectedItem.ToString();
-                string str2 = open_Select(str1);
-                richTextBox1.Text = str2;
-                str2 = richTextBox1.Text;
+                string savedTitle = listBox2.SelectedItem.ToString();
+                string content = open_Select(savedTitle);
+                richTextBox1.Text = content;
+                content = richTextBox1.Text;
                 //替换、去空格和标签
-                str2 = str2.Replace("<p> ", "<p>").Replace("&nbsp;", "").Trim();
-                str2 = str2.Replace("<div>", "").Replace("</div>","");
-                str2 = System.Text.RegularExpressions.Regex.Replace(str2, @"<br>", "<p>");
-                str2 =str2.Trim();
+                content = content.Replace("<p> ", "<p>").Replace("&nbsp;", "").Trim();
+                content = content.Replace("<div>", "").Replace("</div>","");
+                content = System.Text.RegularExpressions.Regex.Replace(content, @"<br>", "<p>");
+                content =content.Trim();
                 if (radioButton1.Checked)
                 {//多张CDN图片循环
-                    string str11 = @"(function(){
+                    string coversScript = @"(function(){
                 var i = '" + JsString(string.Join("\n", cdn_url)) + @"'.split('\n');
                 var l = i.length;
                 var j = Math.floor((Math.random()*60));
@@ -367,20 +367,20 @@ namespace MaterialSkin
                 var box = document.querySelector('iframe');
                 var innerDoc = box.contentDocument || box.contentWindow.document;  
                 var m = document.getElementById('js_content');
-                m.innerHTML = '" + JsString(str2) + @"';
+                m.innerHTML = '" + JsString(content) + @"';
                 })();";
-                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(str11, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
+                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(coversScript, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                 }
                 else
                 {//单一封面CDN图片
-                    string str12 = @"(function(){
+                    string coverScript = @"(function(){
                 var i = document.getElementById('td_301');
                 var box = document.querySelector('iframe');
                 var innerDoc = box.contentDocument || box.contentWindow.document;  
                 var m = document.getElementById('js_content');
-                m.innerHTML = '" + JsString(str2) + @"';
+                m.innerHTML = '" + JsString(content) + @"';
                 })();";
-                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(str12, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
+                    cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(coverScript, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
                 }
             }
         }

@@ -206,7 +206,7 @@ namespace Tests.Desktop
                     Get<RadioButton>(w, "radioButton1").Checked = several;
                     string sent = Sent(() => Raise(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
                     Assert.Contains("m.innerHTML = 'it\\'s<p>one\\ntwo';", sent);
-                    Assert.DoesNotContain("str11", sent);
+                    Assert.DoesNotContain("coversScript", sent);
                 }
             });
             // The file is encrypted: without its password it is no database.
