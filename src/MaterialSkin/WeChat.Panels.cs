@@ -276,36 +276,34 @@ namespace MaterialSkin
                 picpanel.Controls.Clear();
                 token = GetToken();
                 int begin = beginpage * 50;
-                string bin = begin.ToString();
-                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(@"https://mp.weixin.qq.com/cgi-bin/appmsg?action=list_ex&begin=" + bin + @"&count=50&fakeid=&type=10&query=&token=" + token + @"&lang=zh_CN");
+                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(@"https://mp.weixin.qq.com/cgi-bin/appmsg?action=list_ex&begin=" + begin + @"&count=50&fakeid=&type=10&query=&token=" + token + @"&lang=zh_CN");
             }
         }
         private string GetToken()
         {
             string wxurl = cefWebBrowser2.Address.Trim();
-            int isIndex = wxurl.IndexOf("token");
-            string intoken = wxurl.Substring((isIndex + 6));
-            return intoken;
+            int index = wxurl.IndexOf("token");
+            return wxurl.Substring(index + 6);
         }
 
         private void pi_Click(object sender, EventArgs e)
         {
             PictureBox p = (PictureBox)sender;
-            int a = Convert.ToInt16(p.Name);
-            string url1;
+            int index = Convert.ToInt16(p.Name);
+            string picUrl;
             if(gzh_flag)
             {
-                int temp= Convert.ToInt16((numericUpDown2.Value - 1) * 10);
-                url1 = gatherapi + cdn_url[a + temp];
+                int offset= Convert.ToInt16((numericUpDown2.Value - 1) * 10);
+                picUrl = gatherapi + cdn_url[index + offset];
             }
             else
             {
-                url1 = pixabay_url[a];
+                picUrl = pixabay_url[index];
             }
-            string jsr = @"(function(){  
+            string script = @"(function(){  
                 var i = document.getElementById('td_301');
-                i.src = '"+ JsString(url1) + @"';})();";
-            cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(jsr, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
+                i.src = '"+ JsString(picUrl) + @"';})();";
+            cefWebBrowser1.Browser.GetMainFrame().ExecuteJavaScript(script, cefWebBrowser1.Browser.GetMainFrame().Url, 0);
         }
         private void pictureBox_LoadCompleted(object sender, AsyncCompletedEventArgs e)
         {
@@ -455,9 +453,9 @@ namespace MaterialSkin
             else
             {
                 //当前显示的界面改变时，一起变动
-                string wxurl = GetToken();
-                string begin = (((numericUpDown1.Value - 1) * 12)).ToString();
-                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(@"https://mp.weixin.qq.com/cgi-bin/operate_appmsg?sub=list_card&begin=" + begin + @"&count=12&token=" + wxurl + @"&lang=zh_CN");
+                string wxtoken = GetToken();
+                string begin = ((numericUpDown1.Value - 1) * 12).ToString();
+                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(@"https://mp.weixin.qq.com/cgi-bin/operate_appmsg?sub=list_card&begin=" + begin + @"&count=12&token=" + wxtoken + @"&lang=zh_CN");
             }
         }
 
@@ -510,7 +508,7 @@ namespace MaterialSkin
 
         private void ChangeColor(int skinnum)
         {
-            Color tempColor = new Color();
+            Color tempColor;
             if (skinnum == 0)
             {
                 materialSkinManager.ColorScheme = new ColorScheme(Primary.BlueGrey800, Primary.BlueGrey900,
@@ -561,11 +559,11 @@ namespace MaterialSkin
         private void numericUpDown2_ValueChanged(object sender, EventArgs e)
         {
             //当前显示的界面改变时，一起变动
-            int num1 = piccount-Convert.ToInt16((numericUpDown2.Value - 1) * 10);
-            if (num1 > 0)
+            int remaining = piccount-Convert.ToInt16((numericUpDown2.Value - 1) * 10);
+            if (remaining > 0)
             {
                 picpanel.Controls.Clear();
-                for (int i = 0; (num1 >= 10) ? i < 10 : i < num1; i++)
+                for (int i = 0; (remaining >= 10) ? i < 10 : i < remaining; i++)
                 {
                     AddPicture(i);
                 }
@@ -595,8 +593,7 @@ namespace MaterialSkin
                 picpanel.Controls.Clear();
                 token = GetToken();
                 int begin = beginpage * 50;
-                string bin = begin.ToString();
-                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(@"https://mp.weixin.qq.com/cgi-bin/appmsg?action=list_ex&begin=" + bin + @"&count=50&fakeid=&type=10&query=&token=" + token + @"&lang=zh_CN");
+                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(@"https://mp.weixin.qq.com/cgi-bin/appmsg?action=list_ex&begin=" + begin + @"&count=50&fakeid=&type=10&query=&token=" + token + @"&lang=zh_CN");
             }
         }
 
