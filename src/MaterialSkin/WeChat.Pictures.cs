@@ -133,7 +133,7 @@ namespace MaterialSkin
             saveFileDialog.Filter = "Jpeg图片|*.jpg|Gif图片|*.gif|PNG图片|*.png";
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                savefileName = saveFileDialog.FileName.ToString();
+                savefileName = saveFileDialog.FileName;
                 Bitmap bitmap = new Bitmap(scrollWidth, scrollHeight);
                 webBrowser1.BringToFront();
                 webBrowser1.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
@@ -265,12 +265,12 @@ namespace MaterialSkin
             pictureBox1.LoadCompleted += new System.ComponentModel.AsyncCompletedEventHandler(pictureBox_LoadCompleted);
             pictureBox1.UseWaitCursor = true;
             pictureBox1.WaitOnLoad = false;
-            int b = Convert.ToInt16((numericUpDown2.Value - 1) * 10);
-            if (i + b >= piccount)
+            int offset = Convert.ToInt16((numericUpDown2.Value - 1) * 10);
+            if (i + offset >= piccount)
             {
                 return;
             }
-            pictureBox1.LoadAsync(cdn_url[i + b]);
+            pictureBox1.LoadAsync(cdn_url[i + offset]);
             picpanel.Controls.Add(pictureBox1);
         }
         #endregion
@@ -286,10 +286,9 @@ namespace MaterialSkin
                 {
                     return;
                 }
-                int endj = htmlcode.IndexOf(@"""", site + 12);
                 int end = htmlcode.IndexOf(@"""", site + 12);
                 pixabay_url[m] = htmlcode.Substring(site + 12, end - site - 15).Replace(@"_340", @"_640");
-                htmlcode = htmlcode.Substring(endj + 20);
+                htmlcode = htmlcode.Substring(end + 20);
                 if (!pixabay_url[m].Contains("jpg_blank"))
                 {
                     AddPic(m);
@@ -340,9 +339,7 @@ namespace MaterialSkin
             const int WM_COPYDATA = 0x004A;
             if (m.Msg == WM_COPYDATA)
             {
-                COPYDATASTRUCT cds = new COPYDATASTRUCT();
-                Type type = cds.GetType();
-                cds = (COPYDATASTRUCT)m.GetLParam(type);
+                COPYDATASTRUCT cds = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
                 if (b_saveflag)
                 {
                     int result = 0;
