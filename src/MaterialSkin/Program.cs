@@ -8,7 +8,7 @@ namespace MaterialSkin
     /// <summary>
     /// CefApp that adds browser command-line switches and hands out the render-process handler.
     /// </summary>
-    internal sealed class DemoApp : Xilium.CefGlue.CefApp
+    internal sealed class BrowserApp : Xilium.CefGlue.CefApp
     {
         private Xilium.CefGlue.CefRenderProcessHandler _renderProcessHandler;
 
@@ -30,7 +30,7 @@ namespace MaterialSkin
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DemoApp()
+        public BrowserApp()
             : base()
         {
             // Created once here, so every GetRenderProcessHandler call returns the same instance.
@@ -41,7 +41,7 @@ namespace MaterialSkin
     internal static class Program
     {
         /// <summary>
-        /// Starts the Chromium runtime with DemoApp, signs in through LoginFrm and, when that ends
+        /// Starts the Chromium runtime with BrowserApp, signs in through LoginFrm and, when that ends
         /// with OK, runs WeChat; the runtime is shut down at exit.
         /// </summary>
         [STAThread]
@@ -49,7 +49,7 @@ namespace MaterialSkin
         {
             Xilium.CefGlue.CefRuntime.Load();
             Xilium.CefGlue.CefMainArgs mainArgs = new Xilium.CefGlue.CefMainArgs(args);
-            DemoApp app = new DemoApp();
+            BrowserApp app = new BrowserApp();
             if (Xilium.CefGlue.CefRuntime.ExecuteProcess(mainArgs, app, IntPtr.Zero) != -1)
             {
                 return;

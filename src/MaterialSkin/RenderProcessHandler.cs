@@ -3,7 +3,7 @@ using Xilium.CefGlue;
 namespace MaterialSkin
 {
     /// <summary>
-    /// Render-process handler that DemoApp hands out: once WebKit is up it makes a JsEvent callable
+    /// Render-process handler that BrowserApp hands out: once WebKit is up it makes a JsEvent callable
     /// from page script as "jsevent" (the editor page's sendContent calls jsevent.JS2C).
     /// </summary>
     internal sealed class RenderProcessHandler : CefRenderProcessHandler
