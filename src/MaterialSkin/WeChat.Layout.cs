@@ -263,7 +263,7 @@ namespace MaterialSkin
             this.webBrowser1.Dock = DockStyle.Fill;
             this.webBrowser1.Name = "webBrowser1";
             this.webBrowser1.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(this.webBrowser1_DocumentCompleted);
-            this.webBrowser1.NewWindow += new CancelEventHandler(this.webBrowser2_NewWindow);
+            this.webBrowser1.NewWindow += new CancelEventHandler(this.webBrowser1_NewWindow);
             this.panel11.Controls.Add(this.webBrowser1);
             this.panel11.Controls.Add(this.panel8);
             // panel10: the pictures, with the bar of the picture site (panel14) or of WeChat (panel19).

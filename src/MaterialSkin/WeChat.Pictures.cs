@@ -209,7 +209,7 @@ namespace MaterialSkin
         }
         #endregion
         #region 屏蔽掉弹出新窗口
-        private void webBrowser2_NewWindow(object sender, CancelEventArgs e)
+        private void webBrowser1_NewWindow(object sender, CancelEventArgs e)
         {
             e.Cancel = true;
         }
