@@ -35,13 +35,11 @@ namespace MaterialSkin
         {
             if (e.Frame.IsMain)
             {
-                string HtmlSourceCode;
                 CwbStringVisitor visitor = new CwbStringVisitor(delegate (string text) {
                     this.BeginInvoke(new Action(delegate {
-                        HtmlSourceCode = text;
-                        if (HtmlSourceCode.Contains("我的个人中心"))
+                        if (text.Contains("我的个人中心"))
                         {
-                            htmlsource = HtmlSourceCode;
+                            htmlsource = text;
                             this.login_flag = true;
                             this.Close();
                             base.DialogResult = DialogResult.OK;
@@ -60,9 +58,9 @@ namespace MaterialSkin
             base.SuspendLayout();
             this.cefWebBrowser1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.cefWebBrowser1.BrowserSettings = null;
-            this.cefWebBrowser1.Location = new Point(2, 0x24);
+            this.cefWebBrowser1.Location = new Point(2, 36);
             this.cefWebBrowser1.Name = "cefWebBrowser1";
-            this.cefWebBrowser1.Size = new Size(0x1d9, 0x14d);
+            this.cefWebBrowser1.Size = new Size(473, 333);
             this.cefWebBrowser1.StartUrl = "http://www.login-portal.example/login.aspx";
             this.cefWebBrowser1.TabIndex = 2;
             this.cefWebBrowser1.Text = "cefWebBrowser1";
@@ -71,11 +69,11 @@ namespace MaterialSkin
             this.panel1.ForeColor = SystemColors.Control;
             this.panel1.Location = new Point(2, 2);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(0x1d9, 0x2d);
+            this.panel1.Size = new Size(473, 45);
             this.panel1.TabIndex = 3;
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(0x1dd, 0x173);
+            base.ClientSize = new Size(477, 371);
             base.Controls.Add(this.cefWebBrowser1);
             base.Controls.Add(this.panel1);
             base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
