@@ -9,7 +9,7 @@ namespace MaterialSkin.SQLite
     public class SQLiteHelper
     {
         string strConn = string.Empty;
-        static readonly object obj = new object();
+        static readonly object writeLock = new object();
 
         public SQLiteHelper(string conn)
         {
@@ -37,7 +37,7 @@ namespace MaterialSkin.SQLite
                         conn.Open();
                         // The lock is static, so it serializes writes across every helper
                         // instance; opening the connection happens outside it.
-                        Monitor.Enter(obj);
+                        Monitor.Enter(writeLock);
                         int count;
                         try
                         {
@@ -45,7 +45,7 @@ namespace MaterialSkin.SQLite
                         }
                         finally
                         {
-                            Monitor.Exit(obj);
+                            Monitor.Exit(writeLock);
                         }
                         cmd.Dispose();
                         conn.Close();
