@@ -220,8 +220,8 @@ namespace MaterialSkin
             MaterialSkin.SQLite.SQLiteMethod.DeleteTable("wemedia_picture");
             picpanel.Controls.Clear();
             int m = 0;
-            string pa = @"(https|http)://[img\d*.]*imgtag.com/(.*?).(jpg|gif)";
-            Regex re = new Regex(pa, RegexOptions.IgnoreCase); //实例化类 
+            string pattern = @"(https|http)://[img\d*.]*imgtag.com/(.*?).(jpg|gif)";
+            Regex re = new Regex(pattern, RegexOptions.IgnoreCase); //实例化类 
             MatchCollection mc = re.Matches(htmlcode);
             for (int j = 0; j <= mc.Count - 1; j++)  //匹配IMG标签
             {
@@ -252,11 +252,11 @@ namespace MaterialSkin
             pictureBox1.InitialImage = global::MaterialSkin.Properties.Resources.loading;
             pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
 
-            int lie;
-            int hang;
-            lie = i % 1;
-            hang = i / 1;
-            pictureBox1.Location = new System.Drawing.Point(35 + lie * 230, 15 + hang * 230);
+            int column;
+            int row;
+            column = i % 1;
+            row = i / 1;
+            pictureBox1.Location = new System.Drawing.Point(35 + column * 230, 15 + row * 230);
             pictureBox1.Name = i.ToString();
             pictureBox1.Size = new System.Drawing.Size(220, 220);
             pictureBox1.TabIndex = 0;
@@ -305,11 +305,11 @@ namespace MaterialSkin
             pictureBox1.InitialImage = global::MaterialSkin.Properties.Resources.loading;
             pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
 
-            int lie;
-            int hang;
-            lie = i % 1;
-            hang = i / 1;
-            pictureBox1.Location = new System.Drawing.Point(55 + lie * 230, 25 + hang * 230);
+            int column;
+            int row;
+            column = i % 1;
+            row = i / 1;
+            pictureBox1.Location = new System.Drawing.Point(55 + column * 230, 25 + row * 230);
             pictureBox1.Name = i.ToString();
             pictureBox1.Size = new System.Drawing.Size(185, 185);
             pictureBox1.TabIndex = 0;
