@@ -25,7 +25,7 @@ namespace MaterialSkin
 
         private string HtmlSourceText;
 
-        private string keyword_str;
+        private string page_str;
 
         #region 
         private void OnLoginSource(string text)
@@ -111,10 +111,10 @@ namespace MaterialSkin
             BeginInvoke(new Action(() =>
             {
                 HtmlSourceText = text;
-                keyword_str = text;
+                page_str = text;
                 try
                 {
-                    if (keyword_str.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16504)))
+                    if (page_str.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16504)))
                     {
                         string url = cefWebBrowser6.Address;
                         cefWebBrowser6.Browser.GetMainFrame().LoadUrl(url);
@@ -133,26 +133,26 @@ namespace MaterialSkin
 
 
 
-                    start = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16548));  //获得图标
+                    start = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16548));  //获得图标
 
 
-                    if (keyword_str != "" && b_loginflag && start > 0)
+                    if (page_str != "" && b_loginflag && start > 0)
                     {
-                        keyword_str = keyword_str.Substring(start);
-                        pic_display(keyword_str);
+                        page_str = page_str.Substring(start);
+                        pic_display(page_str);
 
                     }
-                    if (keyword_str != "" && b_gzhflag > 0) //查询微信公众号
+                    if (page_str != "" && b_gzhflag > 0) //查询微信公众号
                     {
-                        keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16666), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650));
+                        page_str = page_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16666), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650));
 
                         if (b_gzhflag == 1)
                         {
-                            int count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16672)).Count;
+                            int count = Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16672)).Count;
                             if (count > 0)
                             {
-                                keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16698), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16728));
-                                Url_Add1(keyword_str);
+                                page_str = page_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16698), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16728));
+                                Url_Add1(page_str);
                             }
                             else
                             {
@@ -163,20 +163,20 @@ namespace MaterialSkin
                         }
                         else
                         {
-                            if (Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count < 1 && b_gzhflag == 2)//没有公众号
+                            if (Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count < 1 && b_gzhflag == 2)//没有公众号
                             {
                                 MessageBox.Show(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16854), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2350));
                                 b_gzhflag = 0;
                                 return;
                             }
-                            if (Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count >= 1 && b_gzhflag == 2)
+                            if (Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count >= 1 && b_gzhflag == 2)
                             {
-                                int account_count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
+                                int account_count = Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
                                 for (int i = 0; i < account_count; i++)
                                 {
-                                    int start0 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
-                                    int end = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
-                                    string account_str = keyword_str.Substring(start0, end - start0 + 8);
+                                    int start0 = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
+                                    int end = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
+                                    string account_str = page_str.Substring(start0, end - start0 + 8);
                                     int start2 = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
                                     int start1 = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
                                     string account_name = account_str.Substring(start2 + 14, start1 - start2 - 14);
@@ -195,7 +195,7 @@ namespace MaterialSkin
                                         }
 
                                     }
-                                    keyword_str = keyword_str.Substring(end + 8);
+                                    page_str = page_str.Substring(end + 8);
 
                                 }
 
@@ -206,21 +206,21 @@ namespace MaterialSkin
                         }
                     }
 
-                    if (keyword_str != "" && b_articleflag)//查询微信文章
+                    if (page_str != "" && b_articleflag)//查询微信文章
                     {
                         int start1 = 0; int end1 = 0;
                         string article_str = string.Empty;
-                        keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568),q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(1560)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16956), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16988), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17002), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17014), "");
-                        int count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17046)).Count;
+                        page_str = page_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568),q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(1560)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16956), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16988), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17002), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17014), "");
+                        int count = Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17046)).Count;
                         if (count > 0)
                         {
                             for (int j = 0; j < count; j++)
                             {
-                                start1 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17110));  //获得网址开始地方
-                                end1 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17122));   //获得网址结束地方
-                                article_str = keyword_str.Substring(start1, end1 - start1 + 5);
+                                start1 = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17110));  //获得网址开始地方
+                                end1 = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17122));   //获得网址结束地方
+                                article_str = page_str.Substring(start1, end1 - start1 + 5);
                                 Url_Add3(article_str);
-                                keyword_str = keyword_str.Substring(end1 + 5);
+                                page_str = page_str.Substring(end1 + 5);
                             }
 
                             if (pagenum++ <= 9)//搜索文章列表页面
