@@ -181,7 +181,7 @@ namespace MaterialSkin
         {
             if (materialSingleLineTextField4.Text.Trim() != "")
             {
-                searchkeywords = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + Uri.EscapeDataString(materialSingleLineTextField4.Text.Trim()) + "";
+                searchkeywords = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + Uri.EscapeDataString(materialSingleLineTextField4.Text.Trim());
                 cefWebBrowser6.Browser.GetMainFrame().LoadUrl(searchkeywords);
                 dataGridView1.Rows.Clear();
                 b_articleflag = true;
@@ -199,7 +199,7 @@ namespace MaterialSkin
             wechataccount = materialSingleLineTextField4.Text.Trim();
             if (wechataccount != "")
             {
-                string url = "weixin://profile/" + wechataccount + "";
+                string url = "weixin://profile/" + wechataccount;
                 Process.Start(url);
             }
             else
