@@ -181,8 +181,8 @@ namespace MaterialSkin
         {
             if (materialSingleLineTextField4.Text.Trim() != "")
             {
-                searchkeywords = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + Uri.EscapeDataString(materialSingleLineTextField4.Text.Trim());
-                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(searchkeywords);
+                searchurl = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + Uri.EscapeDataString(materialSingleLineTextField4.Text.Trim());
+                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(searchurl);
                 dataGridView1.Rows.Clear();
                 b_articleflag = true;
                 pagenum = 1;

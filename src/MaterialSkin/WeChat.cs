@@ -43,7 +43,7 @@ namespace MaterialSkin
 
 		private string wechataccount;
 
-		private string searchkeywords;
+		private string searchurl;
 
 		private string[] tplurlarr = new string[300];
 
@@ -343,7 +343,7 @@ namespace MaterialSkin
 			this.token = "";
 			this.HtmlSourceCode = string.Empty;
 			this.wechataccount = string.Empty;
-			this.searchkeywords = string.Empty;
+			this.searchurl = string.Empty;
 			this.cefweb3 = string.Empty;
 			this.cefweb4 = string.Empty;
 			this.cefweb5 = string.Empty;
