@@ -177,9 +177,9 @@ namespace MaterialSkin
                                     int start0 = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
                                     int end = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
                                     string account_str = page_str.Substring(start0, end - start0 + 8);
-                                    int start2 = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
-                                    int start1 = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
-                                    string account_name = account_str.Substring(start2 + 14, start1 - start2 - 14);
+                                    int name_start = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
+                                    int name_end = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
+                                    string account_name = account_str.Substring(name_start + 14, name_end - name_start - 14);
                                     if (account_name == wechataccount)
                                     {
                                         string pattern = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
