@@ -174,9 +174,9 @@ namespace MaterialSkin
                                 int account_count = Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
                                 for (int i = 0; i < account_count; i++)
                                 {
-                                    int start0 = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
-                                    int end = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
-                                    string account_str = page_str.Substring(start0, end - start0 + 8);
+                                    int account_start = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
+                                    int account_end = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
+                                    string account_str = page_str.Substring(account_start, account_end - account_start + 8);
                                     int name_start = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
                                     int name_end = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
                                     string account_name = account_str.Substring(name_start + 14, name_end - name_start - 14);
@@ -195,7 +195,7 @@ namespace MaterialSkin
                                         }
 
                                     }
-                                    page_str = page_str.Substring(end + 8);
+                                    page_str = page_str.Substring(account_end + 8);
 
                                 }
 
