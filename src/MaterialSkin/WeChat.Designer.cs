@@ -25,7 +25,7 @@ namespace MaterialSkin
 
         private string HtmlSourceText;
 
-        private string keyword_str;
+        private string page_str;
 
         #region 
         private void OnLoginSource(string text)
@@ -73,12 +73,12 @@ namespace MaterialSkin
         #endregion
 
 
-        #region QQPannel
+        #region cefWebBrowser6
         private void cefWebBrowser6_LoadEnd(object sender, Xilium.CefGlue.WindowsForms.LoadEndEventArgs e)
         {
             if (e.Frame.IsMain)
             {
-                CwbStringVisitor vs = new CwbStringVisitor(checkcode_flag ? new Action<string>(receive_checkcode_message) : new Action<string>(receiveLongInt));
+                CwbStringVisitor vs = new CwbStringVisitor(checkcode_flag ? new Action<string>(receive_checkcode_message) : new Action<string>(receive_search_message));
                 e.Frame.GetSource(vs);
             }
         }
@@ -106,15 +106,15 @@ namespace MaterialSkin
 
 
         // 处理消息
-        private void receiveLongInt(string text)
+        private void receive_search_message(string text)
         {
             BeginInvoke(new Action(() =>
             {
                 HtmlSourceText = text;
-                keyword_str = text;
+                page_str = text;
                 try
                 {
-                    if (keyword_str.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16504)))
+                    if (page_str.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16504)))
                     {
                         string url = cefWebBrowser6.Address;
                         cefWebBrowser6.Browser.GetMainFrame().LoadUrl(url);
@@ -133,26 +133,26 @@ namespace MaterialSkin
 
 
 
-                    start = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16548));  //获得图标
+                    start = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16548));  //获得图标
 
 
-                    if (keyword_str != "" && b_loginflag && start > 0)
+                    if (page_str != "" && b_loginflag && start > 0)
                     {
-                        keyword_str = keyword_str.Substring(start);
-                        pic_display(keyword_str);
+                        page_str = page_str.Substring(start);
+                        pic_display(page_str);
 
                     }
-                    if (keyword_str != "" && b_gzhflag > 0) //查询微信公众号
+                    if (page_str != "" && b_gzhflag > 0) //查询微信公众号
                     {
-                        keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16666), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650));
+                        page_str = page_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16666), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650));
 
                         if (b_gzhflag == 1)
                         {
-                            int count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16672)).Count;
+                            int count = Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16672)).Count;
                             if (count > 0)
                             {
-                                keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16698), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16728));
-                                Url_Add1(keyword_str);
+                                page_str = page_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16698), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16728));
+                                Url_Add1(page_str);
                             }
                             else
                             {
@@ -163,39 +163,39 @@ namespace MaterialSkin
                         }
                         else
                         {
-                            if (Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count < 1 && b_gzhflag == 2)//没有公众号
+                            if (Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count < 1 && b_gzhflag == 2)//没有公众号
                             {
                                 MessageBox.Show(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16854), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2350));
                                 b_gzhflag = 0;
                                 return;
                             }
-                            if (Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count >= 1 && b_gzhflag == 2)
+                            if (Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count >= 1 && b_gzhflag == 2)
                             {
-                                int weicount = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
-                                for (int i = 0; i < weicount; i++)
+                                int account_count = Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836)).Count;
+                                for (int i = 0; i < account_count; i++)
                                 {
-                                    int start0 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
-                                    int end = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
-                                    string w_str1 = keyword_str.Substring(start0, end - start0 + 8);
-                                    int start2 = w_str1.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
-                                    int start1 = w_str1.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
-                                    string w_str = w_str1.Substring(start2 + 14, start1 - start2 - 14);
-                                    if (w_str == wechataccount)
+                                    int account_start = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16836));
+                                    int account_end = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16892));
+                                    string account_str = page_str.Substring(account_start, account_end - account_start + 8);
+                                    int name_start = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16908));
+                                    int name_end = account_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16936));
+                                    string account_name = account_str.Substring(name_start + 14, name_end - name_start - 14);
+                                    if (account_name == wechataccount)
                                     {
-                                        string co = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
-                                        Regex re = new Regex(co, RegexOptions.IgnoreCase);
-                                        MatchCollection mc = re.Matches(w_str1);
-                                        string zz = mc[0].ToString();
+                                        string pattern = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(3960);
+                                        Regex re = new Regex(pattern, RegexOptions.IgnoreCase);
+                                        MatchCollection mc = re.Matches(account_str);
+                                        string account_url = mc[0].ToString();
 
-                                        if (zz.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2532)) || zz.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2598)))
+                                        if (account_url.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2532)) || account_url.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2598)))
                                         {
-                                            cefWebBrowser6.Browser.GetMainFrame().LoadUrl(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16520)+zz);
+                                            cefWebBrowser6.Browser.GetMainFrame().LoadUrl(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16520)+account_url);
                                             b_gzhflag = 1;
                                             return;
                                         }
 
                                     }
-                                    keyword_str = keyword_str.Substring(end + 8);
+                                    page_str = page_str.Substring(account_end + 8);
 
                                 }
 
@@ -206,21 +206,21 @@ namespace MaterialSkin
                         }
                     }
 
-                    if (keyword_str != "" && b_articleflag)//查询微信文章
+                    if (page_str != "" && b_articleflag)//查询微信文章
                     {
                         int start1 = 0; int end1 = 0;
                         string article_str = string.Empty;
-                        keyword_str = keyword_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568),q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(1560)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16956), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16988), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17002), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17014), "");
-                        int count = Regex.Matches(keyword_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17046)).Count;
+                        page_str = page_str.Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16568),q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(464)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16586), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16606), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16624)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16630), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16648)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16654), "").Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(7604), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(1560)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16956), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(16988), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17002), q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2650)).Replace(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17014), "");
+                        int count = Regex.Matches(page_str, q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17046)).Count;
                         if (count > 0)
                         {
                             for (int j = 0; j < count; j++)
                             {
-                                start1 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17110));  //获得网址开始地方
-                                end1 = keyword_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17122));   //获得网址结束地方
-                                article_str = keyword_str.Substring(start1, end1 - start1 + 5);
+                                start1 = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17110));  //获得网址开始地方
+                                end1 = page_str.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(17122));   //获得网址结束地方
+                                article_str = page_str.Substring(start1, end1 - start1 + 5);
                                 Url_Add3(article_str);
-                                keyword_str = keyword_str.Substring(end1 + 5);
+                                page_str = page_str.Substring(end1 + 5);
                             }
 
                             if (pagenum++ <= 9)//搜索文章列表页面
@@ -251,7 +251,7 @@ namespace MaterialSkin
 
         #region
 
-        private void am()
+        private void AddHotArticle()
         {
             if (cefWebBrowser4.Address.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2760)) || cefWebBrowser4.Address.Contains(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(2704)))
             {
@@ -267,12 +267,12 @@ namespace MaterialSkin
 
                 string html = GetHtml.WxHtml(cefWebBrowser4.Address);
                 //获取标题
-                int index_bt1 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15114));
-                int index_bt2 = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15144));
-                string bt = index_bt1 < 0 || index_bt2 - index_bt1 < 53 ? "" : html.Substring(index_bt1 + 15, index_bt2 - index_bt1 - 53).Trim();
+                int index_title_start = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15114));
+                int index_title_end = html.IndexOf(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15144));
+                string article_title = index_title_start < 0 || index_title_end - index_title_start < 53 ? "" : html.Substring(index_title_start + 15, index_title_end - index_title_start - 53).Trim();
 
                 dgr.Cells[0].Value = DateTime.Now.ToString(q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(15172));
-                dgr.Cells[1].Value = bt;
+                dgr.Cells[1].Value = article_title;
                 dgr.Cells[2].Value = cefWebBrowser4.Address;
                 dgr.Cells[3].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4268);
                 dgr.Cells[4].Value = q3uifC6dT931xg0UY6.KYJngMCOCJNSf8T7gH.Ushn1vyok(4280);

@@ -26,7 +26,7 @@ namespace Tests.Desktop
         static WeChatJobsTests()
         {
             // Under Mono, xunit's app domain has no '/' at the end of its base directory, unlike the
-            // program's own start; WeChat.4.cs appends the database path to it.
+            // program's own start; WeChat.Panels.cs appends the database path to it.
             if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith("/"))
             {
                 ((AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", Any).GetValue(AppDomain.CurrentDomain)).ApplicationBase += "/";
@@ -206,7 +206,7 @@ namespace Tests.Desktop
                     Get<RadioButton>(w, "radioButton1").Checked = several;
                     string sent = Sent(() => Raise(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
                     Assert.Contains("m.innerHTML = 'it\\'s<p>one\\ntwo';", sent);
-                    Assert.DoesNotContain("str11", sent);
+                    Assert.DoesNotContain("coversScript", sent);
                 }
             });
             // The file is encrypted: without its password it is no database.

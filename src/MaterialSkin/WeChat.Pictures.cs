@@ -133,7 +133,7 @@ namespace MaterialSkin
             saveFileDialog.Filter = "Jpeg图片|*.jpg|Gif图片|*.gif|PNG图片|*.png";
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                savefileName = saveFileDialog.FileName.ToString();
+                savefileName = saveFileDialog.FileName;
                 Bitmap bitmap = new Bitmap(scrollWidth, scrollHeight);
                 webBrowser1.BringToFront();
                 webBrowser1.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
@@ -181,8 +181,8 @@ namespace MaterialSkin
         {
             if (materialSingleLineTextField4.Text.Trim() != "")
             {
-                searchkeywords = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + Uri.EscapeDataString(materialSingleLineTextField4.Text.Trim()) + "";
-                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(searchkeywords);
+                searchurl = "https://weixin.sogou.com/weixin?type=2&ie=utf8&query=" + Uri.EscapeDataString(materialSingleLineTextField4.Text.Trim());
+                cefWebBrowser6.Browser.GetMainFrame().LoadUrl(searchurl);
                 dataGridView1.Rows.Clear();
                 b_articleflag = true;
                 pagenum = 1;
@@ -199,7 +199,7 @@ namespace MaterialSkin
             wechataccount = materialSingleLineTextField4.Text.Trim();
             if (wechataccount != "")
             {
-                string url = "weixin://profile/" + wechataccount + "";
+                string url = "weixin://profile/" + wechataccount;
                 Process.Start(url);
             }
             else
@@ -209,7 +209,7 @@ namespace MaterialSkin
         }
         #endregion
         #region 屏蔽掉弹出新窗口
-        private void webBrowser2_NewWindow(object sender, CancelEventArgs e)
+        private void webBrowser1_NewWindow(object sender, CancelEventArgs e)
         {
             e.Cancel = true;
         }
@@ -220,8 +220,8 @@ namespace MaterialSkin
             MaterialSkin.SQLite.SQLiteMethod.DeleteTable("wemedia_picture");
             picpanel.Controls.Clear();
             int m = 0;
-            string pa = @"(https|http)://[img\d*.]*imgtag.com/(.*?).(jpg|gif)";
-            Regex re = new Regex(pa, RegexOptions.IgnoreCase); //实例化类 
+            string pattern = @"(https|http)://[img\d*.]*imgtag.com/(.*?).(jpg|gif)";
+            Regex re = new Regex(pattern, RegexOptions.IgnoreCase); //实例化类 
             MatchCollection mc = re.Matches(htmlcode);
             for (int j = 0; j <= mc.Count - 1; j++)  //匹配IMG标签
             {
@@ -252,11 +252,11 @@ namespace MaterialSkin
             pictureBox1.InitialImage = global::MaterialSkin.Properties.Resources.loading;
             pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
 
-            int lie;
-            int hang;
-            lie = i % 1;
-            hang = i / 1;
-            pictureBox1.Location = new System.Drawing.Point(35 + lie * 230, 15 + hang * 230);
+            int column;
+            int row;
+            column = i % 1;
+            row = i / 1;
+            pictureBox1.Location = new System.Drawing.Point(35 + column * 230, 15 + row * 230);
             pictureBox1.Name = i.ToString();
             pictureBox1.Size = new System.Drawing.Size(220, 220);
             pictureBox1.TabIndex = 0;
@@ -265,12 +265,12 @@ namespace MaterialSkin
             pictureBox1.LoadCompleted += new System.ComponentModel.AsyncCompletedEventHandler(pictureBox_LoadCompleted);
             pictureBox1.UseWaitCursor = true;
             pictureBox1.WaitOnLoad = false;
-            int b = Convert.ToInt16((numericUpDown2.Value - 1) * 10);
-            if (i + b >= piccount)
+            int offset = Convert.ToInt16((numericUpDown2.Value - 1) * 10);
+            if (i + offset >= piccount)
             {
                 return;
             }
-            pictureBox1.LoadAsync(cdn_url[i + b]);
+            pictureBox1.LoadAsync(cdn_url[i + offset]);
             picpanel.Controls.Add(pictureBox1);
         }
         #endregion
@@ -286,10 +286,9 @@ namespace MaterialSkin
                 {
                     return;
                 }
-                int endj = htmlcode.IndexOf(@"""", site + 12);
                 int end = htmlcode.IndexOf(@"""", site + 12);
                 pixabay_url[m] = htmlcode.Substring(site + 12, end - site - 15).Replace(@"_340", @"_640");
-                htmlcode = htmlcode.Substring(endj + 20);
+                htmlcode = htmlcode.Substring(end + 20);
                 if (!pixabay_url[m].Contains("jpg_blank"))
                 {
                     AddPic(m);
@@ -306,11 +305,11 @@ namespace MaterialSkin
             pictureBox1.InitialImage = global::MaterialSkin.Properties.Resources.loading;
             pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
 
-            int lie;
-            int hang;
-            lie = i % 1;
-            hang = i / 1;
-            pictureBox1.Location = new System.Drawing.Point(55 + lie * 230, 25 + hang * 230);
+            int column;
+            int row;
+            column = i % 1;
+            row = i / 1;
+            pictureBox1.Location = new System.Drawing.Point(55 + column * 230, 25 + row * 230);
             pictureBox1.Name = i.ToString();
             pictureBox1.Size = new System.Drawing.Size(185, 185);
             pictureBox1.TabIndex = 0;
@@ -340,9 +339,7 @@ namespace MaterialSkin
             const int WM_COPYDATA = 0x004A;
             if (m.Msg == WM_COPYDATA)
             {
-                COPYDATASTRUCT cds = new COPYDATASTRUCT();
-                Type type = cds.GetType();
-                cds = (COPYDATASTRUCT)m.GetLParam(type);
+                COPYDATASTRUCT cds = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
                 if (b_saveflag)
                 {
                     int result = 0;
